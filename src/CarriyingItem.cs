@@ -1,0 +1,10 @@
+using UnityEngine;
+/// <summary>
+/// possible items that can be carried
+/// </summary>
+public enum CarriyingItem
+{
+    Turbo,
+    Coins,
+    Health
+}

@@ -1,0 +1,7 @@
+public enum CoordsWrapMode
+{
+    Normal,
+    FlipVertically,
+    FlipHorizontally,
+    FlipBoth
+}

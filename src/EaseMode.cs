@@ -1,0 +1,9 @@
+using UnityEngine;
+
+internal enum EaseMode
+{
+    Linear,
+    CubicIn,
+    CubicOut,
+    CubicInOut
+}

@@ -1,0 +1,5 @@
+public struct EnemyInfo
+{
+    public float damageAmount;
+    public int[] resistants;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// enum representing each hedgehog's shell animation state
+/// </summary>
+public enum HedgehogShellAnimations {
+    Idle, 
+    Shoot
+}

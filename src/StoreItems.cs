@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class StoreItems
+{
+	public 	string 		id;
+	public 	bool		isConsumable;
+			
+}

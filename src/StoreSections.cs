@@ -1,0 +1,9 @@
+public enum StoreSections
+{
+    Coins,
+    Upgrades,
+    Outfits,
+    Guns,
+    Rides,
+    Indians,
+}

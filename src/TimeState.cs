@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// time state of the game
+/// </summary>
+public enum TimeState
+{
+    Slowmotion,
+    Normal,
+    Fast
+}

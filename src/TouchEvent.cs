@@ -1,0 +1,9 @@
+/// <summary>
+/// all the touch states possible
+/// </summary>
+public enum TouchEvent
+{
+	Touched,
+	Moved,
+	Detouched
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class UmbrellaGun : Gun
+{
+    public Renderer openUmbrella;
+    public Renderer closedUmbrella;
+    public Renderer[] extraWeaponsRenderers;
+    public Animator umbrellaEffectAnimator;
+
+    /// <summary>
+    /// Levels start at 1: level n shows renderer n-1 only, and level 0 hides them all.
+    /// </summary>
+    public void SetLevel(int index)
+    {
+        for (int i = 0; i < extraWeaponsRenderers.Length; i++)
+        {
+            extraWeaponsRenderers[i].enabled = (i == index - 1 );
+        }
+    }
+}
