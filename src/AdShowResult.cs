@@ -6,6 +6,7 @@ using UnityEngine;
 public enum AdShowResult
 {
 	Showed,
+	Completed = Showed,
 	Installed,
 	Failed,
 	CancelledByUser

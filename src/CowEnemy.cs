@@ -1,4 +1,3 @@
-using RTL;
 using UnityEngine.UI;
 using UnityEngine;
 

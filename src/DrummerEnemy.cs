@@ -1,5 +1,4 @@
 using UnityEngine;
-using RTL;
 
 /// <summary>
 /// Extended enemy class

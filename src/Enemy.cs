@@ -181,7 +181,7 @@ public abstract class Enemy : MonoBehaviour
 	/// <summary>
 	/// Enemy tells to the behavior script reached reach pos.
 	/// </summary>
-	public void TellWhenYouReached(float posInScene,enemyReachedSpecificPoint reachMethod,bool singleUse)
+	public void TellWhenYouReached(float posInScene,enemyReachedSpecificPoint reachMethod,bool singleUse = true)
 	{
 		reachPos=posInScene;
 		this.reachMethod=reachMethod;

@@ -28,7 +28,7 @@ public enum HandBehavior
 /// </summary>
 public enum Heros
 {
-    Johnny,
+    John,
     Wilford,
     Tucco, 
     Dorothy, 

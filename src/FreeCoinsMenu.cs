@@ -383,8 +383,3 @@ public class FreeCoinItem
 	public Sprite deactiveIcon;
 	public bool isAvailable;
 }
-
-public enum FreeCoinItemType
-{
-	ShareInstagram,FollowInstagram,LikeFacebook,VisitOurGames,VideoAd,VoteUs,UpdateTheGame,JoinTelegram
-}

@@ -553,9 +553,9 @@ public class SettingsImporter : MonoBehaviour
                 continue;
 
             string filename = Path.Combine(files[i].Directory.FullName, Path.GetFileNameWithoutExtension(files[i].FullName));
-            // Stored relative to StreamingAssets and without extension, using the platform
-            // separator, e.g. "Settings\Heroes" on Windows.
-            ppaths.Add(filename.Substring(commonPath.Length));
+            // Stored relative to StreamingAssets and without extension, with the backslash
+            // separator the lookups use, e.g. "Settings\Heroes".
+            ppaths.Add(filename.Substring(commonPath.Length).Replace(Path.DirectorySeparatorChar, '\\'));
             var reader = new StreamReader(files[i].FullName);
             ccontents.Add(reader.ReadToEnd());
 

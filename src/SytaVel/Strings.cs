@@ -16,6 +16,7 @@ namespace SytaVel
         /// Strings field therefore reads as KEEP_TEXT_INTACT.
         /// </summary>
         KEEP_TEXT_INTACT,
+        UNTAGGED = KEEP_TEXT_INTACT,
         Loading,
         Back,
         People_call_us_heroes_,

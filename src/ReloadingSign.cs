@@ -1,0 +1,11 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using SytaVel;
+
+public class ReloadingSign : MonoBehaviour
+{
+    public void Activate(Hero hero) { throw new NotImplementedException(); }
+    public void Deactivate() { throw new NotImplementedException(); }
+}
