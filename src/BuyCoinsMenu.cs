@@ -1,10 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using SytaVel;
 
+/// <summary>
+/// The in-level menu for buying coins; nothing drives it yet beyond UIManager holding it.
+/// </summary>
 public class BuyCoinsMenu : MonoBehaviour
 {
-
 }

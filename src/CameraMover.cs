@@ -1,19 +1,76 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using SytaVel;
 
+/// <summary>
+/// The gameplay camera. Back, it watches the enemies chasing the cart; forward, it looks ahead of
+/// the cart. The enemies' area is fixed to the back view: position 0 is its left edge and 1 is
+/// enemyAreaEnd, just behind the cart.
+/// </summary>
 public class CameraMover : MonoBehaviour
 {
     private static CameraMover _instance;
     public static CameraMover Instance { get { return _instance; } }
+
     public Camera cam;
     public Rect cameraBounds;
-    public float AppearingEnemyX { get { throw new NotImplementedException(); } }
-    public bool CameraIsBack { get { throw new NotImplementedException(); } }
-    public float EnemyAreaLength { get { throw new NotImplementedException(); } }
-    public float FirstEnemyAreaX { get { throw new NotImplementedException(); } }
-    public Vector3 GetThisPositionLocal(Vector3 worldPos) { throw new NotImplementedException(); }
-    public void Refresh() { throw new NotImplementedException(); }
+    public Transform myTransform;
+    public Transform enemyAreaEnd;
+    public float forwardDistance;
+    public float moveDuration;
+
+    private Vector3 backPosition;
+    private Vector3 from;
+    private Vector3 to;
+    private float moveTime;
+    private bool isBack = true;
+
+    void Awake()
+    {
+        _instance = this;
+        backPosition = to = myTransform.position;
+        moveTime = moveDuration;
+        Refresh();
+    }
+
+    void OnDestroy()
+    {
+        _instance = null;
+    }
+
+    public float AppearingEnemyX { get { return backPosition.x - cam.orthographicSize * cam.aspect; } }
+    public float FirstEnemyAreaX { get { return AppearingEnemyX; } }
+    public float EnemyAreaLength { get { return enemyAreaEnd.position.x - FirstEnemyAreaX; } }
+    public bool CameraIsBack { get { return isBack; } }
+
+    /// <summary>
+    /// Where a world point is, seen from the camera's centre.
+    /// </summary>
+    public Vector3 GetThisPositionLocal(Vector3 worldPos)
+    {
+        return worldPos - myTransform.position;
+    }
+
+    public void Refresh()
+    {
+        float halfHeight = cam.orthographicSize;
+        float halfWidth = cam.aspect * halfHeight;
+        cameraBounds = new Rect(myTransform.position.x - halfWidth, myTransform.position.y - halfHeight, halfWidth * 2, halfHeight * 2);
+    }
+
+    public void Move(bool back)
+    {
+        isBack = back;
+        from = myTransform.position;
+        to = back ? backPosition : backPosition + new Vector3(forwardDistance, 0);
+        moveTime = 0;
+    }
+
+    // Real time, so the move keeps its pace in slow motion.
+    void Update()
+    {
+        if (moveTime >= moveDuration)
+            return;
+        moveTime += Time.unscaledDeltaTime;
+        myTransform.position = Vector3.Lerp(from, to, Mathf.Clamp01(moveTime / moveDuration));
+        Refresh();
+    }
 }

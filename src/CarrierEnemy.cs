@@ -1,22 +1,101 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using SytaVel;
 
+/// <summary>
+/// Enemy that carries an item past the cart and runs off with it. It never attacks, heroes only
+/// shoot it when told to, and killed it drops what it carries.
+/// </summary>
 public class CarrierEnemy : Enemy
 {
-    public CarriyingItem Item { get { throw new NotImplementedException(); } }
-    public int ItemCount { get { throw new NotImplementedException(); } }
-    public Vector3 ItemPosition { get { throw new NotImplementedException(); } }
-    public void Activate(CarriyingItem item) { throw new NotImplementedException(); }
-    protected override void ReachedToDestitnationAutoPilot() { throw new NotImplementedException(); }
-    protected override void CurrentAnimationFinished() { throw new NotImplementedException(); }
-    protected override void SetProgressAnimationSpeed(float k) { throw new NotImplementedException(); }
-    protected override void UpdateEnemy() { throw new NotImplementedException(); }
-    public override void Run() { throw new NotImplementedException(); }
-    public override void GotHeavyShot() { throw new NotImplementedException(); }
-    public override void Die() { throw new NotImplementedException(); }
-    public override void GotKilledByTNT(Vector3 tntPosition) { throw new NotImplementedException(); }
-    public override bool IsBoss { get { throw new NotImplementedException(); } }
+    public Transform itemTransform;
+    /// <summary>
+    /// One per CarriyingItem; only the carried one shows.
+    /// </summary>
+    public Renderer[] itemRenderers;
+
+    private CarriyingItem item;
+
+    public CarriyingItem Item { get { return item; } }
+    public Vector3 ItemPosition { get { return itemTransform.position; } }
+
+    /// <summary>
+    /// Coins come by EnemySettings.CarrierEnemyCoins; turbos and health boxes one at a time.
+    /// </summary>
+    public int ItemCount
+    {
+        get { return item == CarriyingItem.Coins ? EnemySettings.Instance.CarrierEnemyCoins : 1; }
+    }
+
+    public override bool IsBoss { get { return false; } }
+
+    public void Activate(CarriyingItem item)
+    {
+        this.item = item;
+        for (int i = 0; i < itemRenderers.Length; i++)
+            itemRenderers[i].enabled = i == (int)item;
+        EnemyInfo info = ItemsInfo.Instance.enemiesInfo[(int)EnemyType.Carrier];
+        damageAmount = info.damageAmount;
+        armor.resistances = (int[])info.resistants.Clone();
+        Activate();
+    }
+
+    protected override void OnEnable()
+    {
+        Run();
+    }
+
+    protected override void SetProgressAnimationSpeed(float k)
+    {
+        if (k <= 0)
+            return;
+        for (int i = 0; i < animations.Length; i++)
+            animations[i]["run"].speed = k;
+    }
+
+    /// <summary>
+    /// Runs into the scene, then falls behind until it is out of sight for good.
+    /// </summary>
+    protected override void ReachedToDestitnationAutoPilot()
+    {
+        if (strategyLevel == 0)
+            GoToPos(0.6f, 4);
+        else
+            GoToPos(-3.5f, 10);
+    }
+
+    protected override void CurrentAnimationFinished()
+    {
+        animationPlaying = false;
+        SetProgress(0);
+    }
+
+    protected override void UpdateEnemy()
+    {
+    }
+
+    public override void Run()
+    {
+        if (IsAlive)
+            PlayAnimation(CarrierEnemyAnimations.Run.ToString().ToLower(), ProgressK);
+    }
+
+    public override void GotHeavyShot()
+    {
+    }
+
+    public override void Die()
+    {
+        if (animationPlaying)
+            return;
+        animationPlaying = true;
+        DeactivateAttackSign();
+        PlayRandom(deatchClips);
+        AnimationWillFinishIn(PlayAnimation(CarrierEnemyAnimations.GotKilled.ToString().ToLower(), 1));
+        SetProgress(0.5f);
+        IsAlive = false;
+    }
+
+    public override void GotKilledByTNT(Vector3 tntPosition)
+    {
+        Die();
+    }
 }

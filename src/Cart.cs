@@ -1,18 +1,92 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using SytaVel;
 
+/// <summary>
+/// The cart the heroes ride. Enemies live in the cart's frame, so its speed only tells them how fast
+/// they close in: at normal speed SpeedK is 1, a faster cart lowers it and a slower one raises it.
+/// </summary>
 public class Cart : MonoBehaviour
 {
     private static Cart _instance;
     public static Cart Instance { get { return _instance; } }
+
     public Transform[] heroPlaceTransforms;
     public RopeAnchors ropeAnchors;
-    public float CurrentSpeed { get { throw new NotImplementedException(); } }
-    public float SpeedK { get { throw new NotImplementedException(); } }
-    public float SpeedScale { get { throw new NotImplementedException(); } }
-    public void HasMagnet(bool has) { throw new NotImplementedException(); }
-    public void SetSpeedScale(float scale, float duration) { throw new NotImplementedException(); }
+    public GameObject magnetGameObject;
+    /// <summary>
+    /// World units a second for each point of a ride's speed.
+    /// </summary>
+    public float speedUnit;
+
+    private float normalSpeed;
+    private float fastSpeed;
+    private float speedScale = 1;
+    private float fromScale;
+    private float toScale;
+    private float scaleDuration;
+    private float scaleTime;
+    private bool scaling;
+    private bool magnet;
+
+    void Awake()
+    {
+        _instance = this;
+        CartInfo info = ItemsInfo.Instance.cartsInfo[Informations.Instance.GetSelectedHorseLevel()];
+        normalSpeed = info.normalSpeed * speedUnit;
+        fastSpeed = info.fastSpeed * speedUnit;
+    }
+
+    void OnDestroy()
+    {
+        _instance = null;
+    }
+
+    public float CurrentSpeed
+    {
+        get { return (Horse.Instance != null && Horse.Instance.IsRunningFast ? fastSpeed : normalSpeed) * speedScale; }
+    }
+
+    /// <summary>
+    /// A stopped cart counts as a tenth of its normal speed, so enemies rush in without end.
+    /// </summary>
+    public float SpeedK
+    {
+        get { return normalSpeed / Mathf.Max(CurrentSpeed, normalSpeed * 0.1f); }
+    }
+
+    public float SpeedScale { get { return speedScale; } }
+
+    public bool IsMagnetOn { get { return magnet; } }
+
+    public void HasMagnet(bool has)
+    {
+        magnet = has;
+        magnetGameObject.SetActive(has);
+    }
+
+    /// <summary>
+    /// Brings the speed to scale times its own over duration seconds of game time.
+    /// </summary>
+    public void SetSpeedScale(float scale, float duration)
+    {
+        fromScale = speedScale;
+        toScale = scale;
+        scaleDuration = duration;
+        scaleTime = 0;
+        scaling = true;
+    }
+
+    void Update()
+    {
+        if (!scaling)
+            return;
+        scaleTime += Time.deltaTime;
+        float t = scaleDuration <= 0 ? 1 : scaleTime / scaleDuration;
+        speedScale = Mathf.Lerp(fromScale, toScale, t);
+        if (t >= 1)
+        {
+            speedScale = toScale;
+            scaling = false;
+        }
+        EnemyController.Instance.CartSpeedChanged();
+    }
 }

@@ -1,11 +1,20 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using SytaVel;
 
+/// <summary>
+/// Armor that comes in several looks; only the chosen set shows.
+/// </summary>
 public class MultiSetArmor : Armor
 {
-    public int SetIndex { get { throw new NotImplementedException(); } }
-    public void SetArmorSetIndex(int index) { throw new NotImplementedException(); }
+    public Renderer[] sets;
+
+    private int setIndex;
+
+    public int SetIndex { get { return setIndex; } }
+
+    public void SetArmorSetIndex(int index)
+    {
+        setIndex = index;
+        for (int i = 0; i < sets.Length; i++)
+            sets[i].enabled = i == index;
+    }
 }

@@ -1,11 +1,30 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using SytaVel;
 
+/// <summary>
+/// Shown over a hero while he reloads, where a jam sign would be.
+/// </summary>
 public class ReloadingSign : MonoBehaviour
 {
-    public void Activate(Hero hero) { throw new NotImplementedException(); }
-    public void Deactivate() { throw new NotImplementedException(); }
+    public GameObject myGameObject;
+    public Transform myTransform;
+
+    private Hero hero;
+
+    public void Activate(Hero hero)
+    {
+        this.hero = hero;
+        Update();
+        myGameObject.SetActive(true);
+    }
+
+    public void Deactivate()
+    {
+        myGameObject.SetActive(false);
+    }
+
+    void Update()
+    {
+        Vector3 position = UIManager.Instance.GetPositionInUICamera(hero.myTransform.position + UIManager.Instance.gunJamSignOffsets[UIManager.GetHeroIndex(hero)]);
+        myTransform.localPosition = new Vector3(position.x, position.y, myTransform.localPosition.z);
+    }
 }
