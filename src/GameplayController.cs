@@ -87,6 +87,7 @@ public class GameplayController : MonoBehaviour
     void Start()
     {
         UIManager.Instance.pauseButton.OnPressed += pauseButton_OnPressed;
+        CoinsBoard.Instance.State = CoinsBoardState.JustCoins;
         SetUpHeroes();
         CreateBubbles();
         SettingsImporter.Instance.ImportLevel(GameController.Instance.CurrentLevelFileName, LevelFileLoaded);

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// An endless level: enemies picked at random among the members of the level's groups keep coming,
-/// each sooner than the last down to minInterval, while fewer than maxAliveEnemies are alive.
+/// each sooner than the last down to minInterval, while fewer than maxAliveEnemies are alive; every
+/// forwardInterval seconds enemies also wait on the road ahead.
 /// </summary>
 public class RandomGameplay : GameplayBase
 {
@@ -15,10 +16,12 @@ public class RandomGameplay : GameplayBase
     public float startInterval;
     public float minInterval;
     public float intervalStep;
+    public float forwardInterval;
 
     private List<EnemyGroup.Member> kinds = new List<EnemyGroup.Member>();
     private float interval;
     private float nextSendTime;
+    private float nextForwardTime;
 
     void Awake()
     {
@@ -35,6 +38,7 @@ public class RandomGameplay : GameplayBase
         for (int i = 0; i < groups.Count; i++)
             kinds.AddRange(groups[i].members);
         interval = startInterval;
+        nextForwardTime = forwardInterval;
         InitDone();
     }
 
@@ -50,6 +54,14 @@ public class RandomGameplay : GameplayBase
 
     protected override void UpdateGameplay()
     {
+        if (GetLevelTime() >= nextForwardTime)
+        {
+            nextForwardTime += forwardInterval;
+            if (Random.value < 0.5f)
+                EnemyForwardController.Instance.SendGeneralEnemies(Random.Range(1, 3));
+            else
+                EnemyForwardController.Instance.SendThreeLittleOnesPackage(1);
+        }
         if (Time.time < nextSendTime || EnemyController.Instance.GetAliveEnemiesCount() >= maxAliveEnemies)
             return;
         EnemyGroup.Member member = kinds[Random.Range(0, kinds.Count)];

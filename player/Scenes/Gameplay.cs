@@ -380,6 +380,7 @@ namespace Player.Scenes
             random.startInterval = 4;
             random.minInterval = 1.5f;
             random.intervalStep = 0.1f;
+            random.forwardInterval = 30;
             LevelGameplay level = go.AddComponent<LevelGameplay>();
             level.type = GameplayType.Designed;
             level.waveIndicator = WaveIndicator(ui.transform);

@@ -1,0 +1,175 @@
+using System.Collections.Generic;
+using System.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GameplayTests
+    {
+        /// <summary>Into a level, as the levels map opens one with no video before it.</summary>
+        static void StartLevel(int world, int level)
+        {
+            GameController.Instance.SetWorldIndex(world);
+            GameController.Instance.SetLevelIndex(level);
+            Random.InitState(level);
+            WaitForLevel(() => SceneManager.Instance.LoadScene(SceneType.Gameplay));
+        }
+
+        /// <summary>Runs what loads a level and waits for its first enemy.</summary>
+        static void WaitForLevel(System.Action load)
+        {
+            GameplayController last = GameplayController.Instance;
+            load();
+            Play.Until(() => GameplayController.Instance != last && Play.IsCurrent(SceneType.Gameplay) && EnemyController.Instance.activeEnemies.Count > 0);
+        }
+
+        static Hero Hero(int index)
+        {
+            return HeroController.Instance.hero[index];
+        }
+
+        static bool Active(string name)
+        {
+            return Commands.FindActive(name) != null;
+        }
+
+        [Fact]
+        public void LevelSendsItsGroupsInOrderAndHeroesShootAloneOrAtTheEnemyTapped()
+        {
+            // Map1_004: three runners, a wave change, then big runners; heroes shoot by themselves.
+            Play.ToTitleMenu();
+            StartLevel(0, 3);
+            Play.Until(() => EnemyController.Instance.activeEnemies.Any(e => e.type == EnemyType.BigRunner), 90);
+            Assert.Equal(3, EnemyController.Instance.activeEnemies.Count(e => e.type == EnemyType.Runner && !e.IsAlive));
+
+            // Map1_006 lets the player choose: untouched heroes hold fire, a tapped hero locks on the
+            // enemy tapped next and shoots it down.
+            StartLevel(0, 5);
+            Play.Until(() => EnemyController.Instance.activeEnemies[0].PosInScene > 0.5f);
+            Host.Run(3);
+            Assert.Equal(EnemyController.Instance.activeEnemies.Count, EnemyController.Instance.GetAliveEnemiesCount());
+            Commands.Tap("Johnny");
+            Assert.True(UIManager.Instance.IsHeroSelected(Hero(0)));
+            Enemy runner = Commands.FindActive("Runner(Clone)").GetComponent<Enemy>();
+            Commands.Tap("Runner(Clone)");
+            Assert.True(Hero(0).LockedOnEnemy);
+            Play.Until(() => !runner.IsAlive);
+        }
+
+        [Fact]
+        public void EnemiesHurtTheHeroesAnInjuredHeroRevivesAndATappedHeroUnjams()
+        {
+            // Dorothy rides with Johnny in Map1_006, where the heroes hold fire and the enemies close in.
+            Play.ToTitleMenu();
+            Informations.Instance.UnlockHero(Heros.Dorothy);
+            StartLevel(0, 5);
+            Hero johnny = Hero(0), dorothy = Hero(3);
+            Assert.True(dorothy.IsActive);
+            dorothy.GunJam();
+            Play.Until(() => Active("Gun Jam Sign 3"));
+            for (int i = 0; i < 3; i++)
+                Commands.Tap("Dorothy");
+            Play.Until(() => !dorothy.IsGunJammed, 2);
+
+            Play.Until(() => johnny.healthBar.Value < 1 || dorothy.healthBar.Value < 1, 60);
+            // Johnny is one hit from going down: he is injured, and revives with Dorothy still up.
+            johnny.healthBar.TakeDamage(johnny.health * johnny.healthBar.Value - 0.5f);
+            Play.Until(() => johnny.IsInjured, 60);
+            Play.Until(() => Active("Health Need Sign 0"));
+            Play.Until(() => !johnny.IsInjured, 10);
+            Assert.Equal(1, johnny.healthBar.Value);
+        }
+
+        [Fact]
+        public void AKilledEnemyPaysItsCoinsThroughACoinBubble()
+        {
+            Play.ToTitleMenu();
+            StartLevel(0, 1);
+            Play.Until(() => Active("Coin Bubble"), 60);
+            Assert.Equal(0, CoinsBoard.Instance.Coins);
+            Commands.Tap("Coin Bubble");
+            int runnerCoins = CoinsSettings.Instance.GetCoinsForEnemy(EnemyType.Runner);
+            Play.Until(() => CoinsBoard.Instance.Coins == runnerCoins, 2);
+            Play.Until(() => CoinsBoard.Instance.coinsText.text == runnerCoins.ToString(), 2);
+        }
+
+        [Fact]
+        public void PauseResumesAndAsksBeforeRestartMenuOrStore()
+        {
+            Play.ToTitleMenu();
+            StartLevel(0, 1);
+            Commands.Tap("Pause Button");
+            Assert.Equal(0, Time.timeScale);
+            Assert.True(Active("Pause Panel"));
+            Commands.Tap("Resume Button");
+            Assert.Equal(1, Time.timeScale);
+            Assert.False(Active("Pause Panel"));
+
+            foreach (string button in new[] { "Restart Button", "Store Button", "Menu Button" })
+            {
+                Commands.Tap("Pause Button");
+                Commands.Tap(button);
+                Assert.True(Active("Message Box"));
+                Assert.Equal(SceneType.Gameplay, SceneManager.Instance.CurrentSceneType);
+                Commands.Tap("No");
+                Assert.True(Active("Pause Panel"));
+                Commands.Tap("Resume Button");
+            }
+            Commands.Tap("Pause Button");
+            Commands.Tap("Menu Button");
+            Commands.Tap("Yes");
+            Assert.Equal(SceneType.LevelsMap, SceneManager.Instance.CurrentSceneType);
+            Assert.Equal(1, Time.timeScale);
+        }
+
+        [Fact]
+        public void EveryHeroDownLosesAndTheLastEnemyDeadWinsAndOpensTheNextLevel()
+        {
+            string data = Play.ToTitleMenu();
+            StartLevel(0, 1);
+            Hero johnny = Hero(0);
+            johnny.healthBar.TakeDamage(johnny.health - 0.5f);
+            // Alone on the cart, an injured Johnny has 30 s before he falls off and the level is lost.
+            Play.Until(() => johnny.IsInjured, 60);
+            Play.Until(() => Active("Score Panel"), 40);
+            Assert.False(GameplayController.Instance.Won);
+            Assert.Equal(0, GameController.Instance.CurrentLevel.Stars);
+
+            WaitForLevel(() => Commands.Tap("Score Restart"));
+            Play.Until(() => Active("Score Panel"), 120);
+            Assert.True(GameplayController.Instance.Won);
+            int stars = GameplayController.Instance.Stars;
+            Assert.InRange(stars, 1, 3);
+            Assert.Equal(stars.ToString(), Commands.FindActive("Score Stars").GetComponent<TextMesh>().text);
+            Assert.Equal(2, Informations.Instance.LastLevelOpened);
+            Commands.Tap("Score Continue");
+            Assert.Equal(SceneType.LevelsMap, SceneManager.Instance.CurrentSceneType);
+
+            // After a restart the stars, the time and the opened level are still there.
+            int time = GameController.Instance.CurrentLevel.Time;
+            Assert.True(time > 0);
+            Play.ToTitleMenu(data);
+            Assert.Equal(stars, Informations.Instance.GetLevelStars(0, 1));
+            Assert.Equal(time, Informations.Instance.GetLevelInfo(0, 1).Time);
+            Assert.Equal(2, Informations.Instance.LastLevelOpened);
+        }
+
+        [Fact]
+        public void ARandomLevelKeepsSendingEnemies()
+        {
+            Play.ToTitleMenu();
+            StartLevel(1, 9);
+            Assert.True(RandomGameplay.Instance.enabled);
+            Assert.True(Active("Alarm Sign"));
+            HashSet<Enemy> sent = new HashSet<Enemy>();
+            Play.Until(() =>
+            {
+                sent.UnionWith(EnemyController.Instance.activeEnemies);
+                return sent.Count > RandomGameplay.Instance.maxAliveEnemies;
+            }, 60);
+            Assert.False(Active("Score Panel"));
+        }
+    }
+}
