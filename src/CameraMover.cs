@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The gameplay camera. Back, it watches the enemies chasing the cart; forward, it looks ahead of
-/// the cart. The enemies' area is fixed to the back view: position 0 is its left edge and 1 is
-/// enemyAreaEnd, just behind the cart.
+/// the cart, zoomed as GameplaySettings says. The enemies' area is fixed to the back view as built:
+/// position 0 is its left edge and 1 is enemyAreaEnd, just behind the cart.
 /// </summary>
 public class CameraMover : MonoBehaviour
 {
@@ -15,19 +15,22 @@ public class CameraMover : MonoBehaviour
     public Transform myTransform;
     public Transform enemyAreaEnd;
     public float forwardDistance;
-    public float moveDuration;
 
     private Vector3 backPosition;
+    private float backSize;
     private Vector3 from;
     private Vector3 to;
+    private float fromSize;
+    private float toSize;
     private float moveTime;
+    private bool moving;
     private bool isBack = true;
 
     void Awake()
     {
         _instance = this;
-        backPosition = to = myTransform.position;
-        moveTime = moveDuration;
+        backPosition = myTransform.position;
+        backSize = cam.orthographicSize;
         Refresh();
     }
 
@@ -36,7 +39,7 @@ public class CameraMover : MonoBehaviour
         _instance = null;
     }
 
-    public float AppearingEnemyX { get { return backPosition.x - cam.orthographicSize * cam.aspect; } }
+    public float AppearingEnemyX { get { return backPosition.x - backSize * cam.aspect; } }
     public float FirstEnemyAreaX { get { return AppearingEnemyX; } }
     public float EnemyAreaLength { get { return enemyAreaEnd.position.x - FirstEnemyAreaX; } }
     public bool CameraIsBack { get { return isBack; } }
@@ -61,16 +64,22 @@ public class CameraMover : MonoBehaviour
         isBack = back;
         from = myTransform.position;
         to = back ? backPosition : backPosition + new Vector3(forwardDistance, 0);
+        fromSize = cam.orthographicSize;
+        toSize = backSize * (back ? GameplaySettings.Instance.ZoomAmount : GameplaySettings.Instance.ForwardZoomAmount);
         moveTime = 0;
+        moving = true;
     }
 
     // Real time, so the move keeps its pace in slow motion.
     void Update()
     {
-        if (moveTime >= moveDuration)
+        if (!moving)
             return;
         moveTime += Time.unscaledDeltaTime;
-        myTransform.position = Vector3.Lerp(from, to, Mathf.Clamp01(moveTime / moveDuration));
+        float t = Mathf.Clamp01(moveTime / GameplaySettings.Instance.zoomDuration);
+        myTransform.position = Vector3.Lerp(from, to, t);
+        cam.orthographicSize = Mathf.Lerp(fromSize, toSize, t);
+        moving = t < 1;
         Refresh();
     }
 }

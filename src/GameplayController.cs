@@ -168,6 +168,8 @@ public class GameplayController : MonoBehaviour
     /// </summary>
     public void SwitchState()
     {
+        if (paused || gameOver)
+            return;
         bool goBack = !CameraMover.Instance.CameraIsBack;
         CameraMover.Instance.Move(goBack);
         if (goBack)
@@ -212,6 +214,7 @@ public class GameplayController : MonoBehaviour
         touchAgent.enabled = false;
         UIManager.Instance.pauseButton.Deactivate();
         UIManager.Instance.DeselectEveryOne();
+        UIManager.Instance.backMenuBlackScreen.enabled = true;
         UIManager.Instance.pauseMenu.Activate();
         CoinsBoard.Instance.LockTouch = true;
     }
@@ -223,6 +226,7 @@ public class GameplayController : MonoBehaviour
         paused = false;
         Time.timeScale = timeScaleBeforePause;
         touchAgent.enabled = !touchLocked;
+        UIManager.Instance.backMenuBlackScreen.enabled = false;
         UIManager.Instance.pauseButton.Activate();
     }
 
@@ -360,6 +364,7 @@ public class GameplayController : MonoBehaviour
         levelTime = currentGameplay.GetLevelTime();
         HeroController.Instance.StopLookingForEnemies();
         UIManager.Instance.pauseButton.Deactivate();
+        UIManager.Instance.backMenuBlackScreen.enabled = true;
         if (won)
         {
             float totalHealth = 0;

@@ -41,7 +41,7 @@ namespace Player.Scenes
             root.AddComponent<TimeManager>().slowmotionScale = 0.3f;
             GameplaySettings settings = root.AddComponent<GameplaySettings>();
             settings.ZoomAmount = 1;
-            settings.ForwardZoomAmount = 1;
+            settings.ForwardZoomAmount = 1.1f;
             settings.zoomDuration = 0.5f;
             settings.defaultTNT = settings.defaultTurbo = settings.defaultHealthBox = 3;
             EnemySettings enemySettings = root.AddComponent<EnemySettings>();
@@ -58,7 +58,6 @@ namespace Player.Scenes
             mover.myTransform = game.transform;
             mover.enemyAreaEnd = Build.Object("Enemy Area End", r, X + 60, Y).transform;
             mover.forwardDistance = 300;
-            mover.moveDuration = 0.5f;
 
             Cart cart = BuildCart(r);
             Hero[] heroes =
@@ -489,6 +488,7 @@ namespace Player.Scenes
 
             manager.alarm = Alarm(u, ui);
             manager.backMenuBlackScreen = Build.Sprite(Build.Object("Back Menu Black Screen", u, 0, 0, -5), "black");
+            manager.backMenuBlackScreen.enabled = false;
             manager.bloodyScreen = Bloody(u);
             manager.levelEditTexts = new[] { Build.TextMesh("Level Edit Text 1", u, 0, 60), Build.TextMesh("Level Edit Text 2", u, 0, 50) };
             manager.pauseMenu = Pause(u, ui);
