@@ -1,11 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using SytaVel;
 
+/// <summary>
+/// A coin pack on the store's coins page: the coins it gives, the place of its picture and its
+/// price in real money.
+/// </summary>
 public class CoinSlot : OutfitSlot
 {
     public Transform coinSpritePlaceTransform;
-    public void SetCoins(string coinText) { throw new NotImplementedException(); }
+    public TextMesh coinsText;
+
+    public void SetCoins(string coinText)
+    {
+        coinsText.text = coinText;
+    }
 }

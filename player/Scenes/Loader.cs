@@ -84,6 +84,15 @@ namespace Player.Scenes
             prices.upgradePrices = new PricesSettings.HeroPrices[4];
             for (int i = 0; i < prices.upgradePrices.Length; i++)
                 prices.upgradePrices[i] = new PricesSettings.HeroPrices { prices = new[] { 0, 500, 1500, 3500, 7000 } };
+            prices.outfitPrices = new PricesSettings.HeroPrices[4];
+            prices.levelPrices = new PricesSettings.HeroPrices[4];
+            for (int i = 0; i < prices.outfitPrices.Length; i++)
+            {
+                prices.outfitPrices[i] = new PricesSettings.HeroPrices { prices = new[] { 0, 800, 1600, 3000, 6000 } };
+                prices.levelPrices[i] = new PricesSettings.HeroPrices { prices = new[] { 0, 1000, 2500, 5000, 9000 } };
+            }
+            prices.ridePrices = new[] { 0, 1000, 2500, 5000, -1 };
+            prices.indianPrices = new[] { -1, -1, -1 };
 
             InAppPurchases purchases = game.AddComponent<InAppPurchases>();
             purchases.items = new[]
