@@ -1,9 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using SytaVel;
 
+/// <summary>
+/// One level on a world's map: its tablet with the title and lock, its stars and the button that
+/// opens it.
+/// </summary>
 public class LevelIcon : MonoBehaviour
 {
     public Transform centerTransform;
@@ -11,9 +11,48 @@ public class LevelIcon : MonoBehaviour
     public ColorButton myButton;
     public GameObject myGameObject;
     public Transform myTransform;
-    public void collectinfo() { throw new NotImplementedException(); }
-    public float GetWidth() { throw new NotImplementedException(); }
-    public void SetLevelState(LevelState state, int stars) { throw new NotImplementedException(); }
-    public void SetLevelState(LevelState state) { throw new NotImplementedException(); }
-    public void SetTitle(string title) { throw new NotImplementedException(); }
+    public GameObject starsGameObject;
+    public SpriteRenderer[] stars;
+
+    /// <summary>
+    /// Editor helper: finds the button and the tablet under this icon.
+    /// </summary>
+    public void collectinfo()
+    {
+        myButton = GetComponent<ColorButton>();
+        myButton.CollectInfo();
+        infoTablet = GetComponentInChildren<LevelInfoTablet>();
+        stars = starsGameObject.GetComponentsInChildren<SpriteRenderer>();
+    }
+
+    public float GetWidth()
+    {
+        return myButton.myMesh.bounds.size.x;
+    }
+
+    /// <summary>
+    /// Stars show only on a passed level: full ones for those earned, empty ones for the rest.
+    /// </summary>
+    public void SetLevelState(LevelState state, int stars)
+    {
+        infoTablet.SetState(state);
+        starsGameObject.SetActive(state == LevelState.Passed);
+        for (int i = 0; i < this.stars.Length; i++)
+        {
+            this.stars[i].sprite = i < stars ? MapController.Instance.fullStar : MapController.Instance.emptyStar;
+        }
+    }
+
+    public void SetLevelState(LevelState state)
+    {
+        SetLevelState(state, 0);
+    }
+
+    public void SetTitle(string title)
+    {
+        for (int i = 0; i < infoTablet.levelTitle.Length; i++)
+        {
+            infoTablet.levelTitle[i].text = title;
+        }
+    }
 }
