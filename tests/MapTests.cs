@@ -9,7 +9,7 @@ namespace Game.Tests
 {
     public class MapTests
     {
-        /// <summary>Saves stars for the first levels of a world as finishing them does; returns the data dir.</summary>
+        /// <summary>Saves stars for the first levels of world 1 as finishing them does; returns the data dir.</summary>
         static string Progress(params int[] stars)
         {
             string data = Play.ToTitleMenu();
@@ -85,7 +85,7 @@ namespace Game.Tests
             Until(SceneType.LevelsMap, "Map1");
         }
 
-        /// <summary>Drags the map by a screen width's third (a level per drag) and lets it settle.</summary>
+        /// <summary>Drags the map one level per drag (forward for a positive count) and lets it settle.</summary>
         static void Swipe(int levels)
         {
             for (int i = 0; i < System.Math.Abs(levels); i++)
