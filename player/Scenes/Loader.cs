@@ -100,6 +100,7 @@ namespace Player.Scenes
             SytaVelProduct product = game.AddComponent<SytaVelProduct>();
             product.fileUrl = "file://Web/games.txt";
             product.bundleID = "com.example.cartheroes";
+            product.prefab = OtherGames.Prefab();
 
             Common common = game.AddComponent<Common>();
             common.blackScreen = BlackScreen(root);

@@ -112,6 +112,8 @@ namespace UnityEngine
             if (value == null) return null;
             if (map.TryGetValue(value, out object mapped)) return mapped;
             Type t = value.GetType();
+            // A listener whose target is in the copied tree calls the copy, as Unity's persistent calls do.
+            if (value is Delegate d && d.Target != null && map.TryGetValue(d.Target, out object target)) return Delegate.CreateDelegate(t, target, d.Method);
             if (value is Object || t.IsValueType || value is string || value is Delegate) return value;
             if (value is Array a)
             {

@@ -64,7 +64,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         public class SliderEvent : UnityEvent<float> { }
 
@@ -87,6 +87,14 @@ namespace UnityEngine.UI
                 current = v;
                 onValueChanged.Invoke(v);
             }
+        }
+
+        // Dragging moves the handle with the pointer along the slider's width, left to right.
+        public void OnDrag(PointerEventData eventData)
+        {
+            RectTransform r = transform as RectTransform;
+            if (IsActive() && interactable && r != null && r.rect.width > 0)
+                value += eventData.delta.x / r.rect.width * (max - min);
         }
     }
 
