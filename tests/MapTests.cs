@@ -29,7 +29,7 @@ namespace Game.Tests
         static void ToWorldsMap(string data)
         {
             Play.ToTitleMenu(data);
-            SceneManager.Instance.LoadScene(SceneType.WorldMap);
+            Commands.Tap("Play");
             Until(SceneType.WorldMap, "WorldsMap");
         }
 
