@@ -35,6 +35,9 @@ public class StoreController : Scene
     void OnDestroy()
     {
         _instance = null;
+        // The coins board outlives the store, so a closed store stops answering its plus button.
+        if (CoinsBoard.Instance != null)
+            CoinsBoard.Instance.OnCoinRequest -= Instance_OnCoinRequest;
     }
 
     private StoreInnerScene currentInnerScene;

@@ -38,12 +38,12 @@ namespace Game.Tests
             Assert.Null(Commands.FindActive("Indians Tab"));
 
             System.Type[] pages = { typeof(CoinsSection), typeof(UpgradesSection), typeof(OutfitsSection), typeof(GunsSection), typeof(RidesSection) };
-            for (int i = pages.Length - 1, last = 0; i >= 0; last = i--)
+            for (int i = 1; i < pages.Length; i++)
             {
                 Commands.Tap(Player.Scenes.Store.TabNames[i]);
                 Play.Until(() => pages[i].IsInstanceOfType(StoreController.Instance.CurrentInnerScene));
                 Assert.Equal(-4f, TabZ((StoreSections)i));
-                Assert.Equal(3f, TabZ((StoreSections)last));
+                Assert.Equal(3f, TabZ((StoreSections)(i - 1)));
             }
             Assert.Single(Host.Objects, go => go.GetComponent<StoreInnerScene>() != null);
 
@@ -54,6 +54,12 @@ namespace Game.Tests
             OpenStore(StoreSections.Indians);
             Assert.NotNull(Commands.FindActive("Indians Tab"));
             Assert.IsType<IndiansSection>(StoreController.Instance.CurrentInnerScene);
+
+            // The coins board's plus button opens the coins page of this store only.
+            Commands.Tap("Coins Plus");
+            Page<CoinsSection>();
+            Host.Run(0.5f);
+            Assert.Single(Host.Objects, go => go.GetComponent<StoreInnerScene>() != null);
         }
 
         [Fact]

@@ -22,7 +22,7 @@ namespace Player.Scenes
 
         static void BuildScene()
         {
-            GameObject root = Build.Object("Store", null, 0, -4000);
+            GameObject root = Build.Object("Store Controller", null, 0, -4000);
             StoreController store = root.AddComponent<StoreController>();
             TouchAgent agent = Build.Camera("Store Camera", root.transform, 0, 0, 115);
             store.cam = agent.cam;
