@@ -52,14 +52,22 @@ public class CarrierEnemy : Enemy
     }
 
     /// <summary>
-    /// Runs into the scene, then falls behind until it is out of sight for good.
+    /// Runs into the scene, slowly falls back within the heroes' reach, then runs off out of sight.
     /// </summary>
     protected override void ReachedToDestitnationAutoPilot()
     {
-        if (strategyLevel == 0)
-            GoToPos(0.6f, 4);
-        else
-            GoToPos(-3.5f, 10);
+        switch (strategyLevel)
+        {
+            case 0:
+                GoToPos(0.7f, 4);
+                break;
+            case 1:
+                GoToPos(0.5f, 8);
+                break;
+            default:
+                GoToPos(-3.5f, 8);
+                break;
+        }
     }
 
     protected override void CurrentAnimationFinished()

@@ -41,8 +41,13 @@ namespace Game.Tests
             // Map1_004: three runners, a wave change, then big runners; heroes shoot by themselves.
             Play.ToTitleMenu();
             StartLevel(0, 3);
-            Play.Until(() => EnemyController.Instance.activeEnemies.Any(e => e.type == EnemyType.BigRunner), 90);
-            Assert.Equal(3, EnemyController.Instance.activeEnemies.Count(e => e.type == EnemyType.Runner && !e.IsAlive));
+            HashSet<Enemy> sent = new HashSet<Enemy>();
+            Play.Until(() =>
+            {
+                sent.UnionWith(EnemyController.Instance.activeEnemies);
+                return sent.Any(e => e.type == EnemyType.BigRunner);
+            }, 90);
+            Assert.Equal(3, sent.Count(e => e.type == EnemyType.Runner && !e.IsAlive));
 
             // Map1_006 lets the player choose: untouched heroes hold fire, a tapped hero locks on the
             // enemy tapped next and shoots it down.

@@ -138,7 +138,7 @@ namespace Game.Tests
             Play.Until(() => SceneManager.Instance.CurrentSceneType == SceneType.Gameplay);
             Assert.Equal(4, GameController.Instance.LevelIndex);
             Host.Run(2);
-            Assert.Contains(Host.Log, l => l.StartsWith("Scene 'Gameplay' couldn't be loaded"));
+            Assert.Contains(Host.Log, l => l == "Loaded scene: Gameplay");
         }
 
         [Fact]

@@ -100,7 +100,7 @@ namespace Player.Scenes
             GameObject go = Build.Object("Cart", r, X + 130, Y - 50, 10);
             Build.Sprite(go, "cart");
             Cart cart = go.AddComponent<Cart>();
-            cart.speedUnit = 8;
+            cart.speedUnit = 15;
             cart.heroPlaceTransforms = new[] { 40f, 10f, -20f, -50f }
                 .Select((x, i) => Build.Object("Hero Place " + i, go.transform, x, 15).transform).ToArray();
             cart.magnetGameObject = Build.Object("Magnet", go.transform, 0, 30);
