@@ -17,6 +17,7 @@ public class Cart : MonoBehaviour
     /// </summary>
     public float speedUnit;
 
+    private CartInfo info;
     private float normalSpeed;
     private float fastSpeed;
     private float speedScale = 1;
@@ -30,7 +31,8 @@ public class Cart : MonoBehaviour
     void Awake()
     {
         _instance = this;
-        CartInfo info = ItemsInfo.Instance.cartsInfo[Informations.Instance.GetSelectedHorseLevel()];
+        int ride = GameController.Instance.IsEditorVersion() ? ItemsInfo.Instance.horseLevelFromLevelEditor : Informations.Instance.GetSelectedHorseLevel();
+        info = ItemsInfo.Instance.cartsInfo[ride];
         normalSpeed = info.normalSpeed * speedUnit;
         fastSpeed = info.fastSpeed * speedUnit;
     }
@@ -54,6 +56,11 @@ public class Cart : MonoBehaviour
     }
 
     public float SpeedScale { get { return speedScale; } }
+
+    /// <summary>
+    /// The selected ride's speeds and rush times.
+    /// </summary>
+    public CartInfo Info { get { return info; } }
 
     public bool IsMagnetOn { get { return magnet; } }
 

@@ -31,7 +31,6 @@ public class GameplayController : MonoBehaviour
 
     private GameplayBase currentGameplay;
     private bool shootAutomatically;
-    private bool levelStarted;
     private bool gameOver;
     private bool won;
     private bool paused;
@@ -95,10 +94,11 @@ public class GameplayController : MonoBehaviour
 
     /// <summary>
     /// Heroes the player has not unlocked leave the cart; the others take the stats of their level
-    /// and of their selected gun.
+    /// and of their selected gun, or of the levels the level editor's file gives them.
     /// </summary>
     void SetUpHeroes()
     {
+        bool editor = GameController.Instance.IsEditorVersion();
         Hero[] heroes = HeroController.Instance.hero;
         for (int i = 0; i < heroes.Length; i++)
         {
@@ -110,7 +110,7 @@ public class GameplayController : MonoBehaviour
                 continue;
             }
             hero.Activate();
-            hero.level = Informations.Instance.GetHeroLevel(index);
+            hero.level = editor ? ItemsInfo.Instance.heroesLevelfromEditor[index] : Informations.Instance.GetHeroLevel(index);
             HeroInfo info = ItemsInfo.Instance.heroesInfo[index][hero.level];
             hero.AimDuration = info.aimDuration;
             hero.health = info.health;
@@ -118,7 +118,7 @@ public class GameplayController : MonoBehaviour
             hero.shootingSpeed = info.shootingSpeed;
             hero.TurboPower = info.turboPower;
 
-            hero.gun.level = Informations.Instance.GetSelectedGunLevel(index);
+            hero.gun.level = editor ? ItemsInfo.Instance.gunsLevelfromEditor[index] : Informations.Instance.GetSelectedGunLevel(index);
             GunInfo gunInfo = ItemsInfo.Instance.gunsInfo[index][hero.gun.level];
             hero.gun.firePower = gunInfo.FirePower;
             // Ranges are kept in percent of the enemies' area.
@@ -159,7 +159,6 @@ public class GameplayController : MonoBehaviour
     {
         if (LevelInfo.IsTutorial(currentGameplay.type))
             currentGameplay = levelGameplay;
-        levelStarted = true;
         currentGameplay.StartLevel();
     }
 

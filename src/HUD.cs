@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The gameplay's controls: the cover bar (held, the heroes take cover while the shield lasts), the
-/// horse bar (held, the cart rushes while the horse has breath), the TNT and turbo slots and the
-/// health box. Each shows as the player's progress allows and can be switched off by tutorials.
+/// horse bar (held, the cart rushes for up to the ride's rush duration, then refills over its fill
+/// duration), the TNT and turbo slots and the health box. Each shows as the player's progress allows and can be switched off by tutorials.
 /// </summary>
 public class HUD : MonoBehaviour
 {
@@ -109,11 +109,11 @@ public class HUD : MonoBehaviour
 
         if (Horse.Instance.IsRunningFast)
         {
-            horseBar.Value -= Time.deltaTime / Horse.Instance.RushDuration;
+            horseBar.Value -= Time.deltaTime / Cart.Instance.Info.rushDuration;
             if (horseBar.Value <= 0)
                 Horse.Instance.Rush(false);
         }
         else
-            horseBar.Value += Time.deltaTime / Horse.Instance.RushFillDuration;
+            horseBar.Value += Time.deltaTime / Cart.Instance.Info.rushFillDuration;
     }
 }

@@ -11,16 +11,11 @@ public class Horse : MonoBehaviour
 
     public Animation animations;
 
-    private float rushDuration;
-    private float rushFillDuration;
     private bool runningFast;
 
     void Awake()
     {
         _instance = this;
-        CartInfo info = ItemsInfo.Instance.cartsInfo[Informations.Instance.GetSelectedHorseLevel()];
-        rushDuration = info.rushDuration;
-        rushFillDuration = info.rushFillDuration;
     }
 
     void OnDestroy()
@@ -29,8 +24,6 @@ public class Horse : MonoBehaviour
     }
 
     public bool IsRunningFast { get { return runningFast; } }
-    public float RushDuration { get { return rushDuration; } }
-    public float RushFillDuration { get { return rushFillDuration; } }
 
     public void Rush(bool fast)
     {

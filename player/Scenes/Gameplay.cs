@@ -5,6 +5,7 @@
 // coin menus (UIManager), the turbo effect (GameplayController), the bosses (EnemyController) and
 // the tutorials' dialogue box and hand (the tutorial components under "Gameplays").
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -51,7 +52,7 @@ namespace Player.Scenes
             enemySettings.scubadiverLine = new Vector3(0, Y - 90, 25);
             enemySettings.showPosition = new Vector3(X, Y - 60, 20);
             enemySettings.CarrierEnemyCoins = 10;
-            root.AddComponent<HeroesSettings>().CoverDamageK = 0;
+            root.AddComponent<HeroesSettings>().CoverDamageK = 0.2f;
 
             CameraMover mover = game.gameObject.AddComponent<CameraMover>();
             mover.cam = game.cam;
@@ -74,7 +75,7 @@ namespace Player.Scenes
             horse.animations = Anims(horse.gameObject, Enum.GetNames(typeof(HorseAnimations)));
             cart.ropeAnchors.horseAnchor = Build.Object("Rein Anchor", horse.transform, -10, 15).transform;
 
-            EnemyController enemies = Enemies(r);
+            Enemies(r);
             EnemyForwards(r, cart);
             Pools(r, cart, ui.transform);
 
@@ -150,7 +151,7 @@ namespace Player.Scenes
             return bang;
         }
 
-        /// <summary>Johnny's rig: a body, a head and a gun hand that turn to aim.</summary>
+        /// <summary>The cowboys' rig (the Johnny class): a body, a head and a gun hand that turn to aim.</summary>
         static Hero Cowboy(string name, Heros heroName, Transform place)
         {
             GameObject go;
@@ -209,11 +210,11 @@ namespace Player.Scenes
 
         // ---- enemies ----
 
-        static EnemyController Enemies(Transform r)
+        static void Enemies(Transform r)
         {
             EnemyController enemies = Build.Object<EnemyController>("Enemies", r);
             enemies.poolTransform = enemies.transform;
-            enemies.activeEnemies = new System.Collections.Generic.List<Enemy>();
+            enemies.activeEnemies = new List<Enemy>();
             enemies.normalJumpCurve = Hop();
             enemies.runningEnemyPrefab = Runner("Runner", EnemyType.Runner, 1);
             enemies.bigRunningEnemyPrefab = Runner("Big Runner", EnemyType.BigRunner, 1.4f);
@@ -221,7 +222,6 @@ namespace Player.Scenes
             enemies.wizard1EnemyPrefab = Wizard("Wizard", WizardBehavior.HurtHeros);
             enemies.wizard2EnemyPrefab = Wizard("Jamming Wizard", WizardBehavior.MakeGunsJam);
             enemies.carrierEnemyPrefab = Carrier();
-            return enemies;
         }
 
         static AnimationCurve Hop()
@@ -654,7 +654,7 @@ namespace Player.Scenes
         // ---- placeholder animation ----
 
         /// <summary>A legacy Animation holding a clip for each name, lower-cased; run and idle loop.</summary>
-        static Animation Anims(GameObject go, System.Collections.Generic.IEnumerable<string> names, float length = 1)
+        static Animation Anims(GameObject go, IEnumerable<string> names, float length = 1)
         {
             Animation animation = go.AddComponent<Animation>();
             foreach (string name in names)
