@@ -137,8 +137,7 @@ namespace Game.Tests
             Commands.Tap("Level 5");
             Play.Until(() => SceneManager.Instance.CurrentSceneType == SceneType.Gameplay);
             Assert.Equal(4, GameController.Instance.LevelIndex);
-            Host.Run(2);
-            Assert.Contains(Host.Log, l => l.StartsWith("Scene 'Gameplay' couldn't be loaded"));
+            Play.Until(() => Play.IsCurrent(SceneType.Gameplay));
         }
 
         [Fact]
