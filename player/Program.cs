@@ -12,6 +12,7 @@ namespace Player
         {
             string data = Path.Combine(Path.GetTempPath(), "cartheroes-data");
             string script = null;
+            string scene = "Loader";
             for (int i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -19,15 +20,17 @@ namespace Player
                     case "--data": data = args[++i]; break;
                     case "--platform": Host.Platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[++i]); break;
                     case "--script": script = args[++i]; break;
+                    // The scene to open first, as the editor plays the open scene (e.g. TestScene).
+                    case "--scene": scene = args[++i]; break;
                     default:
-                        Console.Error.WriteLine("usage: Player [--data DIR] [--platform WindowsPlayer] [--script FILE]");
+                        Console.Error.WriteLine("usage: Player [--data DIR] [--platform WindowsPlayer] [--script FILE] [--scene NAME]");
                         return 2;
                 }
             }
             Directory.CreateDirectory(data);
             Host.PersistentDataPath = data;
             Scenes.Registry.RegisterAll();
-            Application.LoadLevel("Loader");
+            Application.LoadLevel(scene);
 
             TextReader input = script == null ? Console.In : new StreamReader(script);
             Commands commands = new Commands();

@@ -23,7 +23,7 @@ namespace Game.Tests
         }
 
         /// <summary>Starts the game at the Loader scene; returns the data folder.</summary>
-        public static string Start(string data = null, RuntimePlatform platform = RuntimePlatform.Android)
+        public static string Start(string data = null, RuntimePlatform platform = RuntimePlatform.Android, string scene = "Loader")
         {
             Host.Output = null;
             Host.Reset();
@@ -36,7 +36,7 @@ namespace Game.Tests
             data = data ?? NewData();
             Host.PersistentDataPath = data;
             Host.Platform = platform;
-            Application.LoadLevel("Loader");
+            Application.LoadLevel(scene);
             return data;
         }
 
