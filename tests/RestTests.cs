@@ -10,10 +10,10 @@ namespace Game.Tests
     public class RestTests
     {
         [Fact]
-        public void LevelEditorBuildLoadsSixFilesShowsTheLevelAndAsksForGameplay()
+        public void LevelEditorBuildLoadsSixFilesShowsTheLevelAndStartsIt()
         {
             Play.Start(platform: RuntimePlatform.WindowsPlayer);
-            Play.Until(() => SceneManager.Instance.CurrentSceneType == SceneType.Gameplay);
+            Play.Until(() => Play.IsCurrent(SceneType.Gameplay) && EnemyController.Instance.activeEnemies.Count > 0);
 
             Assert.Equal("100%", GameController.Instance.loadingPercentText.text);
             Assert.Equal("Map1_002", GameController.Instance.levelfilenameText.text);
@@ -156,12 +156,30 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TestSceneControlsFixTheCameraAndSlideTheHandle()
+        public void AHeroShotFlashesTheBangAnimationLeftBehindTheGun()
+        {
+            Play.ToTitleMenu();
+            GameController.Instance.SetLevelIndex(1);
+            SceneManager.Instance.LoadScene(SceneType.Gameplay);
+            Play.Until(() => Play.IsCurrent(SceneType.Gameplay));
+            BangAnimation bang = HeroController.Instance.hero[0].bangAnimation;
+            Assert.False(bang.IsActive);
+
+            Play.Until(() => bang.IsActive);
+            Assert.Null(bang.transform.parent);
+            Assert.Equal(0, bang.transform.position.z);
+            Assert.Equal(1, bang.animator.GetInteger("shot"));
+            Play.Until(() => !bang.IsActive, 1);
+        }
+
+        [Fact]
+        public void TestSceneControlsFixTheCameraAnchorTheTextAndSlideTheHandle()
         {
             Play.Start(scene: "TestScene");
             Host.Step();
             Camera cam = Commands.FindActive("Test Camera").GetComponent<Camera>();
             Assert.Equal(160 / cam.aspect, cam.orthographicSize, 3);
+            Assert.Equal(110 + 90 * cam.aspect - 120, Commands.FindActive("FPS Text").transform.localPosition.x, 3);
 
             float raised = -1;
             Commands.FindActive("Slider").GetComponent<SpriteSlider>().OnValueChanged += v => raised = v;
