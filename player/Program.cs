@@ -20,6 +20,7 @@ namespace Player
                     case "--data": data = args[++i]; break;
                     case "--platform": Host.Platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[++i]); break;
                     case "--script": script = args[++i]; break;
+                    // The scene to open first, as the editor plays the open scene (e.g. TestScene).
                     case "--scene": scene = args[++i]; break;
                     default:
                         Console.Error.WriteLine("usage: Player [--data DIR] [--platform WindowsPlayer] [--script FILE] [--scene NAME]");
@@ -29,7 +30,6 @@ namespace Player
             Directory.CreateDirectory(data);
             Host.PersistentDataPath = data;
             Scenes.Registry.RegisterAll();
-            // Another scene than Loader is opened directly, as the editor plays the scene it has open.
             Application.LoadLevel(scene);
 
             TextReader input = script == null ? Console.In : new StreamReader(script);

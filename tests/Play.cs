@@ -22,7 +22,7 @@ namespace Game.Tests
             return dir;
         }
 
-        /// <summary>Starts the game at the Loader scene (or another, opened directly); returns the data folder.</summary>
+        /// <summary>Starts the game at the Loader scene; returns the data folder.</summary>
         public static string Start(string data = null, RuntimePlatform platform = RuntimePlatform.Android, string scene = "Loader")
         {
             Host.Output = null;
