@@ -390,8 +390,35 @@ namespace Player.Scenes
             turbo.type = GameplayType.TurboTutorial;
             turbo.resumeGameplayAfterTutorial = true;
             controller.gameplays = new GameplayBase[] { tutorial, random, level, tnt, turbo };
+            // The tutorials share one dialogue box and one hand, seen through the HUD camera.
+            DialogueBox dialogBox = Tester.DialogueBox(ui.cameraTransform, ui.touchAgent);
+            Hand hand = TutorialHand(ui.cameraTransform);
+            foreach (TutorialBase t in new TutorialBase[] { tutorial, tnt, turbo })
+            {
+                t.dialogBox = dialogBox;
+                t.hand = hand;
+            }
             controller.levelGameplay = level;
             controller.randomGameplay = random;
+        }
+
+        /// <summary>The pointing hand: looping "Tap" and "DoubleTap" clips; it starts hidden.</summary>
+        static Hand TutorialHand(Transform camera)
+        {
+            GameObject go = Build.Object("Tutorial Hand", camera, 0, 0, 2);
+            Build.Sprite(go, "hand");
+            Hand hand = go.AddComponent<Hand>();
+            hand.myGameObject = go;
+            hand.myTransform = go.transform;
+            hand.anim = go.AddComponent<Animation>();
+            foreach (string gesture in new[] { "Tap", "DoubleTap" })
+            {
+                AnimationClip clip = Build.Anim(gesture);
+                clip.wrapMode = WrapMode.Loop;
+                hand.anim.AddClip(clip, gesture);
+            }
+            go.SetActive(false);
+            return hand;
         }
 
         static WaveProgressIndicator WaveIndicator(Transform parent)

@@ -31,7 +31,7 @@ namespace Player.Scenes
         /// </summary>
         public static DialogueBox DialogueBox(Transform camera, TouchAgent agent)
         {
-            GameObject go = Build.Object("Dialogue", camera, 0, 0, 10);
+            GameObject go = Build.Object("Dialogue", camera, 0, 0, 3);
             GameObject box = Build.Object("Dialogue Box", go.transform);
             Build.Sprite(box, "dialogue box");
             TextLocalizer text = Build.Object<TextMesh>("Dialogue Text", box.transform).gameObject.AddComponent<TextLocalizer>();
