@@ -56,19 +56,6 @@ public class CoinRequestWindow : MonoBehaviour
         fadeAway = true;
         activateTime = Time.time;
         myGameObject.SetActive(true);
-
-        switch (item)
-        {
-            case CoinRequestWindowItem.TNT:
-                GameplayController.Instance.CurrentGameplay.TryToBuyTNT();
-                break;
-            case CoinRequestWindowItem.Turbo:
-                GameplayController.Instance.CurrentGameplay.TryToBuyTurbo();
-                break;
-            case CoinRequestWindowItem.HealthBox:
-                GameplayController.Instance.CurrentGameplay.TryToBuyHealthBox();
-                break;
-        }
     }
 
     public void DontAutomaticallyFadeAway()

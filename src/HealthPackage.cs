@@ -44,6 +44,7 @@ public class HealthPackage : MonoBehaviour
             ShowCount();
             return true;
         }
+        GameplayController.Instance.CurrentGameplay.TryToBuyHealthBox();
         CoinRequestWindow.Instance.Activate(CoinRequestWindowItem.HealthBox, BoxBought);
         return false;
     }
