@@ -93,7 +93,7 @@ public class HUD : MonoBehaviour
     void tntButton_OnPressed(ColorButton button)
     {
         if (tntSlot.RequestForItem())
-            GameplayController.Instance.CurrentGameplay.TNTReleased();
+            TNTMarkerPool.Instance.ReleaseTNT();
     }
 
     void Update()

@@ -81,5 +81,11 @@ public class HudItemSlot : MonoBehaviour
             GameplayController.Instance.CurrentGameplay.TryToBuyTNT();
         else
             GameplayController.Instance.CurrentGameplay.TryToBuyTurbo();
+        CoinRequestWindow.Instance.Activate(isTNT ? CoinRequestWindowItem.TNT : CoinRequestWindowItem.Turbo, ItemBought);
+    }
+
+    void ItemBought()
+    {
+        Set(count + 1);
     }
 }

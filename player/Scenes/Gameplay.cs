@@ -81,6 +81,7 @@ namespace Player.Scenes
             UIManager uiManager = Ui(ui, game);
             GameplayController controller = root.AddComponent<GameplayController>();
             controller.touchAgent = game;
+            Items(r, uiManager, controller);
             Gameplays(r, controller, uiManager);
             controller.bubblePrefab = Host.Prefab("Coin Bubble");
             Build.Sprite(controller.bubblePrefab, "bubble");
@@ -221,6 +222,10 @@ namespace Player.Scenes
             enemies.wizard1EnemyPrefab = Wizard("Wizard", WizardBehavior.HurtHeros);
             enemies.wizard2EnemyPrefab = Wizard("Jamming Wizard", WizardBehavior.MakeGunsJam);
             enemies.carrierEnemyPrefab = Carrier();
+            enemies.bigBossPrefab = Boss<BigBossEnemy>("Big Boss", EnemyType.BigBoss, typeof(BigBossEnemyAnimations));
+            enemies.piggyBossPrefab = Boss<PiggyBossEnemy>("Piggy Boss", EnemyType.PiggyBoss, typeof(PiggyBossEnemyAnimations));
+            enemies.rhinoBossPrefab = Boss<RhinoBossEnemy>("Rhino Boss", EnemyType.RhinoBoss, typeof(RhinoBossEnemyAnimations));
+            enemies.caneBossPrefab = Boss<CaneBossEnemy>("Cane Boss", EnemyType.CaneBoss, typeof(CaneBossEnemyAnimations));
             return enemies;
         }
 
@@ -495,6 +500,8 @@ namespace Player.Scenes
             manager.scoreTablet = Score(u, ui);
             manager.buyCoinsMenu = Build.Object<BuyCoinsMenu>("Buy Coins Menu", u);
             manager.buyCoinsMenu.gameObject.SetActive(false);
+            manager.offersMenu = Offers(u, ui);
+            manager.inGameCoinWindow = CoinWindow(u, ui);
             manager.draggableItems = Hud(u, ui);
             return manager;
         }
@@ -627,6 +634,97 @@ namespace Player.Scenes
             item.iconTransform = Build.Object("Icon", go.transform, 0, 0, -1).transform;
             Build.Sprite(item.iconTransform.gameObject, art);
             return item;
+        }
+
+        // ---- items, bosses and the in-game menus (issue 8) ----
+
+        static GameObject Boss<T>(string name, EnemyType type, Type clips) where T : Enemy
+        {
+            GameObject go = Host.Prefab(name);
+            go.transform.localScale = new Vector3(1.8f, 1.8f, 1);
+            T boss = EnemyBase<T, Armor>(go, type, clips, 50);
+            boss.attackSignScale = 1.2f;
+            return go;
+        }
+
+        /// <summary>
+        /// The TNT barrels on the road behind the cart, the turbo glow, the coin request window and
+        /// the health boxes' count.
+        /// </summary>
+        static void Items(Transform r, UIManager manager, GameplayController controller)
+        {
+            TNTMarkerPool pool = Build.Object<TNTMarkerPool>("TNT Barrels", r);
+            pool.dropTransform = Build.Object("TNT Drop", r, X - 60, Y - 75, 40).transform;
+            pool.dropSpread = 30;
+            pool.markers = Signs(3, i =>
+            {
+                GameObject go = Build.Object("TNT Barrel", pool.transform);
+                TNTMarker marker = go.AddComponent<TNTMarker>();
+                marker.myGameObject = go;
+                marker.myTransform = go.transform;
+                marker.myCollider = Build.Box(go, 20, 24);
+                marker.barrelRenderer = Build.Sprite(go, "tnt barrel");
+                marker.explosion = Build.Object("Explosion", go.transform, 0, 0, -1);
+                Build.Sprite(marker.explosion, "explosion");
+                marker.explosionSound = Build.Audio(go, Build.Clip("explosion"));
+                go.SetActive(false);
+                return marker;
+            });
+
+            GameObject turbo = Build.Object("Turbo Effect", r, X, Y, 5);
+            controller.turboEffect = turbo.AddComponent<TurboEffect>();
+            controller.turboEffect.myGameObject = turbo;
+            controller.turboEffect.myTransform = turbo.transform;
+            controller.turboEffect.sound = Build.Audio(turbo, Build.Clip("rage"));
+            Build.Sprite(turbo, "turbo glow");
+            turbo.SetActive(false);
+
+            Transform u = manager.transform;
+            CoinRequestWindow request = Build.Object<CoinRequestWindow>("Coin Request Window", u, 0, 20, -7);
+            request.myGameObject = Build.Object("Coin Request", request.transform);
+            request.myCollider = Build.Box(request.myGameObject, 60, 60);
+            request.itemSprite = Build.Sprite(Build.Object("Requested Item", request.myGameObject.transform, 0, 8, -1), "item");
+            request.priceText = Build.TextMesh("Coin Request Price", request.myGameObject.transform, 0, -18);
+            request.itemSprites = Enum.GetNames(typeof(CoinRequestWindowItem)).Select(n => Build.Blank(n)).ToArray();
+            request.prices = new[] { 150, 100, 100 };
+            request.fadeAwayTime = 3;
+            request.myGameObject.SetActive(false);
+
+            HealthPackage health = Build.Object<HealthPackage>("Health Package", u);
+            health.countText = Build.TextMesh("Health Count", manager.draggableItems[1].transform, 0, -15);
+        }
+
+        /// <summary>The extra features for coins, opened from the HUD's offers button.</summary>
+        static OffersMenu Offers(Transform parent, TouchAgent ui)
+        {
+            Build.ColorButton("Offers Button", parent, 130, 85, 20, 20, ui).OnPressed += b => UIManager.Instance.OffersMenu();
+            GameObject go = Build.Object("Offers Menu", parent, 0, 0, -6);
+            OffersMenu menu = go.AddComponent<OffersMenu>();
+            menu.myGameObject = go;
+            menu.closeButton = Build.ColorButton("Offers Done", go.transform, 0, -60, 80, 24, ui);
+            string[] names = { "Coin Magnet Offer", "Extra Protection Offer", "Extra Power Offer" };
+            SytaVel.Strings[] titles = { SytaVel.Strings.COINMAGNET, SytaVel.Strings.ExtraProtection, SytaVel.Strings.ExtraPower };
+            menu.featureButtons = names.Select((n, i) => Build.ColorButton(n, go.transform, -60 + i * 60, 10, 50, 50, ui)).ToArray();
+            menu.priceTexts = menu.featureButtons.Select((b, i) =>
+            {
+                Store.Label(names[i] + " Title", b.transform, 0, 30, titles[i]);
+                return Build.TextMesh(names[i] + " Price", b.transform, 0, -30);
+            }).ToArray();
+            menu.prices = new[] { 200, 300, 300 };
+            go.SetActive(false);
+            return menu;
+        }
+
+        /// <summary>The coin packs of the billing, over everything else while the game waits.</summary>
+        static InGameCoinWindow CoinWindow(Transform parent, TouchAgent ui)
+        {
+            GameObject go = Build.Object("In-Game Coin Window", parent, 0, 0, -8);
+            InGameCoinWindow window = go.AddComponent<InGameCoinWindow>();
+            window.myGameObject = go;
+            window.closeButton = Build.ColorButton("Coin Window Close", go.transform, 0, -70, 80, 24, ui);
+            window.packButtons = Signs(5, i => Build.ColorButton("Coin Pack " + i, go.transform, -120 + i * 60, 20, 50, 50, ui));
+            window.packTexts = window.packButtons.Select((b, i) => Build.TextMesh("Coin Pack Text " + i, b.transform, 0, -30)).ToArray();
+            return window;
         }
 
         // ---- the additive world scenes ----
