@@ -1,4 +1,4 @@
-// The player's commands, one a line: wait, tap, drag, key, show, quit. A tap or drag goes to a
+// The player's commands, one a line: wait, tap, drag, hold, key, show, quit. A tap or drag goes to a
 // UI Button's onClick, to the drag handlers of a UI control, or as a finger on the object's
 // collider through the camera of the scene's touch agent that sees it.
 using System;
@@ -30,6 +30,10 @@ namespace Player
                 case "drag":
                     Drag(string.Join(" ", words.Skip(1).Take(words.Length - 3)),
                         float.Parse(words[words.Length - 2], CultureInfo.InvariantCulture),
+                        float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture));
+                    break;
+                case "hold":
+                    Hold(string.Join(" ", words.Skip(1).Take(words.Length - 2)),
                         float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture));
                     break;
                 case "key":
@@ -125,6 +129,22 @@ namespace Player
             }
             Host.Touch(0, TouchPhase.Ended, point);
             Host.Step();
+        }
+
+        /// <summary>Touches the object and keeps the finger on it for that many seconds.</summary>
+        public static void Hold(string name, float seconds)
+        {
+            GameObject target = FindActive(name);
+            Vector2 point;
+            if (target == null)
+                Host.Output("nothing active named " + name);
+            else if (ScreenPoint(target, out point))
+            {
+                Host.Touch(0, TouchPhase.Began, point);
+                Host.Run(seconds);
+                Host.Touch(0, TouchPhase.Ended, point);
+                Host.Step();
+            }
         }
 
         /// <summary>

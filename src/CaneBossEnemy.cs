@@ -90,6 +90,10 @@ public class CaneBossEnemy : Enemy
 			break;
 
 		case CaneBossEnemyAnimations.GotShot:
+			// A flinch does not hold back his next strike.
+			AnimationWillFinishIn(duration);
+			break;
+
 		case CaneBossEnemyAnimations.TakeOutBlade:
 			animationPlaying = true;
 			AnimationWillFinishIn(duration);
@@ -100,8 +104,8 @@ public class CaneBossEnemy : Enemy
 			PlayRandom(maskBreakClips);
 			animationPlaying = true;
 			ReleaseTheCart();
-			// Knocked back while the reaction plays.
-			SetProgress(0.5f);
+			// Knocked back while the reaction plays; letting go, he is left standing behind.
+			SetProgress(anim == CaneBossEnemyAnimations.LetGoOfCart ? 0 : 0.5f);
 			AnimationWillFinishIn(duration);
 			break;
 
@@ -152,7 +156,7 @@ public class CaneBossEnemy : Enemy
 			bladeOut = true;
 			SetProgress(1);
 			Run();
-			SetPositionAfterMovingInAnimation();
+			GoToPos(1.1f, 2);
 			break;
 
 		case CaneBossEnemyAnimations.LetGoOfCart:

@@ -84,7 +84,7 @@ public class PiggyBossEnemy : Enemy
 			PlayRandom(maskBreakClips);
 			animationPlaying = true;
 			charging = false;
-			SetProgress(0);
+			SetProgress(0.5f);
 			currentAttackInterval = Mathf.Max(minAttackInterval, currentAttackInterval - 1);
 			AnimationWillFinishIn(duration);
 			break;

@@ -643,6 +643,9 @@ namespace Player.Scenes
             GameObject go = Host.Prefab(name);
             go.transform.localScale = new Vector3(1.8f, 1.8f, 1);
             T boss = EnemyBase<T, Armor>(go, type, clips, 50);
+            foreach (string loop in new[] { "wildrun", "cartgrabbed" })
+                if (boss.animations[0][loop] != null)
+                    boss.animations[0][loop].wrapMode = WrapMode.Loop;
             boss.attackSignScale = 1.2f;
             return go;
         }
