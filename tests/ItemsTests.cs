@@ -59,7 +59,7 @@ namespace Game.Tests
             Johnny.GetHit(Johnny.health / 2);
             Assert.Equal(0.9f, Johnny.healthBar.Value, 3);
 
-            // The shield lasts ItemsInfo.ShieldEmptyMin seconds for a first-level party, held or not.
+            // Still held, the shield runs out after ItemsInfo.ShieldEmptyMin seconds for a first-level party.
             Play.Until(() => !HUD.Instance.InCover, ItemsInfo.Instance.ShieldEmptyMin);
             Assert.Equal(0, bar.Value);
             Play.Until(() => !Johnny.InCover, 2);
