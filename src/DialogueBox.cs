@@ -14,7 +14,8 @@ public class DialogueBox : MonoBehaviour
     public GameObject boxGameObject;
     public Transform boxTransform;
     /// <summary>
-    /// The box's tappable area; its size is the box's size, which the anchor offsets by.
+    /// The box's tappable area; its size is the box's size, which the anchor offsets by. It is off
+    /// while the box waits, so the box does not stand in the way of the action it asks for.
     /// </summary>
     public BoxCollider2D myCollider;
     public TextLocalizer text;
@@ -43,15 +44,17 @@ public class DialogueBox : MonoBehaviour
         this.skipState = skipState;
         touched = false;
         boxGameObject.SetActive(true);
-        skipSign.SetActive(skipState != DialogBoxSkipState.Waiting);
+        myCollider.enabled = skipState != DialogBoxSkipState.Waiting;
+        skipSign.SetActive(myCollider.enabled);
     }
 
     /// <summary>
-    /// The box stays until the step it tells of is done elsewhere; a tap on it does nothing.
+    /// The box stays until the step it tells of is done elsewhere; it takes no tap.
     /// </summary>
     public void WaitForAnAction()
     {
         skipState = DialogBoxSkipState.Waiting;
+        myCollider.enabled = false;
         skipSign.SetActive(false);
     }
 
@@ -123,8 +126,6 @@ public class DialogueBox : MonoBehaviour
     /// </summary>
     void Skip()
     {
-        if (skipState == DialogBoxSkipState.Waiting)
-            return;
         Deactivate();
         if (skipState == DialogBoxSkipState.CloseOnSkip && OnSkip != null)
             OnSkip();

@@ -57,6 +57,10 @@ public class GameplayController : MonoBehaviour
     {
         _instance = this;
         GameplayType type = GameController.Instance.CurrentLevel.type;
+        // A tutorial already done is not taught again; its level plays as designed.
+        if (type == GameplayType.TNTTurotial && Informations.Instance.TNTTutorialDone
+            || type == GameplayType.TurboTutorial && Informations.Instance.TurboTutorialDone)
+            type = GameplayType.Designed;
         for (int i = 0; i < gameplays.Length; i++)
         {
             gameplays[i].enabled = gameplays[i].type == type;

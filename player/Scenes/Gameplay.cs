@@ -125,6 +125,9 @@ namespace Player.Scenes
             hero.fallOffTime = 1;
             hero.allRenderers = new Renderer[] { Build.Sprite(go, name) };
             hero.animations = new[] { Anims(go, Enum.GetNames(typeof(CharacterAnimations)), 0.4f) };
+            // The rage's blows come further apart than a runner's heavy-shot stagger lasts, so its
+            // last blow can knock him out.
+            hero.animations[0]["turbo"].clip.length = 2;
             hero.healthbarPlaceHolder = Build.Object("Health Place", go.transform, 0, 30).transform;
             SpriteRenderer shield = Build.Sprite(Build.Object("Shield", go.transform, 0, 0, -1), "shield");
             hero.shieldEffectRenderer = shield;
@@ -267,6 +270,7 @@ namespace Player.Scenes
             Renderer[] sets = { Build.Sprite(Build.Object("Armor A", body), "armor a"), Build.Sprite(Build.Object("Armor B", body), "armor b") };
             Renderer[] weapons = { Build.Sprite(Build.Object("Club", body), "club"), Build.Sprite(Build.Object("Axe", body), "axe") };
             RunningEnemy enemy = EnemyBase<RunningEnemy, MultiSetArmor>(go, type, typeof(RunningEnemyAnimations), 45);
+            enemy.animations[0]["gotheavyshot"].clip.length = 0.3f;
             ((MultiSetArmor)enemy.armor).sets = sets;
             enemy.weaponRenderers = weapons;
             enemy.rotate = body.gameObject.AddComponent<RotateTo>();
