@@ -7,14 +7,8 @@ using UnityEngine;
 /// shot or the horse rush shakes him off, or grabDuration has passed. The last layer brings him
 /// down. TNT does not kill him; it hits like a heavy shot. Each later boss of a level is tougher.
 /// </summary>
-public class CaneBossEnemy : Enemy
+public class CaneBossEnemy : BossEnemy
 {
-	/// <summary>
-	/// Seconds between two strikes of a level 0 boss; each level takes one off, down to
-	/// minAttackInterval. Holding the cart he cuts twice as often.
-	/// </summary>
-	public float attackInterval = 8;
-	public float minAttackInterval = 4;
 	/// <summary>
 	/// The cart's speed scale while he holds it.
 	/// </summary>
@@ -22,50 +16,20 @@ public class CaneBossEnemy : Enemy
 	public float grabDuration = 6;
 
 	private CaneBossEnemyAnimations currentAnimation;
-	private float currentAttackInterval;
 	private bool bladeOut;
 	private bool grabbing;
 	private float grabTime;
 
-	public override bool IsBoss
-	{
-		get
-		{
-			return true;
-		}
-	}
-
-	/// <summary>
-	/// Called after Activate with the boss's number in its level: each level adds half of the armor
-	/// again and strikes a second sooner.
-	/// </summary>
-	public void SetLevel(int level)
-	{
-		currentAttackInterval = Mathf.Max(minAttackInterval, attackInterval - level);
-		for (int i = 0; i < armor.resistances.Length; i++)
-		{
-			armor.resistances[i] += armor.resistances[i] * level / 2;
-		}
-		armor.Refresh();
-	}
-
 	protected override void OnEnable()
 	{
 		bladeOut = false;
-		Run();
+		base.OnEnable();
 	}
 
 	protected override void SetProgressAnimationSpeed(float k)
 	{
-		if (k <= 0)
-		{
-			return;
-		}
-		for (int i = 0; i < animations.Length; i++)
-		{
-			animations[i]["run"].speed = k;
-			animations[i]["wildrun"].speed = k;
-		}
+		base.SetProgressAnimationSpeed(k);
+		SetClipSpeed("wildrun", k);
 	}
 
 	protected void Do(CaneBossEnemyAnimations anim)
@@ -75,18 +39,13 @@ public class CaneBossEnemy : Enemy
 		{
 			return;
 		}
-		DeactivateAttackSign();
 		currentAnimation = anim;
-		bool running = anim == CaneBossEnemyAnimations.Run || anim == CaneBossEnemyAnimations.WildRun;
-		float duration = PlayAnimation(anim.ToString().ToLower(), running ? ProgressK : 1);
+		float duration = Play(anim, anim == CaneBossEnemyAnimations.Run || anim == CaneBossEnemyAnimations.WildRun);
 		switch (anim)
 		{
 		case CaneBossEnemyAnimations.HitWithCane:
 		case CaneBossEnemyAnimations.HitGrabbing:
-			PlayRandom(attackClips);
-			animationPlaying = true;
-			Timer.Instance.Wait(duration * 0.5f, Strike, true);
-			AnimationWillFinishIn(duration);
+			Swing(duration, 0.5f, Strike);
 			break;
 
 		case CaneBossEnemyAnimations.GotShot:
@@ -101,12 +60,9 @@ public class CaneBossEnemy : Enemy
 
 		case CaneBossEnemyAnimations.GotHeavyShot1:
 		case CaneBossEnemyAnimations.LetGoOfCart:
-			PlayRandom(maskBreakClips);
-			animationPlaying = true;
 			ReleaseTheCart();
-			// Knocked back while the reaction plays; letting go, he is left standing behind.
-			SetProgress(anim == CaneBossEnemyAnimations.LetGoOfCart ? 0 : 0.5f);
-			AnimationWillFinishIn(duration);
+			// Letting go, he is left standing behind.
+			KnockBack(duration, anim == CaneBossEnemyAnimations.LetGoOfCart ? 0 : 0.5f);
 			break;
 
 		case CaneBossEnemyAnimations.GrabingTheCart:
@@ -117,12 +73,8 @@ public class CaneBossEnemy : Enemy
 			break;
 
 		case CaneBossEnemyAnimations.GotHeavyShot2:
-			PlayRandom(deatchClips);
-			animationPlaying = true;
 			ReleaseTheCart();
-			SetProgress(0);
-			IsAlive = false;
-			AnimationWillFinishIn(duration);
+			Fall(duration);
 			break;
 		}
 	}
@@ -233,7 +185,7 @@ public class CaneBossEnemy : Enemy
 		}
 		if (grabbing)
 		{
-			// The horse rush or his own patience ends the hold.
+			// The horse rush or his own patience ends the hold; till then he cuts twice as often.
 			if (Horse.Instance.IsRunningFast || Time.time - grabTime > grabDuration)
 			{
 				Do(CaneBossEnemyAnimations.LetGoOfCart);
@@ -253,24 +205,14 @@ public class CaneBossEnemy : Enemy
 			}
 			return;
 		}
-		if (!alerted && PosInScene > 0.9f && Time.time - lastAttackTime > currentAttackInterval - GeneralSettings.Instance.enemyAttackAlertTime)
+		if (AttackDue(0.9f))
 		{
-			ShowAttackSign();
-		}
-		if (alerted && Time.time - lastAttackTime > currentAttackInterval)
-		{
-			lastAttackTime = Time.time;
 			Hit();
 		}
 	}
 
-	public override void Hit()
+	protected override void Attack()
 	{
-		if (IsHarmless || animationPlaying)
-		{
-			return;
-		}
-		base.Hit();
 		Do(grabbing ? CaneBossEnemyAnimations.HitGrabbing : CaneBossEnemyAnimations.HitWithCane);
 	}
 
@@ -290,26 +232,14 @@ public class CaneBossEnemy : Enemy
 		}
 	}
 
-	public override void GotHeavyShot()
+	protected override void Stagger()
 	{
-		if (!IsAlive)
-		{
-			return;
-		}
 		Do(grabbing ? CaneBossEnemyAnimations.LetGoOfCart : CaneBossEnemyAnimations.GotHeavyShot1);
 	}
 
 	public override void Die()
 	{
 		Do(CaneBossEnemyAnimations.GotHeavyShot2);
-	}
-
-	/// <summary>
-	/// TNT does not kill a boss; it hits him like a heavy shot.
-	/// </summary>
-	public override void GotKilledByTNT(Vector3 tntPosition)
-	{
-		GotHeavyShot();
 	}
 
 	protected override void Deactivating()

@@ -5,59 +5,24 @@ using UnityEngine;
 /// to charge again. Each broken armor layer staggers him and makes him angrier, so he charges a
 /// second sooner. TNT only staggers him. Each later boss of a level is tougher (SetLevel).
 /// </summary>
-public class PiggyBossEnemy : Enemy
+public class PiggyBossEnemy : BossEnemy
 {
-	/// <summary>
-	/// Seconds between two charges of a level 0 boss; each level and each broken layer takes one
-	/// off, down to minAttackInterval.
-	/// </summary>
-	public float attackInterval = 8;
-	public float minAttackInterval = 3;
 	public float waitPos = 0.6f;
 	public float chargeDuration = 1;
 
 	private PiggyBossEnemyAnimations currentAnimation;
-	private float currentAttackInterval;
 	private bool charging;
 
-	public override bool IsBoss
+	public PiggyBossEnemy()
 	{
-		get
-		{
-			return true;
-		}
-	}
-
-	/// <summary>
-	/// Called after Activate with the boss's number in its level: each level adds half of the armor
-	/// again and charges a second sooner.
-	/// </summary>
-	public void SetLevel(int level)
-	{
-		currentAttackInterval = Mathf.Max(minAttackInterval, attackInterval - level);
-		for (int i = 0; i < armor.resistances.Length; i++)
-		{
-			armor.resistances[i] += armor.resistances[i] * level / 2;
-		}
-		armor.Refresh();
+		// Broken layers take a second off too, so he may end up charging every 3 seconds.
+		minAttackInterval = 3;
 	}
 
 	protected override void OnEnable()
 	{
 		charging = false;
-		Run();
-	}
-
-	protected override void SetProgressAnimationSpeed(float k)
-	{
-		if (k <= 0)
-		{
-			return;
-		}
-		for (int i = 0; i < animations.Length; i++)
-		{
-			animations[i]["run"].speed = k;
-		}
+		base.OnEnable();
 	}
 
 	protected void Do(PiggyBossEnemyAnimations anim)
@@ -66,41 +31,28 @@ public class PiggyBossEnemy : Enemy
 		{
 			return;
 		}
-		DeactivateAttackSign();
 		currentAnimation = anim;
-		float duration = PlayAnimation(anim.ToString().ToLower(), anim == PiggyBossEnemyAnimations.Run ? ProgressK : 1);
+		float duration = Play(anim, anim == PiggyBossEnemyAnimations.Run);
 		switch (anim)
 		{
 		case PiggyBossEnemyAnimations.Hit:
-			PlayRandom(attackClips);
-			animationPlaying = true;
 			// He stops at the cart for the butt; it lands at a third of the clip.
 			RunInPlace();
-			Timer.Instance.Wait(duration * 0.33f, ButtAHero, true);
-			AnimationWillFinishIn(duration);
+			Swing(duration, 0.33f, ButtAHero);
 			break;
 
 		case PiggyBossEnemyAnimations.GotHeavyShot:
-			PlayRandom(maskBreakClips);
-			animationPlaying = true;
 			charging = false;
-			SetProgress(0.5f);
 			currentAttackInterval = Mathf.Max(minAttackInterval, currentAttackInterval - 1);
-			AnimationWillFinishIn(duration);
+			KnockBack(duration, 0.5f);
 			break;
 
 		case PiggyBossEnemyAnimations.GoToRun:
-			animationPlaying = true;
-			SetProgress(1);
-			AnimationWillFinishIn(duration);
+			CatchUp(duration);
 			break;
 
 		case PiggyBossEnemyAnimations.GotKilled:
-			PlayRandom(deatchClips);
-			animationPlaying = true;
-			SetProgress(0);
-			IsAlive = false;
-			AnimationWillFinishIn(duration);
+			Fall(duration);
 			break;
 		}
 	}
@@ -143,27 +95,7 @@ public class PiggyBossEnemy : Enemy
 	/// </summary>
 	protected override void ReachedToDestitnationAutoPilot()
 	{
-		switch (strategyLevel)
-		{
-		case 0:
-			GoToPos(0.3f, 2);
-			break;
-
-		case 1:
-			GoToPos(waitPos, 4);
-			break;
-
-		default:
-			if (Mathf.Abs(waitPos - posInScene) < 0.1f)
-			{
-				SetProgressRelative(1);
-			}
-			else
-			{
-				StayInPosition(waitPos);
-			}
-			break;
-		}
+		ComeUpTo(waitPos, 4);
 	}
 
 	protected override void UpdateEnemy()
@@ -188,26 +120,16 @@ public class PiggyBossEnemy : Enemy
 			}
 			return;
 		}
-		if (!alerted && PosInScene > waitPos - 0.1f && Time.time - lastAttackTime > currentAttackInterval - GeneralSettings.Instance.enemyAttackAlertTime)
+		if (AttackDue(waitPos - 0.1f))
 		{
-			ShowAttackSign();
-		}
-		if (alerted && Time.time - lastAttackTime > currentAttackInterval)
-		{
-			lastAttackTime = Time.time;
 			DeactivateAttackSign();
 			charging = true;
 			GoToPos(1.05f, chargeDuration);
 		}
 	}
 
-	public override void Hit()
+	protected override void Attack()
 	{
-		if (IsHarmless || animationPlaying)
-		{
-			return;
-		}
-		base.Hit();
 		Do(PiggyBossEnemyAnimations.Hit);
 	}
 
@@ -216,25 +138,13 @@ public class PiggyBossEnemy : Enemy
 		Do(PiggyBossEnemyAnimations.Run);
 	}
 
-	public override void GotHeavyShot()
+	protected override void Stagger()
 	{
-		if (!IsAlive)
-		{
-			return;
-		}
 		Do(PiggyBossEnemyAnimations.GotHeavyShot);
 	}
 
 	public override void Die()
 	{
 		Do(PiggyBossEnemyAnimations.GotKilled);
-	}
-
-	/// <summary>
-	/// TNT does not kill a boss; it staggers him like a heavy shot.
-	/// </summary>
-	public override void GotKilledByTNT(Vector3 tntPosition)
-	{
-		GotHeavyShot();
 	}
 }
