@@ -13,12 +13,6 @@ public class PiggyBossEnemy : BossEnemy
 	private PiggyBossEnemyAnimations currentAnimation;
 	private bool charging;
 
-	public PiggyBossEnemy()
-	{
-		// Broken layers take a second off too, so he may end up charging every 3 seconds.
-		minAttackInterval = 3;
-	}
-
 	protected override void OnEnable()
 	{
 		charging = false;

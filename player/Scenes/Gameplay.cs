@@ -225,6 +225,8 @@ namespace Player.Scenes
             enemies.carrierEnemyPrefab = Carrier();
             enemies.bigBossPrefab = Boss<BigBossEnemy>("Big Boss", EnemyType.BigBoss, typeof(BigBossEnemyAnimations));
             enemies.piggyBossPrefab = Boss<PiggyBossEnemy>("Piggy Boss", EnemyType.PiggyBoss, typeof(PiggyBossEnemyAnimations));
+            // Broken layers take a second off too, so Piggy may end up charging every 3 seconds.
+            enemies.piggyBossPrefab.GetComponent<PiggyBossEnemy>().minAttackInterval = 3;
             enemies.rhinoBossPrefab = Boss<RhinoBossEnemy>("Rhino Boss", EnemyType.RhinoBoss, typeof(RhinoBossEnemyAnimations));
             enemies.caneBossPrefab = Boss<CaneBossEnemy>("Cane Boss", EnemyType.CaneBoss, typeof(CaneBossEnemyAnimations));
         }
