@@ -19,6 +19,10 @@ public class GameplayController : MonoBehaviour
     /// Every gameplay of the scene; the one whose type is the level's type runs it.
     /// </summary>
     public GameplayBase[] gameplays;
+    /// <summary>
+    /// The heroes who join the cart from the level their intro leads to.
+    /// </summary>
+    public UnlockHeroesLevel[] unlockHeroes;
     public LevelGameplay levelGameplay;
     public RandomGameplay randomGameplay;
 
@@ -103,6 +107,12 @@ public class GameplayController : MonoBehaviour
     void SetUpHeroes()
     {
         bool editor = GameController.Instance.IsEditorVersion();
+        LevelInfo current = GameController.Instance.CurrentLevel;
+        for (int i = 0; i < unlockHeroes.Length && !editor; i++)
+        {
+            if (unlockHeroes[i].worldIndex == current.worldIndex && unlockHeroes[i].levelIndex == current.levelIndex)
+                Informations.Instance.UnlockHero(unlockHeroes[i].hero);
+        }
         Hero[] heroes = HeroController.Instance.hero;
         for (int i = 0; i < heroes.Length; i++)
         {
@@ -383,6 +393,11 @@ public class GameplayController : MonoBehaviour
             {
                 LevelInfo level = GameController.Instance.CurrentLevel;
                 stars = Mathf.Max(stars, level.Stars);
+                // Passing the leading level opens the next one with the levels map's unlock, and
+                // the last level of a world the next world with the world map's.
+                bool leading = Informations.Instance.IsLeadingLevel;
+                MapController.levelAdvance = leading;
+                WorldSelectController.Advance = leading && level.levelIndex == GameController.Instance.CurrentWorld.levels.Length - 1;
                 Informations.Instance.SetLevelInfo(level.worldIndex, level.levelIndex, stars, levelTime, collectedCoins);
                 Informations.Instance.LevelFinishedSuccessfully(level.worldIndex, level.levelIndex);
             }

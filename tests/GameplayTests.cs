@@ -162,6 +162,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHerosIntroLevelBringsHimAndPassingTheLeadingLevelUnlocksTheNextOnTheMap()
+        {
+            Play.ToTitleMenu();
+            for (int i = 0; i < 3; i++)
+            {
+                Informations.Instance.SetLevelInfo(0, i, 3, 10, 0);
+                Informations.Instance.LevelFinishedSuccessfully(0, i);
+            }
+            Assert.False(Informations.Instance.IsHeroUnlocked(Heros.Wilford));
+            StartLevel(0, 3);
+            Assert.True(Informations.Instance.IsHeroUnlocked(Heros.Wilford));
+            Assert.True(Hero(1).IsActive);
+
+            Play.Until(() => Active("Score Panel"), 120);
+            Assert.True(GameplayController.Instance.Won);
+            Assert.True(MapController.levelAdvance);
+            Commands.Tap("Score Continue");
+            Play.Until(() => Play.IsCurrent(SceneType.LevelsMap));
+            Assert.False(MapController.levelAdvance);
+            Assert.False(SceneManager.Instance.CurrentScene.touchAgent.enabled);
+        }
+
+        [Fact]
         public void ARandomLevelKeepsSendingEnemies()
         {
             Play.ToTitleMenu();

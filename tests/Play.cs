@@ -48,9 +48,14 @@ namespace Game.Tests
             return data;
         }
 
+        /// <summary>The scene names SceneManager loads for each SceneType (a levels map adds its world number).</summary>
+        static readonly string[] sceneNames = { "Loader", "TitleMenu", "Store", "Gameplay", "VideoPlayer", "WorldsMap", "Map" };
+
+        /// <summary>The scene asked for has loaded and told SceneManager it is ready.</summary>
         public static bool IsCurrent(SceneType scene)
         {
             return SceneManager.Instance != null && SceneManager.Instance.CurrentSceneType == scene
+                && Application.loadedLevelName.StartsWith(sceneNames[(int)scene])
                 && SceneManager.Instance.CurrentScene != null && SceneManager.Instance.CurrentScene.gameObject.activeInHierarchy;
         }
 

@@ -401,6 +401,12 @@ namespace Player.Scenes
             turbo.type = GameplayType.TurboTutorial;
             turbo.resumeGameplayAfterTutorial = true;
             controller.gameplays = new GameplayBase[] { tutorial, random, level, tnt, turbo };
+            controller.unlockHeroes = new[]
+            {
+                new UnlockHeroesLevel { worldIndex = 0, levelIndex = 3, hero = Heros.Wilford },
+                new UnlockHeroesLevel { worldIndex = 0, levelIndex = 6, hero = Heros.Dorothy },
+                new UnlockHeroesLevel { worldIndex = 0, levelIndex = 9, hero = Heros.Tucco },
+            };
             // The tutorials share one dialogue box and one hand, seen through the HUD camera.
             DialogueBox dialogBox = Tester.DialogueBox(ui.cameraTransform, ui.touchAgent);
             Hand hand = TutorialHand(ui.cameraTransform);
