@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine's Android bridge: AndroidJavaObject, AndroidJavaClass, AndroidJavaProxy
 // and AndroidJavaException. Calls are routed by Java class name to the C# stand-ins of the phone's Java
 // side (stubs/Phone, see Phone.JavaClasses): static members for CallStatic/GetStatic, instance members
-// for Call/Get on objects the stand-ins return. A Java object passed or returned is an
-// AndroidJavaObject wrapping a stand-in instance.
+// for Call on objects the stand-ins return. A Java object passed or returned is an AndroidJavaObject
+// wrapping a stand-in instance.
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -19,18 +19,6 @@ namespace UnityEngine
         readonly string className;
         readonly Type standIn;
         internal readonly object instance;
-
-        public AndroidJavaObject(string className, params object[] args) : this(className, true)
-        {
-            args = args ?? new object[0];
-            foreach (ConstructorInfo c in standIn.GetConstructors())
-                if (Bridge.TryConvertArgs(c.GetParameters(), args, out object[] converted))
-                {
-                    instance = c.Invoke(converted);
-                    return;
-                }
-            throw new AndroidJavaException("java.lang.NoSuchMethodError: no constructor with " + args.Length + " arguments in class " + className);
-        }
 
         // A class object (AndroidJavaClass): static access only. An unknown class is not found.
         internal AndroidJavaObject(string className, bool isClass)
@@ -51,9 +39,7 @@ namespace UnityEngine
         public ReturnType Call<ReturnType>(string methodName, params object[] args) => Bridge.ConvertResult<ReturnType>(InvokeMethod(methodName, args, false));
         public void CallStatic(string methodName, params object[] args) => InvokeMethod(methodName, args, true);
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => Bridge.ConvertResult<ReturnType>(InvokeMethod(methodName, args, true));
-        public FieldType Get<FieldType>(string fieldName) => Bridge.ConvertResult<FieldType>(Member(fieldName, false).GetValue(instance));
         public FieldType GetStatic<FieldType>(string fieldName) => Bridge.ConvertResult<FieldType>(Member(fieldName, true).GetValue(null));
-        public void Set<FieldType>(string fieldName, FieldType val) => Member(fieldName, false).SetValue(instance, Bridge.Unwrap(val));
         public void Dispose() { }
 
         object InvokeMethod(string methodName, object[] args, bool isStatic)

@@ -7,8 +7,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+        WindowsPlayer = 2, WindowsEditor = 7, Android = 11
     }
 
     public sealed class Application
@@ -20,7 +19,6 @@ namespace UnityEngine
         public static RuntimePlatform platform => Host.Platform;
         public static string persistentDataPath => Host.PersistentDataPath;
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static string version => "1.0";
         public static int targetFrameRate { get; set; } = -1;
 
@@ -38,8 +36,6 @@ namespace UnityEngine
             Runtime.Post(() => Runtime.SendApplicationPause(false));
         }
 
-        public static void Quit() => Debug.Log("Application.Quit");
-
         internal static void Reset()
         {
             loadedLevel = "";
@@ -55,9 +51,7 @@ namespace UnityEngine
 
         public static float time => (float)timeD;
         public static float deltaTime { get; private set; }
-        public static float unscaledTime => (float)unscaledTimeD;
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup => (float)unscaledTimeD;
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
@@ -88,8 +82,8 @@ namespace UnityEngine
 
     public sealed class Screen
     {
-        public static int width { get; internal set; } = 1280;
-        public static int height { get; internal set; } = 720;
+        public static int width { get; } = 1280;
+        public static int height { get; } = 720;
     }
 
     public sealed class GUIUtility

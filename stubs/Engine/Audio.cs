@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's audio: AudioClip (a name and a length), AudioSource (keeps clip,
 // volume, loop... and whether it is playing: a non-looping clip stops once its length has passed, in
-// real time at the source's pitch) and Audio.AudioMixer (keeps the values set). Nothing is heard.
+// real time) and Audio.AudioMixer (keeps the values set). Nothing is heard.
 using System;
 using System.Collections.Generic;
 
@@ -16,8 +16,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public float pitch = 1f;
-        public bool mute;
         public bool playOnAwake = true;
         [NonSerialized] bool playing;
         [NonSerialized] double startedAt;
@@ -26,13 +24,10 @@ namespace UnityEngine
         {
             get
             {
-                if (playing && !loop && (clip == null || (Time.unscaledTimeD - startedAt) * Math.Abs(pitch) >= clip.length)) playing = false;
+                if (playing && !loop && (clip == null || Time.unscaledTimeD - startedAt >= clip.length)) playing = false;
                 return playing;
             }
         }
-
-        // The clip last given to PlayOneShot (one-shots do not change isPlaying).
-        public AudioClip LastOneShot { get; private set; }
 
         public void Play()
         {
@@ -41,9 +36,6 @@ namespace UnityEngine
         }
 
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
-        public void PlayOneShot(AudioClip clip) => LastOneShot = clip;
-        public void PlayOneShot(AudioClip clip, float volumeScale) => LastOneShot = clip;
 
         internal override void EngineEnable()
         {

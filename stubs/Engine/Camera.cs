@@ -8,26 +8,12 @@ namespace UnityEngine
         // The stand-in does orthographic maths only.
         public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float depth;
-        public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
 
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
         Rect PixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
 
         public float aspect => PixelRect.height > 0f ? PixelRect.width / PixelRect.height : 1f;
-
-        // The enabled camera tagged MainCamera, else the first enabled camera.
-        public static Camera main
-        {
-            get
-            {
-                Camera[] all = allCameras;
-                return System.Array.Find(all, c => c.tag == "MainCamera") ?? (all.Length > 0 ? all[0] : null);
-            }
-        }
-
-        public static Camera[] allCameras => Runtime.ActiveComponents<Camera>().FindAll(c => c.enabled).ToArray();
 
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {

@@ -15,7 +15,7 @@ namespace UnityEngine
     {
         static readonly Assembly engine = typeof(Object).Assembly;
 
-        internal static Object Instantiate(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -35,18 +35,9 @@ namespace UnityEngine
                 Transform t = CloneTree(source.transform, null, map, pairs);
                 t.name = source.name + "(Clone)";
                 pairs.ForEach(pair => CopyFields(pair[0], pair[1], map));
-                if (parent != null) t.SetParent(parent, false);
-                else
-                {
-                    t.localPosition = source.transform.position;
-                    t.localRotation = source.transform.rotation;
-                    t.localScale = source.transform.lossyScale;
-                }
-                if (position.HasValue)
-                {
-                    t.position = position.Value;
-                    t.rotation = rotation.Value;
-                }
+                t.localPosition = source.transform.position;
+                t.localRotation = source.transform.rotation;
+                t.localScale = source.transform.lossyScale;
                 pairs.ForEach(pair => Runtime.ComponentAdded(pair[1]));
             }
             finally
@@ -61,8 +52,6 @@ namespace UnityEngine
             GameObject from = source.gameObject;
             GameObject go = source is RectTransform ? new GameObject(from.name, typeof(RectTransform)) : new GameObject(from.name);
             go.SetActive(from.activeSelf);
-            go.tag = from.tag;
-            go.layer = from.layer;
             map[from] = go;
             map[source] = go.transform;
             if (parent != null) go.transform.SetParent(parent, false);

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour: what a script attached to a
-// GameObject can reach (gameObject, transform, look-ups, messages), the enabled flag, Invoke and
+// GameObject can reach (gameObject, transform, look-ups), the enabled flag, Invoke and
 // coroutines. The life-cycle messages (Awake, OnEnable, Start, Update, ...) are found by name through
 // reflection, at any access level, and called by the Runtime.
 using System;
@@ -28,19 +28,10 @@ namespace UnityEngine
             set { if (owner == null) base.name = value; else owner.name = value; }
         }
 
-        public string tag
-        {
-            get => owner.tag;
-            set => owner.tag = value;
-        }
-
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => owner.GetComponentInParent<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
 
         // Whether the component counts as enabled for OnEnable/Start/Update (Behaviour overrides).
         internal virtual bool LifeEnabled => true;
@@ -83,10 +74,6 @@ namespace UnityEngine
 
         // Calls the named parameterless method after time seconds of scaled time.
         public void Invoke(string methodName, float time) => Runtime.AddInvoke(this, methodName, time);
-        public void CancelInvoke() => Runtime.CancelInvokes(this, null);
-        public void CancelInvoke(string methodName) => Runtime.CancelInvokes(this, methodName);
-        public bool IsInvoking() => Runtime.HasInvoke(this, null);
-        public bool IsInvoking(string methodName) => Runtime.HasInvoke(this, methodName);
 
         // Runs the routine at once up to its first yield, then from the frame loop.
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -99,13 +86,5 @@ namespace UnityEngine
             }
             return Coroutines.Start(this, routine);
         }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) Coroutines.Stop(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine) => Coroutines.StopAll(this, routine);
-        public void StopAllCoroutines() => Coroutines.StopAll(this, null);
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's coroutines and yield instructions: Coroutine, WaitForSeconds (scaled
-// time), WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction, WaitUntil/WaitWhile and
-// AsyncOperation, with the scheduler that resumes routines from the frame loop.
+// time), WaitForEndOfFrame and AsyncOperation, with the scheduler that resumes routines from the frame
+// loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,7 +16,6 @@ namespace UnityEngine
         internal Coroutines.Wait wait;
         internal int resumeFrame;
         internal double resumeAt;
-        internal CustomYieldInstruction custom;
         internal Coroutine waitingOn;
         internal Coroutine nested;
         internal readonly List<Coroutine> waiters = new List<Coroutine>();
@@ -34,44 +33,12 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate) => this.predicate = predicate;
-
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate) => this.predicate = predicate;
-
-        public override bool keepWaiting => predicate();
-    }
-
     // Everything the stand-in does finishes at once, so an operation is always done.
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone => true;
-        public float progress => 1f;
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     internal static class Coroutines
     {
-        internal enum Wait { None, Frame, Seconds, Custom, Routine, EndOfFrame }
+        internal enum Wait { Frame, Seconds, Routine, EndOfFrame }
 
         static readonly List<Coroutine> running = new List<Coroutine>();
 
@@ -117,11 +84,6 @@ namespace UnityEngine
                     c.wait = Wait.EndOfFrame;
                     if (Runtime.InStep && Runtime.Phase < FramePhase.EndOfFrame) c.resumeFrame = Time.frameCount;
                 }
-                else if (y is CustomYieldInstruction custom)
-                {
-                    c.wait = Wait.Custom;
-                    c.custom = custom;
-                }
                 else if (y is Coroutine || y is IEnumerator)
                 {
                     // Waits for another coroutine; a yielded IEnumerator runs nested as one.
@@ -131,7 +93,7 @@ namespace UnityEngine
                     c.waitingOn = other;
                     other.waiters.Add(c);
                 }
-                // null, WWW, AsyncOperation, WaitForFixedUpdate and anything else: the next frame.
+                // null, WWW, AsyncOperation and anything else: the next frame.
                 return;
             }
         }
@@ -167,11 +129,11 @@ namespace UnityEngine
             c.waiters.Clear();
         }
 
-        // All of the behaviour's routines, or the one running that enumerator.
-        internal static void StopAll(MonoBehaviour owner, IEnumerator routine)
+        // All of the behaviour's routines.
+        internal static void StopAll(MonoBehaviour owner)
         {
             foreach (Coroutine c in running.ToArray())
-                if (c.owner == (object)owner && (routine == null || c.routine == routine)) Stop(c);
+                if (c.owner == (object)owner) Stop(c);
         }
 
         static bool Ready(Coroutine c)
@@ -181,14 +143,11 @@ namespace UnityEngine
             {
                 case Wait.Frame: return true;
                 case Wait.Seconds: return Time.timeD + 1E-6 >= c.resumeAt;
-                case Wait.Custom:
-                    try { return !c.custom.keepWaiting; }
-                    catch (Exception e) { Host.PrintException(e); Stop(c); return false; }
                 default: return false;
             }
         }
 
-        // After Update: routines waiting for the next frame, for time or for a condition.
+        // After Update: routines waiting for the next frame or for time.
         internal static void RunFrame()
         {
             foreach (Coroutine c in running.ToArray())

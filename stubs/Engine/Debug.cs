@@ -7,7 +7,8 @@ namespace UnityEngine
 {
     public sealed class Debug
     {
-        public static bool isDebugBuild => Host.DebugBuild;
+        // The stand-in runs as a release build.
+        public static bool isDebugBuild => false;
 
         static string Text(object message) =>
             message == null ? "Null" : message is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : message.ToString();
@@ -17,7 +18,5 @@ namespace UnityEngine
         public static void LogWarning(object message) => Host.Print("Warning: " + Text(message));
         public static void LogWarning(object message, Object context) => Host.Print("Warning: " + Text(message));
         public static void LogError(object message) => Host.Print("Error: " + Text(message));
-        public static void LogError(object message, Object context) => Host.Print("Error: " + Text(message));
-        public static void LogFormat(string format, params object[] args) => Host.Print(string.Format(CultureInfo.InvariantCulture, format, args));
     }
 }

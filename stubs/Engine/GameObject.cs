@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's GameObject: a named node of the scene with a Transform and a list of
-// components, an active flag (activeSelf / activeInHierarchy), tag and layer, component look-ups,
-// SendMessage and GameObject.Find.
+// components, an active flag (activeSelf / activeInHierarchy), component look-ups, SendMessage and
+// GameObject.Find.
 using System;
 using System.Collections.Generic;
 
@@ -13,11 +13,6 @@ namespace UnityEngine
         internal bool keptOnLoad;
         internal bool isPrefabRoot;
         bool activeFlag = true;
-        string tagName = "Untagged";
-
-        public int layer;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, null) { }
 
@@ -35,14 +30,7 @@ namespace UnityEngine
         }
 
         public Transform transform => transformComponent;
-        public GameObject gameObject => this;
         public bool activeSelf => activeFlag;
-
-        public string tag
-        {
-            get => tagName;
-            set => tagName = string.IsNullOrEmpty(value) ? "Untagged" : value;
-        }
 
         public bool activeInHierarchy
         {
@@ -91,9 +79,6 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(componentType)) return transformComponent;
             if (componentType.IsAbstract || !typeof(Component).IsAssignableFrom(componentType))
                 throw new ArgumentException("AddComponent: '" + componentType.Name + "' is not a component type that can be added");
-            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (needed != null && GetComponent(needed) == null) AddComponent(needed);
             Component c = (Component)Activator.CreateInstance(componentType, true);
             AttachComponent(c);
             Runtime.ComponentAdded(c);
@@ -108,7 +93,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => (T)(object)components.Find(c => c is T);
-        public Component GetComponent(Type type) => components.Find(c => type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => Cast<T>(components.FindAll(c => c is T));
         public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)InTree(typeof(T), includeInactive).Find(c => true);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Cast<T>(InTree(typeof(T), includeInactive));

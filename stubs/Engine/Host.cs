@@ -1,5 +1,5 @@
 // Stand-in for what the Unity player and the phone do around the game: the frame loop, the scene list,
-// prefabs, touches and keys, the screen, the platform and where log lines go. Not a Unity API: the
+// prefabs, touches and keys, the platform and where log lines go. Not a Unity API: the
 // player program and the tests drive the engine stand-in through it.
 using System;
 using System.Collections.Generic;
@@ -17,13 +17,8 @@ namespace UnityEngine
         // Unscaled seconds per frame.
         public static float FrameTime = 1f / 30f;
 
-        // Raised after a scene (or additive scene) is built, with its name.
-        public static event Action<string> SceneLoaded;
-
         // The builder creates that scene's objects and sets their fields.
         public static void RegisterScene(string name, Action build) => Runtime.scenes[name] = build;
-
-        public static bool HasScene(string name) => name != null && Runtime.scenes.ContainsKey(name);
 
         // An asset GameObject: not in the scene, no life-cycle calls on it or anything under it, not found
         // by Find, survives LoadLevel. Instantiate makes live copies of it.
@@ -64,14 +59,6 @@ namespace UnityEngine
 
         public static RuntimePlatform Platform { get; set; } = RuntimePlatform.Android;
 
-        public static bool DebugBuild { get; set; }
-
-        public static void SetScreen(int width, int height)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
-
         // Every line printed since Reset.
         public static List<string> Log => log;
 
@@ -83,7 +70,7 @@ namespace UnityEngine
         public static void Build(Action build) => Runtime.Build(build);
 
         // Destroys every live object (OnDisable/OnDestroy run), drops prefabs and all pending work, and
-        // puts time, input, screen, platform and the phone/SDK stand-ins back to their start.
+        // puts time, input, platform and the phone/SDK stand-ins back to their start.
         public static void Reset()
         {
             Runtime.Reset();
@@ -93,12 +80,8 @@ namespace UnityEngine
             Resources.Reset();
             Application.Reset();
             GUIUtility.systemCopyBuffer = "";
-            Screen.width = 1280;
-            Screen.height = 720;
             Platform = RuntimePlatform.Android;
-            DebugBuild = false;
             Phone.JavaClasses.ResetAll();
-            TapsellSDK.Tapsell.ResetState();
             OneSignal.ResetState();
             log.Clear();
             PlayerPrefs.Load();
@@ -111,11 +94,5 @@ namespace UnityEngine
         }
 
         internal static void PrintException(Exception e) => Print(e.ToString());
-
-        internal static void RaiseSceneLoaded(string name)
-        {
-            try { SceneLoaded?.Invoke(name); }
-            catch (Exception e) { PrintException(e); }
-        }
     }
 }

@@ -1,26 +1,19 @@
-// Stand-in for the Unity engine's Input: touches (Touch, TouchPhase), keys (KeyCode) and the mouse,
-// which mirrors finger 0. Everything is fed by Host.Touch / Host.Key and applied at the start of a frame.
+// Stand-in for the Unity engine's Input: touches (Touch, TouchPhase) and keys (KeyCode). Everything is
+// fed by Host.Touch / Host.Key and applied at the start of a frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow
-    }
+    public enum KeyCode { L = 108 }
 
     public sealed class Input
     {
@@ -29,8 +22,6 @@ namespace UnityEngine
         static readonly List<Touch> current = new List<Touch>();
         static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
         static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        static HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
-        static Vector3 mouse;
 
         internal static void QueueTouch(int fingerId, TouchPhase phase, Vector2 position)
         {
@@ -44,7 +35,7 @@ namespace UnityEngine
         // Lifted fingers go away, held ones become Stationary, then one queued event per finger applies.
         internal static void BeginFrame()
         {
-            current.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
+            current.RemoveAll(t => t.phase == TouchPhase.Ended);
             for (int i = 0; i < current.Count; i++)
                 current[i] = new Touch { fingerId = current[i].fingerId, position = current[i].position, phase = TouchPhase.Stationary };
             foreach (KeyValuePair<int, Queue<Touch>> q in queued.ToArray())
@@ -52,15 +43,9 @@ namespace UnityEngine
                 Touch e = q.Value.Dequeue();
                 if (q.Value.Count == 0) queued.Remove(q);
                 int index = current.FindIndex(t => t.fingerId == e.fingerId);
-                if (index >= 0)
-                {
-                    e.deltaPosition = e.position - current[index].position;
-                    current[index] = e;
-                }
+                if (index >= 0) current[index] = e;
                 else current.Add(e);
-                if (e.fingerId == 0) mouse = e.position;
             }
-            keysUp = keysDown;
             keysDown = pendingKeys;
             pendingKeys = new HashSet<KeyCode>();
         }
@@ -71,12 +56,9 @@ namespace UnityEngine
             current.Clear();
             pendingKeys.Clear();
             keysDown = new HashSet<KeyCode>();
-            keysUp = new HashSet<KeyCode>();
-            mouse = Vector3.zero;
         }
 
         public static int touchCount => current.Count;
-        public static Touch[] touches => current.ToArray();
 
         public static Touch GetTouch(int index)
         {
@@ -85,15 +67,5 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetKey(KeyCode key) => keysDown.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
-
-        public static Vector3 mousePosition => mouse;
-
-        static TouchPhase? FingerZero => current.Exists(t => t.fingerId == 0) ? current.Find(t => t.fingerId == 0).phase : (TouchPhase?)null;
-
-        public static bool GetMouseButtonDown(int button) => button == 0 && FingerZero == TouchPhase.Began;
-        public static bool GetMouseButton(int button) => button == 0 && FingerZero != null && FingerZero != TouchPhase.Ended && FingerZero != TouchPhase.Canceled;
-        public static bool GetMouseButtonUp(int button) => button == 0 && (FingerZero == TouchPhase.Ended || FingerZero == TouchPhase.Canceled);
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's colliders and the bits of physics the game uses: Collider/BoxCollider
 // with trigger messages (OnTriggerEnter/OnTriggerExit, checked once a frame between an isTrigger box and
-// a box whose object has a Rigidbody), Collider2D/BoxCollider2D with OverlapPoint, Physics2D.OverlapPoint
-// (All) and an empty Rigidbody. No forces, no movement.
+// a box whose object has a Rigidbody), Collider2D/BoxCollider2D with OverlapPoint and an empty
+// Rigidbody. No forces, no movement.
 using System;
 using System.Collections.Generic;
 
@@ -9,10 +9,7 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
-
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
 
     public sealed class BoxCollider : Collider
@@ -21,7 +18,7 @@ namespace UnityEngine
         public Vector3 size = Vector3.one;
 
         // World box: the centre through the transform, the size times the (absolute) world scale.
-        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, Abs(transform.lossyScale)));
+        public Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, Abs(transform.lossyScale)));
 
         internal static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
     }
@@ -52,19 +49,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Physics2D
-    {
-        // Enabled 2D colliders on active objects that contain the world point, in creation order.
-        public static Collider2D[] OverlapPointAll(Vector2 point) =>
-            Runtime.ActiveComponents<Collider2D>().FindAll(c => c.enabled && c.OverlapPoint(point)).ToArray();
-
-        public static Collider2D OverlapPoint(Vector2 point)
-        {
-            Collider2D[] hits = OverlapPointAll(point);
-            return hits.Length > 0 ? hits[0] : null;
-        }
-    }
-
     public sealed class Physics
     {
         static readonly Dictionary<long, KeyValuePair<BoxCollider, BoxCollider>> touching = new Dictionary<long, KeyValuePair<BoxCollider, BoxCollider>>();
@@ -75,7 +59,7 @@ namespace UnityEngine
         // overlapping get OnTriggerEnter / OnTriggerExit on both objects.
         internal static void CheckTriggers()
         {
-            List<BoxCollider> boxes = Runtime.ActiveComponents<BoxCollider>().FindAll(b => b.enabled);
+            List<BoxCollider> boxes = Runtime.ActiveComponents<BoxCollider>();
             HashSet<long> now = new HashSet<long>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
@@ -95,14 +79,14 @@ namespace UnityEngine
                 if (now.Contains(key)) continue;
                 KeyValuePair<BoxCollider, BoxCollider> pair = touching[key];
                 touching.Remove(key);
-                // A destroyed, disabled or deactivated collider leaves without a message, as in Unity.
+                // A destroyed or deactivated collider leaves without a message, as in Unity.
                 if (!Usable(pair.Key) || !Usable(pair.Value)) continue;
                 Send(pair.Key, "OnTriggerExit", pair.Value);
                 Send(pair.Value, "OnTriggerExit", pair.Key);
             }
         }
 
-        static bool Usable(BoxCollider c) => c != null && c.enabled && c.gameObject.activeInHierarchy;
+        static bool Usable(BoxCollider c) => c != null && c.gameObject.activeInHierarchy;
 
         // With the other collider as argument, or none when the method takes none.
         static void Send(Collider to, string message, Collider other) => Runtime.SendToBehaviours(to.gameObject, message, other);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's PlayerPrefs: int, float and string values kept in one JSON file
+// Stand-in for the Unity engine's PlayerPrefs: int and float values kept in one JSON file
 // (PlayerPrefs.json) under Application.persistentDataPath, written on every change, so progress
 // survives a restart of the process.
 using System;
@@ -15,7 +15,6 @@ namespace UnityEngine
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
             public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
         static readonly JsonSerializerOptions options =
@@ -68,27 +67,11 @@ namespace UnityEngine
         {
             Data.ints.Remove(key);
             Data.floats.Remove(key);
-            Data.strings.Remove(key);
         }
 
         public static void SetInt(string key, int value) => Set(Data.ints, key, value);
         public static void SetFloat(string key, float value) => Set(Data.floats, key, value);
-        public static void SetString(string key, string value) => Set(Data.strings, key, value ?? "");
         public static int GetInt(string key, int defaultValue = 0) => Get(Data.ints, key, defaultValue);
         public static float GetFloat(string key, float defaultValue = 0f) => Get(Data.floats, key, defaultValue);
-        public static string GetString(string key, string defaultValue = "") => Get(Data.strings, key, defaultValue);
-        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            Save();
-        }
     }
 }

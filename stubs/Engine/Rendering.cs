@@ -12,8 +12,6 @@ namespace UnityEngine
         Material shared;
         [NonSerialized] bool ownsMaterial;
         public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
 
         public Material sharedMaterial
         {
@@ -33,12 +31,6 @@ namespace UnityEngine
             set { shared = value; ownsMaterial = true; }
         }
 
-        public Material[] materials
-        {
-            get => new[] { material };
-            set => material = value != null && value.Length > 0 ? value[0] : null;
-        }
-
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
 
@@ -48,8 +40,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
 
         // The sprite's box scaled and placed by the transform.
         public override Bounds bounds
@@ -72,14 +62,11 @@ namespace UnityEngine
     public sealed class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
-        public Shader shader;
 
         Material() { }
 
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader == null ? "Material" : shader.name;
         }
 
@@ -87,8 +74,6 @@ namespace UnityEngine
         {
             name = source.name;
             color = source.color;
-            mainTexture = source.mainTexture;
-            shader = source.shader;
         }
     }
 
@@ -107,8 +92,6 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
-
-        public void Apply() { }
 
         // A real PNG of this size (8-bit RGBA, all pixels transparent): the stand-in keeps no pixels.
         public byte[] EncodeToPNG()
@@ -193,24 +176,15 @@ namespace UnityEngine
             new Vector2(rect.width, rect.height) / pixelsPerUnit);
     }
 
-    public enum TextAnchor { UpperLeft = 0, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
     public sealed class Font : Object
     {
         public Material material;
-
-        public Font() { }
-
-        public Font(string name) => this.name = name;
     }
 
     public sealed class TextMesh : Component
     {
         public string text = "";
         public Font font;
-        public int fontSize;
         public float characterSize = 1f;
-        public Color color = Color.white;
-        public TextAnchor anchor = TextAnchor.UpperLeft;
     }
 }

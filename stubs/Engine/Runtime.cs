@@ -135,7 +135,7 @@ namespace UnityEngine
                     else
                     {
                         Disable(c);
-                        if (c is MonoBehaviour b) Coroutines.StopAll(b, null);
+                        if (c is MonoBehaviour b) Coroutines.StopAll(b);
                     }
                 }
         }
@@ -208,8 +208,8 @@ namespace UnityEngine
         {
             c.destroyed = true;
             if (!(c is MonoBehaviour b)) return;
-            Coroutines.StopAll(b, null);
-            CancelInvokes(b, null);
+            Coroutines.StopAll(b);
+            CancelInvokes(b);
         }
 
         // ---- reflection messages ----
@@ -297,11 +297,7 @@ namespace UnityEngine
                 invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.timeD + delay, order = ++invokeOrder });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string method) =>
-            invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
-
-        internal static bool HasInvoke(MonoBehaviour owner, string method) =>
-            invokes.Exists(e => e.owner == (object)owner && (method == null || e.method == method));
+        internal static void CancelInvokes(MonoBehaviour owner) => invokes.RemoveAll(e => e.owner == (object)owner);
 
         // Due timers fire in due-time order; they fire on disabled or inactive behaviours too, like Unity.
         static void RunInvokes()
@@ -369,7 +365,6 @@ namespace UnityEngine
                         Host.Print("Loaded scene: " + load.Key + (load.Value ? " (additive)" : ""));
                         EndDefer();
                     }
-                    Host.RaiseSceneLoaded(load.Key);
                 }
             }
             finally

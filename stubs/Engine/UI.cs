@@ -17,17 +17,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-
         public Sprite sprite;
-        public Type type;
-        float fill = 1f;
-
-        public float fillAmount
-        {
-            get => fill;
-            set => fill = Mathf.Clamp01(value);
-        }
 
         // The rect takes the sprite's size in pixels.
         public void SetNativeSize()
@@ -43,25 +33,15 @@ namespace UnityEngine.UI
         public string text = "";
         public Font font;
         public int fontSize = 14;
-        public TextAnchor alignment = TextAnchor.UpperLeft;
     }
 
-    public class Selectable : UIBehaviour
-    {
-        public bool interactable = true;
-    }
+    public class Selectable : UIBehaviour { }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent { }
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-
-        // A click reaches onClick only while the button is active, enabled and interactable.
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && interactable) onClick.Invoke();
-        }
     }
 
     public class Slider : Selectable, IDragHandler
@@ -69,20 +49,15 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
 
         public SliderEvent onValueChanged = new SliderEvent();
-        float min;
-        float max = 1f;
         float current;
 
-        public float minValue { get => min; set { min = value; this.value = current; } }
-        public float maxValue { get => max; set { max = value; this.value = current; } }
-
-        // Kept between minValue and maxValue; a change raises onValueChanged.
+        // Kept between 0 and 1; a change raises onValueChanged.
         public float value
         {
             get => current;
             set
             {
-                float v = Mathf.Clamp(value, Mathf.Min(min, max), Mathf.Max(min, max));
+                float v = Mathf.Clamp01(value);
                 if (v == current) return;
                 current = v;
                 onValueChanged.Invoke(v);
@@ -93,8 +68,8 @@ namespace UnityEngine.UI
         public void OnDrag(PointerEventData eventData)
         {
             RectTransform r = transform as RectTransform;
-            if (IsActive() && interactable && r != null && r.rect.width > 0)
-                value += eventData.delta.x / r.rect.width * (max - min);
+            if (IsActive() && r != null && r.rect.width > 0)
+                value += eventData.delta.x / r.rect.width;
         }
     }
 
@@ -102,12 +77,7 @@ namespace UnityEngine.UI
     {
         public RectTransform content;
         public bool horizontal = true;
-        public bool vertical = true;
-        public Vector2 normalizedPosition;
     }
 
-    public class Mask : UIBehaviour
-    {
-        public bool showMaskGraphic = true;
-    }
+    public class Mask : UIBehaviour { }
 }

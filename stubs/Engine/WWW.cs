@@ -26,9 +26,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone => true;
         public string error { get; private set; }
-        public byte[] bytes => data ?? new byte[0];
         public string text => data == null ? "" : Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
 
         // Its size comes from the PNG it got; anything else gives Unity's 8x8 "?" texture.

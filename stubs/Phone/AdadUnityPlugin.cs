@@ -9,17 +9,12 @@ namespace Phone
     {
         static AdadUnityPlugin instance;
 
-        public static bool Initialized { get; private set; }
         public static bool BannerCreated { get; private set; }
         public static bool BannerEnabled { get; private set; }
 
         public static AdadUnityPlugin getInstance() => instance ?? (instance = new AdadUnityPlugin());
 
-        public void initializeAdad(Activity activity)
-        {
-            Initialized = true;
-            Debug.Log("Adad: initialized");
-        }
+        public void initializeAdad(Activity activity) => Debug.Log("Adad: initialized");
 
         // A created banner shows (empty: no ad comes) until disabled.
         public void createBannerAds(Activity activity, string horizontal, string vertical, AndroidJavaProxy listener)
@@ -57,7 +52,7 @@ namespace Phone
         internal static void ResetState()
         {
             instance = null;
-            Initialized = BannerCreated = BannerEnabled = false;
+            BannerCreated = BannerEnabled = false;
         }
     }
 }

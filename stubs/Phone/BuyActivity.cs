@@ -13,7 +13,6 @@ namespace Phone
         static string nextPaidResult;
 
         public static string LastSku { get; private set; }
-        public static int Requests { get; private set; }
 
         // Only a test calls this: the next purchase answers PurhcaseSucceed with this result ("sku,token").
         public static void AnswerNextPurchasePaid(string result)
@@ -24,7 +23,6 @@ namespace Phone
         public static void OpenActivityForPurchase(string sku, string base64Key, bool startPurchase, bool consumable, bool finishLast)
         {
             LastSku = sku;
-            Requests++;
             Debug.Log("BuyActivity.OpenActivityForPurchase(\"" + sku + "\", key " + (string.IsNullOrEmpty(base64Key) ? "not set" : "set")
                 + ", " + startPurchase + ", " + consumable + ", " + finishLast + ")");
             if (nextPaidResult != null)
@@ -43,7 +41,6 @@ namespace Phone
         {
             nextPaidResult = null;
             LastSku = null;
-            Requests = 0;
         }
     }
 }

@@ -24,7 +24,6 @@ namespace Phone
         readonly PackageManager packageManager = new PackageManager();
 
         public PackageManager getPackageManager() => packageManager;
-        public Activity getApplicationContext() => this;
     }
 
     public sealed class PackageManager

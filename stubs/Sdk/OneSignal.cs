@@ -6,12 +6,11 @@ public class OneSignal
 {
     public delegate void NotificationOpened(OSNotificationOpenedResult result);
 
-    public enum OSInFocusDisplayOption { None, InAppAlert, Notification }
+    public enum OSInFocusDisplayOption { InAppAlert = 1, Notification = 2 }
 
     public class UnityBuilder
     {
         public string appID;
-        public string googleProjectNumber;
         public NotificationOpened notificationOpenedDelegate;
 
         public UnityBuilder HandleNotificationOpened(NotificationOpened inNotificationOpenedDelegate)
@@ -35,7 +34,7 @@ public class OneSignal
     public static bool HasNotificationOpenedHandler { get; private set; }
 
     public static UnityBuilder StartInit(string appID, string googleProjectNumber = null) =>
-        new UnityBuilder { appID = appID, googleProjectNumber = googleProjectNumber };
+        new UnityBuilder { appID = appID };
 
     internal static void ResetState()
     {

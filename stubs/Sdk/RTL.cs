@@ -4,7 +4,7 @@ namespace RTLService
 {
     public static class RTL
     {
-        public enum NumberFormat { WesternArabicNumerals, EasternArabicNumerals }
+        public enum NumberFormat { WesternArabicNumerals }
 
         public static string GetText(string text) => text;
         public static string GetText(string text, NumberFormat format) => text;

@@ -7,11 +7,11 @@ namespace TapsellSDK
 {
     public class TapsellAd { public string zoneId, adId; }
 
-    public class TapsellShowOptions { public bool backDisabled, immersiveMode, showDialog; public int rotationMode; }
+    public class TapsellShowOptions { }
 
-    public class TapsellAdFinishedResult { public string zoneId, adId; public bool completed, rewarded; }
+    public class TapsellAdFinishedResult { public bool completed; }
 
-    public class TapsellError { public string error, zoneId; }
+    public class TapsellError { public string error; }
 
     public class TapsellNativeBannerResult
     {
@@ -24,16 +24,7 @@ namespace TapsellSDK
 
     public class Tapsell
     {
-        static Action<TapsellAdFinishedResult> rewardListener;
-
-        public static string AppKey { get; private set; }
-        public static bool HasRewardListener => rewardListener != null;
-
-        public static void initialize(string key)
-        {
-            AppKey = key;
-            Debug.Log("Tapsell: initialized");
-        }
+        public static void initialize(string key) => Debug.Log("Tapsell: initialized");
 
         public static void requestAd(string zoneId, bool cached, Action<TapsellAd> onAdAvailable, Action<string> onNoAdAvailable,
             Action<TapsellError> onError, Action<string> onNoNetwork, Action<TapsellAd> onExpiring) => NoAd("ad", zoneId, onNoAdAvailable);
@@ -43,18 +34,13 @@ namespace TapsellSDK
 
         public static void showAd(TapsellAd ad, TapsellShowOptions options) => Debug.Log("Tapsell: showAd " + (ad == null ? "(no ad)" : ad.zoneId + "/" + ad.adId));
 
-        public static void setRewardListener(Action<TapsellAdFinishedResult> listener) => rewardListener = listener;
+        // No ad is ever shown, so the listener is never called.
+        public static void setRewardListener(Action<TapsellAdFinishedResult> listener) { }
 
         static void NoAd(string what, string zoneId, Action<string> onNoAdAvailable)
         {
             Debug.Log("Tapsell: " + what + " requested for zone " + zoneId + ": no ad available");
             if (onNoAdAvailable != null) Runtime.Post(() => onNoAdAvailable(zoneId));
-        }
-
-        internal static void ResetState()
-        {
-            rewardListener = null;
-            AppKey = null;
         }
     }
 }
