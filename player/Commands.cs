@@ -37,7 +37,10 @@ namespace Player
                         float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture));
                     break;
                 case "key":
-                    Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                    KeyCode key;
+                    // A key the game reads nothing from is pressed all the same: nothing happens.
+                    if (Enum.TryParse(words[1], true, out key))
+                        Host.Key(key);
                     Host.Step();
                     break;
                 case "show":
