@@ -66,14 +66,20 @@ namespace Player
             return found;
         }
 
-        public static void Tap(string name)
+        /// <summary>The active object of that name, or null, said so.</summary>
+        static GameObject Target(string name)
         {
             GameObject target = FindActive(name);
             if (target == null)
-            {
                 Host.Output("nothing active named " + name);
+            return target;
+        }
+
+        public static void Tap(string name)
+        {
+            GameObject target = Target(name);
+            if (target == null)
                 return;
-            }
             Button button = target.GetComponent<Button>();
             if (button != null)
             {
@@ -92,12 +98,9 @@ namespace Player
 
         public static void Drag(string name, float dx, float dy)
         {
-            GameObject target = FindActive(name);
+            GameObject target = Target(name);
             if (target == null)
-            {
-                Host.Output("nothing active named " + name);
                 return;
-            }
             const int steps = 6;
             Vector2 delta = new Vector2(dx / steps, dy / steps);
             IDragHandler[] handlers = target.GetComponents<MonoBehaviour>().OfType<IDragHandler>().ToArray();
@@ -137,11 +140,9 @@ namespace Player
         /// <summary>Touches the object and keeps the finger on it for that many seconds.</summary>
         public static void Hold(string name, float seconds)
         {
-            GameObject target = FindActive(name);
+            GameObject target = Target(name);
             Vector2 point;
-            if (target == null)
-                Host.Output("nothing active named " + name);
-            else if (ScreenPoint(target, out point))
+            if (target != null && ScreenPoint(target, out point))
             {
                 Host.Touch(0, TouchPhase.Began, point);
                 Host.Run(seconds);
