@@ -28,6 +28,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTitleMenuClearsTheBlackScreenWhenItComesUp()
+        {
+            Play.ToTitleMenu();
+            Play.Until(() => FindActive("Black Screen") == null, 2);
+            Assert.False(Common.Instance.IsBlack());
+
+            Tap("Play");
+            Play.Until(() => Play.IsCurrent(SceneType.WorldMap));
+            Tap("Back");
+            Play.Until(() => Play.IsCurrent(SceneType.TitleMenu));
+            Play.Until(() => FindActive("Black Screen") == null, 2);
+            Assert.False(Common.Instance.IsBlack());
+        }
+
+        [Fact]
         public void SettingsShowAndStoreTheVolumesAndCreditsRollUntilClosed()
         {
             Play.ToTitleMenu();

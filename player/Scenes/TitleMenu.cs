@@ -1,8 +1,8 @@
-// The TitleMenu scene: its Scene component with the camera and the touch agent that read touches,
-// the top bar (MenuUI with the Back and Store ColorButtons), TheDark whose hand turns after the
-// finger, and the canvas: Play, Settings, Language and Free Coins buttons, the settings window with
-// its credits, and the free coins menu with its rows (the first in the scene, the rest from the
-// row prefab).
+// The TitleMenu scene: its TitleMenuController (the Scene that clears its own fade) with the camera
+// and the touch agent that read touches, the top bar (MenuUI with the Back and Store ColorButtons),
+// TheDark whose hand turns after the finger, and the canvas: Play, Settings, Language and Free Coins
+// buttons, the settings window with its credits, and the free coins menu with its rows (the first
+// in the scene, the rest from the row prefab).
 using SytaVel;
 using UnityEngine;
 using UnityEngine.Events;
@@ -21,7 +21,7 @@ namespace Player.Scenes
         {
             GameObject root = Build.Object("Title Menu");
             TouchAgent agent = Build.Camera("Main Camera", root.transform, 0, 0, 100);
-            Scene scene = root.AddComponent<Scene>();
+            Scene scene = root.AddComponent<TitleMenuController>();
             scene.cam = agent.cam;
             scene.touchAgent = agent;
 
