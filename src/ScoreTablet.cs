@@ -40,6 +40,6 @@ public class ScoreTablet : MonoBehaviour
     void continueButton_OnPressed(ColorButton button)
     {
         Time.timeScale = 1;
-        SceneManager.Instance.LoadScene(SceneType.LevelsMap);
+        SceneManager.Instance.LoadSceneWithAd(SceneType.LevelsMap);
     }
 }

@@ -130,7 +130,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EveryHeroDownLosesAndTheLastEnemyDeadWinsAndOpensTheNextLevel()
+        public void EveryHeroDownLosesTheLastEnemyDeadWinsAndContinueShowsAnotherGameOncePerAdDelay()
         {
             string data = Play.ToTitleMenu();
             StartLevel(0, 1);
@@ -149,8 +149,24 @@ namespace Game.Tests
             Assert.InRange(stars, 1, 3);
             Assert.Equal(stars.ToString(), Commands.FindActive("Score Stars").GetComponent<TextMesh>().text);
             Assert.Equal(2, Informations.Instance.LastLevelOpened);
+            // A minute of play has passed and the ad stand-in has no video ad, so Continue shows
+            // another game first; its back button goes on to the levels map.
+            GeneralSettings.Instance.AdDelay = 60;
+            Assert.True(Time.time >= 60);
             Commands.Tap("Score Continue");
-            Assert.Equal(SceneType.LevelsMap, SceneManager.Instance.CurrentSceneType);
+            Play.Until(() => Active("Other Game Back"));
+            Host.Step();
+            Assert.Equal(16, Commands.FindActive("Poster").GetComponent<UnityEngine.UI.Image>().sprite.texture.width);
+            Commands.Tap("Other Game Back");
+            Play.Until(() => Play.IsCurrent(SceneType.LevelsMap));
+            // Within AdDelay of that ad, Continue goes straight to the levels map.
+            StartLevel(0, 1);
+            johnny = Hero(0);
+            johnny.healthBar.TakeDamage(johnny.health - 0.5f);
+            Play.Until(() => Active("Score Panel"), 80);
+            Commands.Tap("Score Continue");
+            Play.Until(() => Play.IsCurrent(SceneType.LevelsMap));
+            Assert.DoesNotContain(Host.Log.Skip(Host.Log.IndexOf("play sytavel ad") + 1), l => l == "play sytavel ad");
 
             // After a restart the stars, the time and the opened level are still there.
             int time = GameController.Instance.CurrentLevel.Time;
