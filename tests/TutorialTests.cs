@@ -28,13 +28,15 @@ namespace Game.Tests
             GameController.Instance.SetWorldIndex(0);
             GameController.Instance.SetLevelIndex(level);
             SceneManager.Instance.LoadGameplay();
-            if (level == 0)
+            Func<bool> started = () => GameplayController.Instance != null && GameplayController.Instance != last && Play.IsCurrent(SceneType.Gameplay);
+            // The game's intro, or a hero's, plays before the level it leads to.
+            Play.Until(() => Play.IsCurrent(SceneType.Video) || started());
+            if (Play.IsCurrent(SceneType.Video))
             {
-                Play.Until(() => Play.IsCurrent(SceneType.Video));
-                Assert.True(Active("IntroVideo"));
+                Assert.True(level > 0 || Active("IntroVideo"));
                 Commands.Tap("Skip");
             }
-            Play.Until(() => GameplayController.Instance != null && GameplayController.Instance != last && Play.IsCurrent(SceneType.Gameplay));
+            Play.Until(started);
             return GameplayController.Instance.CurrentGameplay;
         }
 
@@ -83,6 +85,7 @@ namespace Game.Tests
         {
             Play.ToTitleMenu();
             Assert.IsType<GameplayTutorial>(Open(0));
+            Assert.Single(Host.Log, "Loaded scene: VideoPlayer");
 
             Hero johnny = HeroController.Instance.hero[0];
             List<string> said = Follow(() => GameplayController.Instance.Won, text =>
@@ -138,12 +141,16 @@ namespace Game.Tests
         public void TntAndTurboTutorialsGiveTheirFreeItemAndRunOnlyOnce()
         {
             string data = Play.ToTitleMenu();
-            // The turbo lesson has Tucco, Wilford, Johnny and Dorothy rage in turn.
-            foreach (Heros hero in new[] { Heros.Wilford, Heros.Tucco, Heros.Dorothy })
-                Informations.Instance.UnlockHero(hero);
             int coins = CoinsBoard.Instance.Coins;
-            foreach (int level in new[] { 2, 4 })
+            int turbo = Array.FindIndex(GameController.Instance.worlds[0].levels, l => l.type == GameplayType.TurboTutorial);
+            foreach (int level in new[] { 2, turbo })
             {
+                // The turbo lesson has Tucco, Wilford, Johnny and Dorothy rage in turn: they join
+                // the cart on the levels before it that their intros lead to.
+                if (level == turbo)
+                    foreach (UnlockHeroesLevel join in GameplayController.Instance.unlockHeroes)
+                        if (join.levelIndex < turbo)
+                            Open(join.levelIndex);
                 GameplayBase tutorial = Open(level);
                 bool tnt = tutorial is TNTTutroial;
                 Assert.True(tnt || tutorial is TurboTutroial);
@@ -179,7 +186,7 @@ namespace Game.Tests
             // After a restart both levels play as designed.
             Play.ToTitleMenu(data);
             Assert.IsType<LevelGameplay>(Open(2));
-            Assert.IsType<LevelGameplay>(Open(4));
+            Assert.IsType<LevelGameplay>(Open(turbo));
         }
 
         [Fact]

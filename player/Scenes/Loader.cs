@@ -38,7 +38,7 @@ namespace Player.Scenes
             LevelInfo[] world1 = controller.worlds[0].levels;
             world1[0].type = GameplayType.Tutorial;
             world1[2].type = GameplayType.TNTTurotial;
-            world1[4].type = GameplayType.TurboTutorial;
+            world1[10].type = GameplayType.TurboTutorial;
             controller.worlds[1].levels[9].type = GameplayType.Random;
             controller.worlds[0].bossLevels = new[] { Level("Map1_Boss1", 0, 14, GameplayType.Designed) };
             controller.menuMusic = Build.Audio(Build.Object("Menu Music", root), Build.Clip("menu music", 60));
