@@ -55,11 +55,13 @@ namespace Game.Tests
             Play.Until(() => EnemyController.Instance.activeEnemies[0].PosInScene > 0.5f);
             Host.Run(3);
             Assert.Equal(EnemyController.Instance.activeEnemies.Count, EnemyController.Instance.GetAliveEnemiesCount());
+            Assert.False(Hero(0).sfxManager.shoot.isPlaying);
             Commands.Tap("Johnny");
             Assert.True(UIManager.Instance.IsHeroSelected(Hero(0)));
             Enemy runner = Commands.FindActive("Runner(Clone)").GetComponent<Enemy>();
             Commands.Tap("Runner(Clone)");
             Assert.True(Hero(0).LockedOnEnemy);
+            Play.Until(() => Hero(0).sfxManager.shoot.isPlaying, 3);
             Play.Until(() => !runner.IsAlive);
         }
 

@@ -141,6 +141,8 @@ namespace Player.Scenes
             health.barGameObject.SetActive(false);
             health.showDuration = 2;
             hero.healthBar = health;
+            hero.sfxManager = go.AddComponent<HeroSFXManager>();
+            hero.sfxManager.shoot = Build.Audio(go, Build.Clip("shot"));
             return hero;
         }
 
@@ -226,6 +228,9 @@ namespace Player.Scenes
             enemies.wizard1EnemyPrefab = Wizard("Wizard", WizardBehavior.HurtHeros);
             enemies.wizard2EnemyPrefab = Wizard("Jamming Wizard", WizardBehavior.MakeGunsJam);
             enemies.carrierEnemyPrefab = Carrier();
+            enemies.cowEnemyPrefab = Cow();
+            enemies.hedgehogEnemyPrefab = Hedgehog();
+            enemies.drummerEnemyPrefab = Drummer();
             enemies.bigBossPrefab = Boss<BigBossEnemy>("Big Boss", EnemyType.BigBoss, typeof(BigBossEnemyAnimations));
             enemies.piggyBossPrefab = Boss<PiggyBossEnemy>("Piggy Boss", EnemyType.PiggyBoss, typeof(PiggyBossEnemyAnimations));
             // Broken layers take a second off too, so Piggy may end up charging every 3 seconds.
@@ -315,6 +320,42 @@ namespace Player.Scenes
             enemy.itemTransform = item;
             enemy.itemRenderers = Enum.GetNames(typeof(CarriyingItem))
                 .Select(n => (Renderer)Build.Sprite(Build.Object(n, item), n)).ToArray();
+            return go;
+        }
+
+        static GameObject Cow()
+        {
+            GameObject go = Host.Prefab("Cow");
+            CowEnemy enemy = EnemyBase<CowEnemy, Armor>(go, EnemyType.Cow, typeof(CowEnemyAnimations), 50);
+            enemy.dieCurve = Hop();
+            enemy.backTransform = Build.Object("Back", go.transform, 0, 30).transform;
+            return go;
+        }
+
+        /// <summary>The hedgehog runs as its body and curls into its shell, which has clips of its own.</summary>
+        static GameObject Hedgehog()
+        {
+            GameObject go = Host.Prefab("Hedgehog");
+            GameObject body = Build.Object("Body", go.transform);
+            Build.Sprite(body, "hedgehog body");
+            GameObject shell = Build.Object("Shell", go.transform, 0, 12);
+            HedgehogEnemy enemy = EnemyBase<HedgehogEnemy, Armor>(go, EnemyType.Hedgehog, typeof(HedgehogEnemyAnimations), 25);
+            enemy.bodyGameObject = body;
+            enemy.shellGameObject = shell;
+            enemy.shellTransform = shell.transform;
+            enemy.shellRenderer = shell.AddComponent<MeshRenderer>();
+            enemy.shellAnimations = Anims(shell, Enum.GetNames(typeof(HedgehogShellAnimations)));
+            enemy.jumpCurve = Hop();
+            return go;
+        }
+
+        /// <summary>The drummer rides a cow and plays two drums in turn.</summary>
+        static GameObject Drummer()
+        {
+            GameObject go = Host.Prefab("Drummer");
+            DrummerEnemy enemy = EnemyBase<DrummerEnemy, Armor>(go, EnemyType.Drummer, typeof(DrummerEnemyAnimations), 35);
+            enemy.drumPlayers = new[] { Build.Audio(go), Build.Audio(go) };
+            enemy.drumClips = new[] { Build.Clip("drum 1"), Build.Clip("drum 2") };
             return go;
         }
 
