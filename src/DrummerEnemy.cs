@@ -189,6 +189,7 @@ public class DrummerEnemy : Enemy
 			animationPlaying = true;
 			myTransform.parent = null;
 			SetProgress (0);
+			IsAlive = false;
 			NonMoving = false;
 			break;
 		}
