@@ -187,6 +187,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACowAHedgehogAndADrummerAttackAndFallToTheShotsOfTheHeroAndTheDrumsShieldTheOthers()
+        {
+            // Map2_003: a drummer riding a cow, a cow and a hedgehog, and heroes who hold fire until told.
+            Play.ToTitleMenu();
+            Informations.Instance.SetHeroLevel(Heros.John, 4);
+            Informations.Instance.SetSelectedGunLevel(Heros.John, 4);
+            StartLevel(1, 2);
+            HashSet<EnemyType> attacked = new HashSet<EnemyType>();
+            Play.Until(() =>
+            {
+                foreach (Enemy e in EnemyController.Instance.activeEnemies)
+                {
+                    bool drums = e.animations[0].IsPlaying("drumming");
+                    if (drums || e.animations[0].IsPlaying("hit") || e is HedgehogEnemy && ((HedgehogEnemy)e).shellAnimations.IsPlaying("shoot"))
+                        attacked.Add(e.type);
+                    // While the drummer plays, shots do a tenth of their damage and the others wear a bubble.
+                    Assert.True(!drums || EnemyController.Instance.damageK == 0.1f && Active("Protection Bubble"));
+                }
+                return attacked.Count == 3;
+            }, 40);
+            foreach (string name in new[] { "Drummer(Clone)", "Cow(Clone)", "Hedgehog(Clone)" })
+            {
+                // Johnny, tapped, shoots the enemy tapped next until it falls, in sight; a hedgehog in its
+                // shell is no target.
+                Enemy enemy = Commands.FindActive(name).GetComponent<Enemy>();
+                Play.Until(() => !enemy.IsInvincinle);
+                Commands.Tap("Johnny");
+                Commands.Tap(name);
+                Play.Until(() => !enemy.IsAlive, 30);
+                Assert.True(enemy.IsActive);
+            }
+            Assert.Equal(1, EnemyController.Instance.damageK);
+        }
+
+        [Fact]
         public void ARandomLevelKeepsSendingEnemies()
         {
             Play.ToTitleMenu();
