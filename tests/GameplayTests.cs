@@ -55,11 +55,13 @@ namespace Game.Tests
             Play.Until(() => EnemyController.Instance.activeEnemies[0].PosInScene > 0.5f);
             Host.Run(3);
             Assert.Equal(EnemyController.Instance.activeEnemies.Count, EnemyController.Instance.GetAliveEnemiesCount());
+            Assert.False(Hero(0).sfxManager.shoot.isPlaying);
             Commands.Tap("Johnny");
             Assert.True(UIManager.Instance.IsHeroSelected(Hero(0)));
             Enemy runner = Commands.FindActive("Runner(Clone)").GetComponent<Enemy>();
             Commands.Tap("Runner(Clone)");
             Assert.True(Hero(0).LockedOnEnemy);
+            Play.Until(() => Hero(0).sfxManager.shoot.isPlaying, 3);
             Play.Until(() => !runner.IsAlive);
         }
 
@@ -198,6 +200,41 @@ namespace Game.Tests
             Play.Until(() => Play.IsCurrent(SceneType.LevelsMap));
             Assert.False(MapController.levelAdvance);
             Assert.False(SceneManager.Instance.CurrentScene.touchAgent.enabled);
+        }
+
+        [Fact]
+        public void ACowAHedgehogAndADrummerAttackAndFallToTheShotsOfTheHeroAndTheDrumsShieldTheOthers()
+        {
+            // Map2_003: a drummer riding a cow, a cow and a hedgehog, and heroes who hold fire until told.
+            Play.ToTitleMenu();
+            Informations.Instance.SetHeroLevel(Heros.John, 4);
+            Informations.Instance.SetSelectedGunLevel(Heros.John, 4);
+            StartLevel(1, 2);
+            HashSet<EnemyType> attacked = new HashSet<EnemyType>();
+            Play.Until(() =>
+            {
+                foreach (Enemy e in EnemyController.Instance.activeEnemies)
+                {
+                    bool drums = e.animations[0].IsPlaying("drumming");
+                    if (drums || e.animations[0].IsPlaying("hit") || e is HedgehogEnemy && ((HedgehogEnemy)e).shellAnimations.IsPlaying("shoot"))
+                        attacked.Add(e.type);
+                    // While the drummer plays, shots do a tenth of their damage and the others wear a bubble.
+                    Assert.True(!drums || EnemyController.Instance.damageK == 0.1f && Active("Protection Bubble"));
+                }
+                return attacked.Count == 3;
+            }, 40);
+            foreach (string name in new[] { "Drummer(Clone)", "Cow(Clone)", "Hedgehog(Clone)" })
+            {
+                // Johnny, tapped, shoots the enemy tapped next until it falls, in sight; a hedgehog in its
+                // shell is no target.
+                Enemy enemy = Commands.FindActive(name).GetComponent<Enemy>();
+                Play.Until(() => !enemy.IsInvincinle);
+                Commands.Tap("Johnny");
+                Commands.Tap(name);
+                Play.Until(() => !enemy.IsAlive, 30);
+                Assert.True(enemy.IsActive);
+            }
+            Assert.Equal(1, EnemyController.Instance.damageK);
         }
 
         [Fact]
