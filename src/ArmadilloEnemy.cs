@@ -27,10 +27,7 @@ public class ArmadilloEnemy : Enemy
 
     protected override void SetProgressAnimationSpeed(float k)
     {
-        if (k <= 0)
-            return;
-        for (int i = 0; i < animations.Length; i++)
-            animations[i]["run"].speed = k;
+        SetClipSpeed("run", k);
     }
 
     protected override void ReachedToDestitnationAutoPilot()

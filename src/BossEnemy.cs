@@ -49,21 +49,6 @@ public abstract class BossEnemy : Enemy
 	}
 
 	/// <summary>
-	/// A running clip keeps step with the progress speed k; a stop (k &lt;= 0) leaves it as it is.
-	/// </summary>
-	protected void SetClipSpeed(string clip, float k)
-	{
-		if (k <= 0)
-		{
-			return;
-		}
-		for (int i = 0; i < animations.Length; i++)
-		{
-			animations[i][clip].speed = k;
-		}
-	}
-
-	/// <summary>
 	/// Strikes from the cart's back when the attack is due.
 	/// </summary>
 	protected override void UpdateEnemy()

@@ -45,10 +45,7 @@ public class CarrierEnemy : Enemy
 
     protected override void SetProgressAnimationSpeed(float k)
     {
-        if (k <= 0)
-            return;
-        for (int i = 0; i < animations.Length; i++)
-            animations[i]["run"].speed = k;
+        SetClipSpeed("run", k);
     }
 
     /// <summary>

@@ -77,6 +77,21 @@ public abstract class Enemy : MonoBehaviour
 
 	protected abstract void SetProgressAnimationSpeed (float k);
 
+	/// <summary>
+	/// A running clip keeps step with the progress speed k; a stop (k &lt;= 0) leaves it as it is.
+	/// </summary>
+	protected void SetClipSpeed(string clip, float k)
+	{
+		if (k <= 0)
+		{
+			return;
+		}
+		for (int i = 0; i < animations.Length; i++)
+		{
+			animations[i][clip].speed = k;
+		}
+	}
+
 	protected abstract void UpdateEnemy ();
 
 	/// <summary>
