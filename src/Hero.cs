@@ -515,8 +515,7 @@ public abstract class Hero : MonoBehaviour
             lookingForEnemy = true;
             return;
         }
-        // The range check here passes firePower, while the other range checks use fireRange.
-        if (!IsEnemyShootable(targetEnemy) || !IsEnemyInRange(targetEnemy,gun.firePower))
+        if (!IsEnemyShootable(targetEnemy) || !IsEnemyInRange(targetEnemy,gun.fireRange))
         {
             lookingForEnemy = true;
             return;

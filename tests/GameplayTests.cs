@@ -61,7 +61,9 @@ namespace Game.Tests
             Enemy runner = Commands.FindActive("Runner(Clone)").GetComponent<Enemy>();
             Commands.Tap("Runner(Clone)");
             Assert.True(Hero(0).LockedOnEnemy);
-            Play.Until(() => Hero(0).sfxManager.shoot.isPlaying, 3);
+            // He holds fire until that enemy comes within his gun's range.
+            Play.Until(() => Hero(0).sfxManager.shoot.isPlaying, 10);
+            Assert.True(runner.PosInScene > 1 - Hero(0).gun.fireRange);
             Play.Until(() => !runner.IsAlive);
         }
 
