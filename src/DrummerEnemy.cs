@@ -270,9 +270,9 @@ public class DrummerEnemy : Enemy
 	/// <param name="tntPosition">TNT position</param>
 	public override void GotKilledByTNT (Vector3 tntPosition)
 	{
-		// The damage factor is reset to 1, since a TNT kill does not go through the GotKilled
-		// branch.
-		EnemyController.Instance.damageK = 1f;
+		// The controller is told drumming stopped (damage factor back to 1, bubbles off), since a
+		// TNT kill does not go through the GotKilled branch.
+		EnemyController.Instance.DrummingStopped();
 		ride.RiderIsGone();
 		IsAlive = false;
 		myTransform.parent = null;

@@ -322,9 +322,11 @@ public class EnemyController : MonoBehaviour {
             throw new UnityException("You have to use method [SendBoss] for sending bosses.");
         }
 
-        // An enemy sent during drumming is shielded as well, and always takes bubble slot 9. If
+        // An enemy sent during drumming is shielded as well, with the first free bubble. If
         // SendEnemy found no free pooled enemy, null is passed to Activate here.
-        if (enemiesInProtection) UIManager.Instance.protectionBubbles[9].Activate(enemy);
+        if (enemiesInProtection)
+            foreach (ProtectionBubble bubble in UIManager.Instance.protectionBubbles)
+                if (!bubble.myGameObject.activeSelf) { bubble.Activate(enemy); break; }
 		return enemy;
     }
 

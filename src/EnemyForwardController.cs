@@ -92,7 +92,7 @@ public class EnemyForwardController : MonoBehaviour {
 		switch(enemyForwardType) {
 		case EnemyForwardType.ThreeLittleOnes:
 			for(int i = 0; i < threeLittleOnes.Length; i++) {
-				if(!threeLittleOnes[i].IsActive) {
+				if(threeLittleOnes[i] != null && !threeLittleOnes[i].IsActive) {
 					threeLittleOnes[i].Activate(extraSpace);
 					break;
 				}
@@ -101,7 +101,7 @@ public class EnemyForwardController : MonoBehaviour {
 			
 		case EnemyForwardType.GeneralEnemies:
 			for(int i = 0; i < generalEnemies.Length; i++) {
-				if(!generalEnemies[i].IsActive) {
+				if(generalEnemies[i] != null && !generalEnemies[i].IsActive) {
 					generalEnemies[i].Activate(extraSpace);
 					break;
 				}
@@ -187,9 +187,7 @@ public class EnemyForwardController : MonoBehaviour {
 		}
 
 		if(stateMustSwitch) {
-			// Adds fixedDeltaTime from Update, so the 2 second wait is counted in fixed steps per
-			// frame rather than real frame time.
-			stateSwitchTimer += Time.fixedDeltaTime;
+			stateSwitchTimer += Time.deltaTime;
 			if(stateSwitchTimer > 2) {
 				if(!Horse.Instance.IsRunningFast) {
 					stateMustSwitch = false;

@@ -73,10 +73,11 @@ public class RunningEnemy : Enemy {
 
 
 	protected void Do(RunningEnemyAnimations anim) {
-		// Only TNT and airborne deaths may interrupt a playing animation.
+		// Only deaths may interrupt a playing animation.
 		if(animationPlaying && (anim != RunningEnemyAnimations.GotKilledByTNTBack &&
 		                        	anim != RunningEnemyAnimations.GotKilledByTNTForward)
-		   		&& (anim != RunningEnemyAnimations.GotKilledOnAir && anim != RunningEnemyAnimations.DyeOnAir)) {
+		   		&& (anim != RunningEnemyAnimations.GotKilledOnAir && anim != RunningEnemyAnimations.DyeOnAir)
+		   		&& anim != RunningEnemyAnimations.GotKilled && anim != RunningEnemyAnimations.FaceDown) {
 			return;
 		}
 		if(anim == RunningEnemyAnimations.GotHeavyShot && Jumping) {

@@ -17,6 +17,7 @@ public class WizardMagic : MonoBehaviour
 	private WizardBehavior behavior;
 	private float damageAmount;
 	private Enemy enemy;
+	private int activations;
 
 	public bool IsActive
 	{
@@ -146,7 +147,9 @@ public class WizardMagic : MonoBehaviour
 
 		// The alert shows enemyAttackAlertTime seconds before growth ends, e.g. 3 - 0.8 = 2.2 s.
 		// If the alert time exceeds scaleDuration the wait is negative.
-		Timer.Instance.Wait(scaleTo.Duration - GeneralSettings.Instance.enemyAttackAlertTime, ShowAlert);
+		// The timer cannot be cancelled, so an alert left from an earlier activation is dropped.
+		int activation = ++activations;
+		Timer.Instance.Wait(scaleTo.Duration - GeneralSettings.Instance.enemyAttackAlertTime, () => { if (activation == activations && IsActive) ShowAlert(); });
 
 		scaleTo.PlayFromBegining();
 	}
