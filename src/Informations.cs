@@ -85,7 +85,7 @@ public class Informations : MonoBehaviour
 		{
             // Once every level of the last finished world is done, the next world is the one
             // opened.
-            if (lastLevelFinished >= GameController.Instance.worlds[lastWorldFinished].levels.Length)
+            if (lastLevelFinished >= GameController.Instance.worlds[lastWorldFinished].levels.Length - 1)
 			{
 				return lastWorldFinished + 1;
 			}
