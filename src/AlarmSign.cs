@@ -80,7 +80,7 @@ public class AlarmSign : MonoBehaviour
         {
             default:
             case 0: return new Vector3(x, 0);
-            case 1: return new Vector3(y, 0);
+            case 1: return new Vector3(0, y);
             case 2: return new Vector3(0, -x);
             case 3: return new Vector3(-y, 0);
         }

@@ -45,6 +45,7 @@ public class BodyPart : MonoBehaviour {
     {
         // Positive angle turns below the default. Example: default 30, angle 10 gives a target of
         // 20.
+        toDefault = false;
         rotateTo.TargetAngle = defaultAngle - angle;
         rotateTo.Duration = duration;
         rotateTo.PlayFromBegining();

@@ -157,7 +157,7 @@ public class FreeCoinsMenu : MonoBehaviour
 
 		// Slots are built once: the scene sample is row 0 and the prefab clones are stacked below
 		// it.
-		if(slots == null || slots.Length == 0)
+		if((slots == null || slots.Length == 0) && mitems.Length > 0)
 		{
 			float y = sample.myTransform.anchoredPosition.y;
 
@@ -215,12 +215,14 @@ public class FreeCoinsMenu : MonoBehaviour
 		switch (type)
 		{
 		case FreeCoinItemType.ShareInstagram:
+			isRequestValid = false;
 			break;
 		case FreeCoinItemType.FollowInstagram:
       Application.OpenURL (GeneralSettings.Instance.instagramUrl);
 			break;
 		case FreeCoinItemType.LikeFacebook:
 			Debug.Log("facebook not implemented");
+			isRequestValid = false;
 			break;
 		case FreeCoinItemType.VisitOurGames:
 			Application.OpenURL(GeneralSettings.Instance.visitOurGamesUrl);
@@ -229,6 +231,7 @@ public class FreeCoinsMenu : MonoBehaviour
 			TapsellHelper.Instance.ShowAd(_VideoAdComplete);
 			break;
 		case FreeCoinItemType.VoteUs:
+			isRequestValid = false;
 			break;
 		case FreeCoinItemType.UpdateTheGame:
 			Application.OpenURL(GeneralSettings.Instance.storeUrl);

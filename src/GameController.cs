@@ -89,6 +89,7 @@ public class GameController : MonoBehaviour
         // over that many seconds in Update.
         if (fadeTime == 0)
         {
+            menuMusic.volume = 1;
             menuMusic.Play();
             musicState = MenuMusicState.Playing;
         }

@@ -40,16 +40,15 @@ public class MessageBox : MonoBehaviour {
 
     public void YesButton_OnPressed()
     {
-        // The callback runs before the box is hidden. A callback that opens a new message is then
-        // hidden at once.
+        // The box is hidden before the callback runs, so a callback may open a new message.
+        Deactivate();
         if (yesMethod != null)
             yesMethod();
-        Deactivate();
     }
     public void NoButton_OnPressed()
     {
+        Deactivate();
         if (noMethod != null)
             noMethod();
-        Deactivate();
     }
 }

@@ -204,7 +204,7 @@ public class SettingsImporter : MonoBehaviour
     /// </summary>
     public static string GetFilenameWithoutExtention(string line)
     {
-        int lastgapIndex = 0;
+        int lastgapIndex = line.Length - 1;
         for (int i = line.Length - 1; i >= 0; i--)
         {
             if (line[i] == '.')
@@ -268,6 +268,7 @@ public class SettingsImporter : MonoBehaviour
             {
                 // Clamps the spawn moment to at least 1 for the first entry.
                 momentday = Math.Max(1, momentday);
+                firstOne = false;
             }
             group.AddEnemy(momentday, (EnemyType)typeId, variation, destinationBehave);
 

@@ -103,6 +103,10 @@ public class TheDark : MonoBehaviour
     private void ShowTrails(float lastDegree,float degrees)
     {
         float deltaDegree = lastDegree - degrees;
+
+        // Trails still fading from the last swing go off first; Update had lit reft[0..y] left.
+        for (int i = 0; enabled && i <= y; i++)
+            reft[i].GetComponent<Renderer>().enabled = false;
         
         // Number of trail sprites lit, one per trailDegrees of swing, capped at one less than the
         // top trail count.

@@ -11,7 +11,8 @@ public class UniClipboard {
     private static IBoard board {
         get {
             if (_board == null) {
-                _board = new AndroidBoard();
+                if (Application.platform == RuntimePlatform.Android) _board = new AndroidBoard();
+                else _board = new EditorBoard();
             }
             return _board;
         }

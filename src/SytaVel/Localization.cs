@@ -32,6 +32,7 @@ public class Localization : MonoBehaviour
 	private void Awake ()
 	{
 		_instance = this;
+		Initialize ();
 		DontDestroyOnLoad (this.gameObject);	
 	}
 
@@ -75,6 +76,8 @@ public class Localization : MonoBehaviour
 	public void ChangeCurrentLanguage (string languageShortName)
 	{
         Debug.Log("change language to " + languageShortName);
+		// Reading the current table first turns the -1 sentinel into the starting language's index.
+		StringTable current = CurrentStringTable;
 		for (int i=0; i< info.stringTables.Length; i++) {
 			if (info.stringTables [i].languagePostfix.ToLower () == languageShortName.ToLower ()) {
 				lastLanguageIndex = selectedLanguageIndex;

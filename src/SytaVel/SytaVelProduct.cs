@@ -152,7 +152,8 @@ namespace SytaVel
                 // line, which is skipped, making a six-line block.
                 while (true) {
                     var line = reader.ReadLine();
-                    if (line == null)
+                    // A blank line, such as one left at the end of the file, ends the list.
+                    if (string.IsNullOrEmpty(line))
                         break;
                     GameInfo g = new GameInfo();
                     g.gameTitle = line;
