@@ -65,6 +65,15 @@ namespace Game.Tests
             Play.Until(() => Hero(0).sfxManager.shoot.isPlaying, 10);
             Assert.True(runner.PosInScene > 1 - Hero(0).gun.fireRange);
             Play.Until(() => !runner.IsAlive);
+
+            // A runner shot through his armor is shot dead during that reaction, and falls at once.
+            Enemy next = null;
+            Play.Until(() => (next = EnemyController.Instance.activeEnemies.FirstOrDefault(e => e.type == EnemyType.Runner && e.animations[0].IsPlaying("run"))) != null);
+            next.Damage(next.armor.resistances[0]);
+            Assert.True(next.animations[0].IsPlaying("gotheavyshot"));
+            for (int i = 1; i < next.armor.resistances.Length; i++)
+                next.Damage(next.armor.resistances[i]);
+            Assert.False(next.IsAlive);
         }
 
         [Fact]
@@ -202,6 +211,17 @@ namespace Game.Tests
             Play.Until(() => Play.IsCurrent(SceneType.LevelsMap));
             Assert.False(MapController.levelAdvance);
             Assert.False(SceneManager.Instance.CurrentScene.touchAgent.enabled);
+
+            // With the rest of world 1 done, world 2's first level leads, and passing it opens the next.
+            for (int i = 4; i < GameController.Instance.worlds[0].levels.Length; i++)
+            {
+                Informations.Instance.SetLevelInfo(0, i, 3, 10, 0);
+                Informations.Instance.LevelFinishedSuccessfully(0, i);
+            }
+            StartLevel(1, 0);
+            Play.Until(() => Active("Score Panel"), 120);
+            Assert.True(GameplayController.Instance.Won);
+            Assert.True(MapController.levelAdvance);
         }
 
         [Fact]
@@ -237,6 +257,19 @@ namespace Game.Tests
                 Assert.True(enemy.IsActive);
             }
             Assert.Equal(1, EnemyController.Instance.damageK);
+
+            // A drummer blown up by TNT while drumming stops the drums: the hedgehog coming behind,
+            // out of the blast, loses his bubble.
+            Informations.Instance.TNTTutorialDone = true;
+            Informations.Instance.TNTs = 1;
+            StartLevel(1, 2);
+            Play.Until(() => EnemyController.Instance.activeEnemies.Any(e => e.animations[0].IsPlaying("drumming")), 40);
+            Commands.Tap("TNT Slot");
+            Commands.Tap("TNT Barrel");
+            Host.Step();
+            Assert.True(EnemyController.Instance.activeEnemies.Single(e => e.type == EnemyType.Hedgehog).IsAlive);
+            Assert.Equal(1, EnemyController.Instance.damageK);
+            Assert.False(Active("Protection Bubble"));
         }
 
         [Fact]

@@ -215,6 +215,18 @@ namespace Game.Tests
             // Turned by 90 + 180 degrees below its rest angle of 0.
             Assert.Equal(90, dark.hand.myTransform.localRotation.eulerAngles.z, 1);
             Assert.False(dark.topTrails[0].enabled);
+
+            // A swing back up while the trails of a swing down still fade puts those out.
+            Vector2 below = SceneManager.Instance.CurrentScene.cam.WorldToScreenPoint(dark.hand.myTransform.position + new Vector3(0, -50, 0));
+            foreach (Vector2 point in new[] { below, above })
+            {
+                Host.Touch(0, TouchPhase.Began, point);
+                Host.Step();
+                Host.Touch(0, TouchPhase.Ended, point);
+                Host.Step();
+            }
+            Assert.True(dark.topTrails[0].enabled);
+            Assert.DoesNotContain(dark.bottomTrails, t => t.enabled);
         }
     }
 }
