@@ -90,9 +90,9 @@ public class TNTTutroial : TutorialBase
                     HUD.Instance.tntSlot.SetAddButtonEnable(false);
                 }
 
-                // Aims the hand at the TNT slot; the delayed coroutine aims it there again 1 s
-                // later, with the dialog.
-                hand.Tap(HUD.Instance.tntSlot.myTransform.position + new Vector3(0,0));
+                // Aims the hand at the TNT slot on the HUD; the delayed coroutine aims it there
+                // again 1 s later, with the dialog.
+                hand.Tap(true, HUD.Instance.tntSlot.myTransform.position + new Vector3(0,0));
                 StartCoroutine(ShowDialogBoxAfter(1f));
                 break;
             case 2:
