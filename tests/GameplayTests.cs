@@ -25,6 +25,16 @@ namespace Game.Tests
             Play.Until(() => GameplayController.Instance != last && Play.IsCurrent(SceneType.Gameplay) && EnemyController.Instance.activeEnemies.Count > 0);
         }
 
+        /// <summary>Saves world 1's levels from first up to (not including) end as won with 3 stars.</summary>
+        static void Finished(int first, int end)
+        {
+            for (int i = first; i < end; i++)
+            {
+                Informations.Instance.SetLevelInfo(0, i, 3, 10, 0);
+                Informations.Instance.LevelFinishedSuccessfully(0, i);
+            }
+        }
+
         static Hero Hero(int index)
         {
             return HeroController.Instance.hero[index];
@@ -194,11 +204,7 @@ namespace Game.Tests
         public void AHerosIntroLevelBringsHimAndPassingTheLeadingLevelUnlocksTheNextOnTheMap()
         {
             Play.ToTitleMenu();
-            for (int i = 0; i < 3; i++)
-            {
-                Informations.Instance.SetLevelInfo(0, i, 3, 10, 0);
-                Informations.Instance.LevelFinishedSuccessfully(0, i);
-            }
+            Finished(0, 3);
             Assert.False(Informations.Instance.IsHeroUnlocked(Heros.Wilford));
             StartLevel(0, 3);
             Assert.True(Informations.Instance.IsHeroUnlocked(Heros.Wilford));
@@ -213,11 +219,7 @@ namespace Game.Tests
             Assert.False(SceneManager.Instance.CurrentScene.touchAgent.enabled);
 
             // With the rest of world 1 done, world 2's first level leads, and passing it opens the next.
-            for (int i = 4; i < GameController.Instance.worlds[0].levels.Length; i++)
-            {
-                Informations.Instance.SetLevelInfo(0, i, 3, 10, 0);
-                Informations.Instance.LevelFinishedSuccessfully(0, i);
-            }
+            Finished(4, GameController.Instance.worlds[0].levels.Length);
             StartLevel(1, 0);
             Play.Until(() => Active("Score Panel"), 120);
             Assert.True(GameplayController.Instance.Won);

@@ -199,6 +199,15 @@ namespace Game.Tests
             Assert.Same(game.clickSound, game.generalPlayer.clip);
         }
 
+        /// <summary>A finger put on the screen there and lifted.</summary>
+        static void TouchAndLift(Vector2 point)
+        {
+            Host.Touch(0, TouchPhase.Began, point);
+            Host.Step();
+            Host.Touch(0, TouchPhase.Ended, point);
+            Host.Step();
+        }
+
         [Fact]
         public void TheDarksHandSwingsAfterTheLiftedFingerWithTrails()
         {
@@ -206,10 +215,7 @@ namespace Game.Tests
             Host.Step();
             TheDark dark = Find<TheDark>("The Dark");
             Vector2 above = SceneManager.Instance.CurrentScene.cam.WorldToScreenPoint(dark.hand.myTransform.position + new Vector3(0, 50, 0));
-            Host.Touch(0, TouchPhase.Began, above);
-            Host.Step();
-            Host.Touch(0, TouchPhase.Ended, above);
-            Host.Step();
+            TouchAndLift(above);
             Assert.True(dark.topTrails[0].enabled);
             Host.Run(0.5f);
             // Turned by 90 + 180 degrees below its rest angle of 0.
@@ -218,13 +224,8 @@ namespace Game.Tests
 
             // A swing back up while the trails of a swing down still fade puts those out.
             Vector2 below = SceneManager.Instance.CurrentScene.cam.WorldToScreenPoint(dark.hand.myTransform.position + new Vector3(0, -50, 0));
-            foreach (Vector2 point in new[] { below, above })
-            {
-                Host.Touch(0, TouchPhase.Began, point);
-                Host.Step();
-                Host.Touch(0, TouchPhase.Ended, point);
-                Host.Step();
-            }
+            TouchAndLift(below);
+            TouchAndLift(above);
             Assert.True(dark.topTrails[0].enabled);
             Assert.DoesNotContain(dark.bottomTrails, t => t.enabled);
         }
