@@ -110,8 +110,8 @@ namespace Player.Scenes
 
         public static UnityEngine.Sprite Blank(string name)
         {
-            Texture2D texture = new Texture2D(4, 4);
-            UnityEngine.Sprite sprite = UnityEngine.Sprite.Create(texture, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+            UnityEngine.Sprite sprite = UnityEngine.Sprite.Create(new Texture2D(4, 4), new Rect
+(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
             sprite.name = name;
             return sprite;
         }

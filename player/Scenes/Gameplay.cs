@@ -1,7 +1,7 @@
 // The Gameplay scene: the cart with its heroes and horse seen through the gameplay camera, the
 // enemies' pools, the controllers and settings, and the HUD, signs and menus seen through the HUD
 // camera. GameplayController loads the additive "World n" scene of the current world, which holds
-// the scenery (BackgroundManager). Issues 8 and 9 add their objects here: the offers and in-game
+// the scenery (BackgroundManager). The scene also holds the offers and in-game
 // coin menus (UIManager), the turbo effect (GameplayController), the bosses (EnemyController) and
 // the tutorials' dialogue box and hand (the tutorial components under "Gameplays").
 using System;
@@ -521,7 +521,7 @@ namespace Player.Scenes
             manager.healthSelectionColor = new Color(0, 1, 0.3f, 1);
 
             Transform signs = Build.Object("Signs", u).transform;
-            manager.gunjamSigns = Signs(5, i =>
+            manager.gunjamSigns = Many(5, i =>
             {
                 GameObject s = Build.Object("Gun Jam Sign " + i, signs, 0, 0, -2);
                 GunJamSign sign = s.AddComponent<GunJamSign>();
@@ -532,7 +532,7 @@ namespace Player.Scenes
                 sign.tapsToUnjam = 3;
                 return sign;
             });
-            manager.reloadingSigns = Signs(5, i =>
+            manager.reloadingSigns = Many(5, i =>
             {
                 GameObject s = Build.Object("Reloading Sign " + i, signs);
                 ReloadingSign sign = s.AddComponent<ReloadingSign>();
@@ -541,7 +541,7 @@ namespace Player.Scenes
                 s.SetActive(false);
                 return sign;
             });
-            manager.healthNeedSigns = Signs(5, i =>
+            manager.healthNeedSigns = Many(5, i =>
             {
                 GameObject s = Build.Object("Health Need Sign " + i, signs);
                 HealthNeedSign sign = s.AddComponent<HealthNeedSign>();
@@ -551,12 +551,12 @@ namespace Player.Scenes
                 s.SetActive(false);
                 return sign;
             });
-            manager.selectionSigns = Signs(5, i => Selection(signs, i));
+            manager.selectionSigns = Many(5, i => Selection(signs, i));
             manager.gunJamSignOffsets = new Vector3[5];
             manager.healthNeedSignOffsets = Enumerable.Repeat(new Vector3(0, 30), 5).ToArray();
             manager.selectionSignOffsets = new Vector3[7];
             manager.testPoints = new Transform[0];
-            manager.protectionBubbles = Signs(10, i =>
+            manager.protectionBubbles = Many(10, i =>
             {
                 GameObject b = Build.Object("Protection Bubble", game.transform.parent);
                 ProtectionBubble bubble = b.AddComponent<ProtectionBubble>();
@@ -586,7 +586,7 @@ namespace Player.Scenes
             return manager;
         }
 
-        static T[] Signs<T>(int count, Func<int, T> make)
+        static T[] Many<T>(int count, Func<int, T> make)
         {
             return Enumerable.Range(0, count).Select(make).ToArray();
         }
@@ -716,7 +716,7 @@ namespace Player.Scenes
             return item;
         }
 
-        // ---- items, bosses and the in-game menus (issue 8) ----
+        // ---- items, bosses and the in-game menus ----
 
         static GameObject Boss<T>(string name, EnemyType type, Type clips) where T : Enemy
         {
@@ -739,7 +739,7 @@ namespace Player.Scenes
             TNTMarkerPool pool = Build.Object<TNTMarkerPool>("TNT Barrels", r);
             pool.dropTransform = Build.Object("TNT Drop", r, X - 60, Y - 75, 40).transform;
             pool.dropSpread = 30;
-            pool.markers = Signs(3, i =>
+            pool.markers = Many(3, i =>
             {
                 GameObject go = Build.Object("TNT Barrel", pool.transform);
                 TNTMarker marker = go.AddComponent<TNTMarker>();
@@ -805,7 +805,7 @@ namespace Player.Scenes
             InGameCoinWindow window = go.AddComponent<InGameCoinWindow>();
             window.myGameObject = go;
             window.closeButton = Build.ColorButton("Coin Window Close", go.transform, 0, -70, 80, 24, ui);
-            window.packButtons = Signs(5, i => Build.ColorButton("Coin Pack " + i, go.transform, -120 + i * 60, 20, 50, 50, ui));
+            window.packButtons = Many(5, i => Build.ColorButton("Coin Pack " + i, go.transform, -120 + i * 60, 20, 50, 50, ui));
             window.packTexts = window.packButtons.Select((b, i) => Build.TextMesh("Coin Pack Text " + i, b.transform, 0, -30)).ToArray();
             return window;
         }

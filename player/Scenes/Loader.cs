@@ -62,8 +62,7 @@ namespace Player.Scenes
                 Video(0, 12, Videos.IndiansIntro, false),
             };
 
-            SettingsImporter importer = game.AddComponent<SettingsImporter>();
-            importer.GrabFileContents();
+            game.AddComponent<SettingsImporter>().GrabFileContents();
             game.AddComponent<ItemsInfo>();
             game.AddComponent<CoinsSettings>();
             game.AddComponent<Informations>();
@@ -102,8 +101,8 @@ namespace Player.Scenes
             };
 
             Build.Object("AndroidBridge", root).AddComponent<AndroidBridge>();
-            TapsellHelper tapsell = game.AddComponent<TapsellHelper>();
-            tapsell.zoneID = "video-zone";
+            game.AddComponent<TapsellHelper>().zoneID = "video-zone";
+
             game.AddComponent<AdadPlugin>();
             game.AddComponent<OneSignalHelper>();
             SytaVelProduct product = game.AddComponent<SytaVelProduct>();

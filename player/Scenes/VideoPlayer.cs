@@ -25,9 +25,9 @@ namespace Player.Scenes
             GameObject video = Build.Object(name, root.transform, 0, 3000);
             Build.Sprite(video, name);
             VideoController controller = video.AddComponent<VideoController>();
-            RuntimeAnimatorController clip = new RuntimeAnimatorController { name = name };
-            clip.AddState(name, VideoLength, null, "Finish");
-            video.AddComponent<Animator>().runtimeAnimatorController = clip;
+            RuntimeAnimatorController animatorController = new RuntimeAnimatorController { name = name };
+            animatorController.AddState(name, VideoLength, null, "Finish");
+            video.AddComponent<Animator>().runtimeAnimatorController = animatorController;
 
             Build.Button("Skip", Build.Ui("Canvas", root.transform).transform, controller.Finish);
         }

@@ -12,10 +12,10 @@ namespace UnityEngine
 
     public sealed class Application
     {
-        internal static string loadedLevel = "";
+        internal static string levelName = "";
 
         public static bool isPlaying => true;
-        public static string loadedLevelName => loadedLevel;
+        public static string loadedLevelName => levelName;
         public static RuntimePlatform platform => Host.Platform;
         public static string persistentDataPath => Host.PersistentDataPath;
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
@@ -38,7 +38,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            loadedLevel = "";
+            levelName = "";
             targetFrameRate = -1;
         }
     }

@@ -355,7 +355,7 @@ namespace UnityEngine
                     {
                         foreach (GameObject root in LiveRoots())
                             if (!root.keptOnLoad) DestroyNow(root);
-                        Application.loadedLevel = load.Key;
+                        Application.levelName = load.Key;
                     }
                     BeginDefer();
                     try { scenes[load.Key](); }

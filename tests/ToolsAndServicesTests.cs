@@ -7,7 +7,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class RestTests
+    public class ToolsAndServicesTests
+
     {
         [Fact]
         public void LevelEditorBuildLoadsSixFilesShowsTheLevelAndStartsIt()
@@ -29,8 +30,7 @@ namespace Game.Tests
             Play.Start(scene: "TestScene");
             Host.Step();
             Host.Step();
-            TextMesh fps = Commands.FindActive("FPS Text").GetComponent<TextMesh>();
-            Assert.Equal("30.0", fps.text);
+            Assert.Equal("30.0", Commands.FindActive("FPS Text").GetComponent<TextMesh>().text);
 
             Commands.Tap("Hit Button");
             Assert.Equal("Hit at " + Time.time, Commands.FindActive("Hit Text").GetComponent<TextMesh>().text);
