@@ -132,7 +132,7 @@ public class ArmadilloEnemy : Enemy
             return;
         if (!alerted && PosInScene > 0.85f && Time.time - lastAttackTime > attackInterval - GeneralSettings.Instance.enemyAttackAlertTime)
             ShowAttackSign();
-        if (alerted && Time.time - eg > GeneralSettings.Instance.enemyAttackAlertTime)
+        if (alerted && Time.time - alertTime > GeneralSettings.Instance.enemyAttackAlertTime)
             Hit();
     }
 

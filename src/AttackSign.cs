@@ -65,8 +65,9 @@ public class AttackSign : MonoBehaviour
     {
         Vector3 pos = CameraMover.Instance.GetThisPositionLocal(enemy.EnemyHeadTransform.position + new Vector3(30f, 30f));
         // Converts the map camera's scale to the touch camera's, e.g. sizes 5 and 10 give 0.5.
-        float f = UIManager.Instance.touchAgent.TouchingCamera.orthographicSize / CameraMover.Instance.cam.orthographicSize;
-        pos *= f;
+        float cameraScale = UIManager.Instance.touchAgent.TouchingCamera.orthographicSize / CameraMover.Instance.cam.orthographicSize;
+        pos *= cameraScale;
+
         myTransform.localPosition = new Vector3(pos.x, pos.y, myTransform.localPosition.z);
     }
 }

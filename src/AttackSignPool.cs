@@ -33,7 +33,7 @@ public class AttackSignPool : MonoBehaviour
         GameObject clone;
         for (int i = 0; i < count; i++)
         {
-            clone = (GameObject)Instantiate(attackSignPrefab);
+            clone = Instantiate(attackSignPrefab);
             signs[i] = clone.GetComponent<AttackSign>();
             signs[i].myTransform.parent = poolTransform;
             signs[i].myTransform.localPosition = new Vector3(0, 0, 0);

@@ -36,7 +36,7 @@ public class BulletsPool : MonoBehaviour
         damages = new float[count];
         for (int i = 0; i < count; i++)
         {
-            bullets[i] = ((GameObject)Instantiate(bulletPrefab)).transform;
+            bullets[i] = Instantiate(bulletPrefab).transform;
             bullets[i].parent = transform;
             bullets[i].gameObject.SetActive(false);
         }

@@ -153,7 +153,7 @@ public class CowEnemy : Enemy
 
 			// Progress stays at 0 for the first half of the reaction, then resumes at 1 halfway
 			// through; with a 2 second clip that is 1 second.
-			Timer.Instance.Wait(duration*0.5f, MakeIGoForward);
+			Timer.Instance.Wait(duration*0.5f, MakeItGoForward);
 			AnimationWillFinishIn(duration);
 			break;
 		case CowEnemyAnimations.GotKilled1:
@@ -252,7 +252,7 @@ public class CowEnemy : Enemy
 		SetProgress(0);
 	}
 
-	private void MakeIGoForward()
+	private void MakeItGoForward()
 	{
 		SetProgress(1f);
 	}

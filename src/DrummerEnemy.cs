@@ -105,7 +105,7 @@ public class DrummerEnemy : Enemy
 
 		// Each drummer claims a cow from the controller; with no cow free the drummer deactivates
 		// itself at once.
-		ride = EnemyController.Instance.SendCowEnemy(ef);
+		ride = EnemyController.Instance.SendCowEnemy(behavior);
 
 		if (ride == null)
 		{

@@ -55,7 +55,7 @@ public abstract class Enemy : MonoBehaviour
 	private int animationFinishRequests;
 	protected float posInScene;
 	private bool isAlive;
-	protected DestinationTime[] ef;
+	protected DestinationTime[] behavior;
 	private float defaultProgress;
 	private float progressDiffrence;
 	private float targetProgress;
@@ -66,7 +66,7 @@ public abstract class Enemy : MonoBehaviour
 	private bool isHitting;
 	protected event Timer.timerDelegate OnJumpFinished;
 	private AttackSign currentAttackSign;
-	protected float eg;
+	protected float alertTime;
 	private bool isForShow;
 
 	#region abstract methods
@@ -136,18 +136,18 @@ public abstract class Enemy : MonoBehaviour
 	/// Replaces the 3D box collider with a 2D one.
 	/// </summary>
 	[ContextMenu("replace collider")]
-	public void repla()
+	public void ReplaceCollider()
 	{
-		var g=myCollider.gameObject;
-		var bc=g.GetComponent<Collider>() as BoxCollider;
-		Vector3 size=bc.size;
-		Vector3 center=bc.center;
-		 DestroyImmediate(bc);
-		var bc2=g.AddComponent<BoxCollider2D>();
-		bc2.size=new Vector2(size.x,size.y);
-		bc2.offset=new Vector2(center.x,center.y);
-		bc2.isTrigger=true;
-		myCollider=bc2;
+		var colliderObject=myCollider.gameObject;
+		var boxCollider=colliderObject.GetComponent<Collider>() as BoxCollider;
+		Vector3 size=boxCollider.size;
+		Vector3 center=boxCollider.center;
+		 DestroyImmediate(boxCollider);
+		var boxCollider2D=colliderObject.AddComponent<BoxCollider2D>();
+		boxCollider2D.size=new Vector2(size.x,size.y);
+		boxCollider2D.offset=new Vector2(center.x,center.y);
+		boxCollider2D.isTrigger=true;
+		myCollider=boxCollider2D;
 	}
 
 	#endregion
@@ -273,8 +273,7 @@ public abstract class Enemy : MonoBehaviour
 	/// <returns>The pos.</returns>
 	public float CalculatePos()
 	{
-		float p=(myTransform.position.x-CameraMover.Instance.FirstEnemyAreaX)/CameraMover.Instance.EnemyAreaLength;
-		return p;
+		return (myTransform.position.x-CameraMover.Instance.FirstEnemyAreaX)/CameraMover.Instance.EnemyAreaLength;
 	}
 	#endregion
 
@@ -310,7 +309,7 @@ public abstract class Enemy : MonoBehaviour
 	/// <param name="destinations">Destinations.</param>
 	public void SetBehavior(params DestinationTime[] destinations)
 	{
-		ef=destinations;
+		behavior=destinations;
 		strategyLevel=0;
 	}
 	#endregion
@@ -434,7 +433,7 @@ public abstract class Enemy : MonoBehaviour
 	/// </summary>
 	protected virtual void Update()
 	{
-		//ef tells bahavior strategy.it tells posInScene*(max enemy line length) and duration to reach that position
+		//behavior holds the strategy.it tells posInScene*(max enemy line length) and duration to reach that position
 		float lastPosInScene=posInScene;
 		posInScene=CalculatePos();
 
@@ -542,17 +541,17 @@ public abstract class Enemy : MonoBehaviour
 			if(strategyLevel>0)
 				strategyLevel--;
 		}
-		if(ef==null)
+		if(behavior==null)
 		{
 			ReachedToDestitnationAutoPilot();
 		}
-		else if(strategyLevel<ef.Length)
+		else if(strategyLevel<behavior.Length)
 		{
-			GoToPos(ef[strategyLevel].posInScene,ef[strategyLevel].duration);
+			GoToPos(behavior[strategyLevel].posInScene,behavior[strategyLevel].duration);
 		}
 		else if(type==EnemyType.Carrier)
 		{
-			// Pushing strategyLevel past ef.Length keeps later calls on the autopilot branch.
+			// Pushing strategyLevel past behavior.Length keeps later calls on the autopilot branch.
 			strategyLevel=10;
 			ReachedToDestitnationAutoPilot();
 		}
@@ -634,7 +633,7 @@ public abstract class Enemy : MonoBehaviour
 	[ContextMenu("tell behavior")]
 	public void tellbehavior()
 	{
-		Debug.Log("behavior="+(ef==null?"null":"has"));
+		Debug.Log("behavior="+(behavior==null?"null":"has"));
 	}
 	/// <summary>
 	/// Called when enemy is being deactivated.
@@ -648,11 +647,11 @@ public abstract class Enemy : MonoBehaviour
 	{
 		Deactivating();
 		EnemyController.Instance.EnemyDeactivated(this);
-		// Comes after the controller is notified and before the object is switched off; ef is
+		// Comes after the controller is notified and before the object is switched off; behavior is
 		// cleared so the next Activate starts without a scripted path.
 		IsAlive=false;
 		isForTutorial=false;
-		ef=null;
+		behavior=null;
 		myGameObject.SetActiveRecursively(false);
 	}
 	/// <summary>
@@ -716,7 +715,7 @@ public abstract class Enemy : MonoBehaviour
 
 	public void ShowAttackSign()
 	{
-		eg=Time.time;
+		alertTime=Time.time;
 		alerted=true;
 	currentAttackSign=UIManager.Instance.ActivateAttackSign(this, attackSignScale);
 	}
@@ -735,14 +734,14 @@ public abstract class Enemy : MonoBehaviour
 
 	protected virtual float PlayAnimation(string animationName, float speed)
 	{
-		for(int a=0;a<animations.Length;a++)
+		for(int i=0;i<animations.Length;i++)
 		{
 			try{
-			animations[a][animationName].speed=speed;
+			animations[i][animationName].speed=speed;
 			}catch(Exception){
-			Debug.Log(animations[a].name+"of "+name+" doesn't have animation "+animationName);
+			Debug.Log(animations[i].name+"of "+name+" doesn't have animation "+animationName);
 			}
-			animations[a].Play(animationName);
+			animations[i].Play(animationName);
 		}
 		// The returned length is the clip length scaled by the playback speed: a 2 second clip at
 		// speed 2 returns 1. The speed must not be 0.
@@ -966,11 +965,11 @@ ReachedToDestitnation();
 	/// <summary>
 	/// Go to specified pos after calling strategy ReachedToDestitnation.
 	/// </summary>
-	/// <param name="ppos">Ppos.</param>
+	/// <param name="pos">Pos.</param>
 	/// <param name="duration">Duration.</param>
-	public void GoToPos(float ppos,float duration)
+	public void GoToPos(float pos,float duration)
 	{
-		targetPos=ppos;
+		targetPos=pos;
 		posInScene=CalculatePos();
 		if(repeatLevel)
 		{
@@ -981,24 +980,24 @@ ReachedToDestitnation();
 		}
 		else
 		{
-		float g=Mathf.Abs(targetPos-PosInScene);
-		float dist=g*CameraMover.Instance.EnemyAreaLength;
+		float dist=Mathf.Abs(targetPos-PosInScene)*CameraMover.Instance.EnemyAreaLength;
+
 		// Converts the distance into a progress multiplier relative to the cart: 1 means keeping
 		// pace, above 1 moves right, below 1 moves left. With speed 2, duration 1 and a distance
-		// of 0.5 over a length of 400 (dist 200), actualseconds is 100 before the offset.
-		float actualseconds=dist/(speed*duration);
+		// of 0.5 over a length of 400 (dist 200), progressRelative is 100 before the offset.
+		float progressRelative=dist/(speed*duration);
 		if(targetPos<PosInScene)
 		{
 			// Moving left maps the rate to 1 minus it, so the result is below 1 and Update
 			// translates by a negative amount.
-			actualseconds=-(actualseconds-1);
+			progressRelative=-(progressRelative-1);
 		}
 		else
 		{
 // Moving right adds 1, so the multiplier is above 1.
-actualseconds++;
+progressRelative++;
 		}
-		SetProgressRelative(actualseconds);
+		SetProgressRelative(progressRelative);
 		}
 	}
 	/// <summary>

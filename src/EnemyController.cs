@@ -199,17 +199,17 @@ public class EnemyController : MonoBehaviour {
 	Enemy[] InstantiateEnemy(GameObject prefab, int count) {
 		Enemy[] enemies = new Enemy[count];
 		for(int i=0; i < count; i++) {
-			GameObject obj = Instantiate(prefab) as GameObject;
-			enemies[i] = obj.GetComponent<Enemy>();
-			enemies[i].myTransform.parent = poolTransform as Transform;
+			GameObject enemyObject = Instantiate(prefab);
+			enemies[i] = enemyObject.GetComponent<Enemy>();
+			enemies[i].myTransform.parent = poolTransform;
 		}
 		return enemies;
 	}
 	
 	Enemy InstantiateEnemy(GameObject prefab) {
-		GameObject obj = Instantiate(prefab) as GameObject;
-		Enemy newEnemy = obj.GetComponent<Enemy>();
-		newEnemy.myTransform.parent = poolTransform as Transform;
+		GameObject enemyObject = Instantiate(prefab);
+		Enemy newEnemy = enemyObject.GetComponent<Enemy>();
+		newEnemy.myTransform.parent = poolTransform;
 		return newEnemy;
 	}
 	
@@ -245,8 +245,7 @@ public class EnemyController : MonoBehaviour {
     }
 
     public Enemy SendEnemy(EnemyType type, int tag) {
-        Enemy enemy = SendEnemy(type, tag, false);
-		return enemy;
+        return SendEnemy(type, tag, false);
     }
 
     public Enemy SendEnemy(EnemyType type, int tag, bool forShow) {
@@ -474,7 +473,6 @@ public class EnemyController : MonoBehaviour {
 		EnemyInfo enemyInfo = GetInfo(EnemyType.Runner2);
 		foreach(Enemy enemy in runner2Enemies) {
 			if(!enemy.IsActive) {
-				MultiSetArmor armor = enemy.armor as MultiSetArmor;
 				enemy.damageAmount = enemyInfo.damageAmount;
 				enemy.armor.resistances = new int[enemyInfo.resistants.Length];
 				for(int i = 0; i < enemyInfo.resistants.Length; i++) {
@@ -781,8 +779,9 @@ public class EnemyController : MonoBehaviour {
 	public void EnemyDead(Enemy enemy) {
 		if(enemy.IsBoss) {
 			int coins = CoinsSettings.Instance.GetCoinsForEnemy(enemy.type);
-			int  k = Random.Range(3, 6);
-            for(int i = 0; i < k; i++) {
+			int  bubbleCount = Random.Range(3, 6);
+            for(int i = 0; i < bubbleCount; i++) {
+
                 GameplayController.Instance.SendCoinBubble(enemy.myTransform.position, coins);
             }
 		} else if(enemy.type == EnemyType.Carrier) {
@@ -864,7 +863,7 @@ public class EnemyController : MonoBehaviour {
 		bool hasEnemy = false;
 		bool isInScene = false;
 		bool isGoingToScreen = false;
-		int destinationResult = -1;
+		int firstEnemyIndex = -1;
 		for(int i = 0 ; i < activeEnemies.Count; i++) {
 			if(activeEnemies[i].IsBoss) {
 				return false;
@@ -875,7 +874,7 @@ public class EnemyController : MonoBehaviour {
 				} else if(activeEnemies[i].IsGoingToScreenFast) {
 					isGoingToScreen = true;
 				}
-				destinationResult = i;
+				firstEnemyIndex = i;
 				hasEnemy = true;
 				// Only the first qualifying enemy is checked and possibly hurried, so one call
 				// moves at most one enemy toward the screen.
@@ -883,8 +882,8 @@ public class EnemyController : MonoBehaviour {
 			}
 		}
 		// The IsBoss test always passes here, because any boss returned false in the loop above.
-		if(hasEnemy && !isInScene && !isGoingToScreen && !activeEnemies[destinationResult].IsBoss) {
-			activeEnemies[destinationResult].GoToScreenFast();
+		if(hasEnemy && !isInScene && !isGoingToScreen && !activeEnemies[firstEnemyIndex].IsBoss) {
+			activeEnemies[firstEnemyIndex].GoToScreenFast();
         }
 		return !hasEnemy;
 	}

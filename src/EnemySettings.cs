@@ -113,8 +113,6 @@ public class EnemySettings : MonoBehaviour
         if (occupiedLayers == null || airOccupiedLayers == null)
             return;
 
-        float z = enemy.myTransform.position.z;
-
 
         switch (enemy.type)
         {
@@ -158,17 +156,17 @@ public class EnemySettings : MonoBehaviour
         Vector3 pos = onAirLines[lineIndex];
         // Stays -1 when all air slots are full, and no slot is reserved.
         zLayer = -1;
-        int at = lineIndex;
         // Air depth is fixed by lane: 62 for lane 0, 55 for any other, ignoring the lane's own z.
         float zdepth = lineIndex == 0 ? 62 : 55;
 
-        for (int i = 0; i < airOccupiedLayers[at].Length; i++)
+        for (int i = 0; i < airOccupiedLayers[lineIndex].Length; i++)
         {
-            if (!airOccupiedLayers[at][i])
+            if (!airOccupiedLayers[lineIndex][i])
             {
                 zLayer = i;
                 pos.z = zdepth - i * 2;
-                airOccupiedLayers[at][i] = true;
+                airOccupiedLayers[lineIndex][i] = true;
+
                 break;
             }
         }

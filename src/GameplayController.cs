@@ -262,7 +262,7 @@ public class GameplayController : MonoBehaviour
         bubbleTimes = new float[bubblesCount];
         for (int i = 0; i < bubblesCount; i++)
         {
-            bubbles[i] = (GameObject)Instantiate(bubblePrefab);
+            bubbles[i] = Instantiate(bubblePrefab);
             bubbles[i].name = bubblePrefab.name;
             bubbles[i].transform.parent = bubblesTransform;
             bubbleMovers[i] = bubbles[i].GetComponent<MoveTo>();

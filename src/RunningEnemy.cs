@@ -114,18 +114,18 @@ public class RunningEnemy : Enemy {
 			SetProgress(Random.Range(0.2f, 0.45f));
 			// The jump takes 45 to 63 percent of the clip; finishing 1 percent later lets the jump
 			// end first.
-			float jt = Random.Range(0.45f, 0.63f);
-			Jump(myTransform, jumpCurve, Random.Range(60, 90), duration * jt);
-			AnimationWillFinishIn(duration * (jt + 0.01f));
+			float jumpShareBack = Random.Range(0.45f, 0.63f);
+			Jump(myTransform, jumpCurve, Random.Range(60, 90), duration * jumpShareBack);
+			AnimationWillFinishIn(duration * (jumpShareBack + 0.01f));
 			IsAlive = false;
 			break;
 
 		case RunningEnemyAnimations.GotKilledByTNTForward:
 			PlayRandom(deatchClips);
 			SetProgress(Random.Range(1.5f, 1.9f));
-			float jf = Random.Range(0.45f, 0.63f);
-			Jump(myTransform, jumpCurve, Random.Range(60, 90), duration * jf);
-			AnimationWillFinishIn(duration * (jf + 0.01f));
+			float jumpShareForward = Random.Range(0.45f, 0.63f);
+			Jump(myTransform, jumpCurve, Random.Range(60, 90), duration * jumpShareForward);
+			AnimationWillFinishIn(duration * (jumpShareForward + 0.01f));
 			IsAlive = false;
 			break;
 
@@ -206,8 +206,8 @@ public class RunningEnemy : Enemy {
 		float halfScreen = 25;
 		// Horizontal gap to the hero minus 25, turned into a progress so the enemy covers it over
 		// Duration.
-		float myX = targetHero.myTransform.position.x - myTransform.position.x - halfScreen;
-		SetProgress(myX / (speed * Duration) + 1);
+		float gap = targetHero.myTransform.position.x - myTransform.position.x - halfScreen;
+		SetProgress(gap / (speed * Duration) + 1);
 
 		Jump(myTransform, jumpCurve, 150, Duration);
 		PlayRandom(attackClips);
@@ -242,8 +242,8 @@ public class RunningEnemy : Enemy {
 			}
 
 			if(alerted && PosInScene > 0.9f) {
-				// Attacks once alerted past 0.9, gated by the value in eg and the alert time.
-				if(eg == 0 || Time.time - eg > GeneralSettings.Instance.enemyAttackAlertTime) {
+				// Attacks once alerted past 0.9, gated by the value in alertTime and the alert time.
+				if(alertTime == 0 || Time.time - alertTime > GeneralSettings.Instance.enemyAttackAlertTime) {
 					Hit();
 				}
 			}

@@ -54,7 +54,7 @@ public class SelectionSign : MonoBehaviour
             }
             else
             {
-                circles[i] = (Instantiate(circleGameObject) as GameObject).GetComponent<SpriteRenderer>();
+                circles[i] = Instantiate(circleGameObject).GetComponent<SpriteRenderer>();
                 var circleTransform = circles[i].transform;
                 circleTransform.parent = circles[0].transform.parent;
                 circleTransform.localPosition = new Vector3(i * CIRCLES_DISTANCE, 0);

@@ -30,7 +30,7 @@ public class WizardMagicPool : MonoBehaviour
         magics = new WizardMagic[count];
         for (int i = 0; i < count; i++)
         {
-            magics[i] = ((GameObject)Instantiate(magicPrefab)).GetComponent<WizardMagic>();
+            magics[i] = Instantiate(magicPrefab).GetComponent<WizardMagic>();
             magics[i].myTransform.parent = transform;
             // A spell flies unparented, so its destination is a world position.
             magics[i].moveTo.Destination = target.position;
