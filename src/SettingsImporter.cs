@@ -59,7 +59,7 @@ public class SettingsImporter : MonoBehaviour
     {
 
         // Fixed 7 heroes by 5 levels; indices in the file must stay below these bounds.
-        ItemsInfo.Instance.heroesInfo = new HeroInfo[7][];
+        ItemsInfo.Instance.heroesInfo = new HeroInfo[ItemsInfo.HEROES_COUNT][];
         for (int i = 0; i < ItemsInfo.Instance.heroesInfo.Length; i++)
         {
             ItemsInfo.Instance.heroesInfo[i] = new HeroInfo[5];
@@ -72,7 +72,6 @@ public class SettingsImporter : MonoBehaviour
         string line;
         int heroIndex, levelIndex;
 
-        int j2 = 0;
         while ((line = reader.ReadLine()) != null)
         {
             heroIndex = int.Parse(reader.ReadLine());
@@ -89,7 +88,6 @@ public class SettingsImporter : MonoBehaviour
             ItemsInfo.Instance.heroesInfo[heroIndex][levelIndex].turboPower = int.Parse(reader.ReadLine());
 
             reader.ReadLine();
-            j2++;
             
         }
         reader.Close();
@@ -109,7 +107,7 @@ public class SettingsImporter : MonoBehaviour
     private void _ImportGunsSetting(TextReader reader, ImportingDone importingDoneMethod)
     {
        
-        ItemsInfo.Instance.gunsInfo = new GunInfo[7][];
+        ItemsInfo.Instance.gunsInfo = new GunInfo[ItemsInfo.HEROES_COUNT][];
         for (int i = 0; i < ItemsInfo.Instance.gunsInfo.Length; i++)
         {
             ItemsInfo.Instance.gunsInfo[i] = new GunInfo[5];
@@ -122,7 +120,6 @@ public class SettingsImporter : MonoBehaviour
         string line;
         int gunIndex, levelIndex;
 
-        int j2 = 0;
         while ((line = reader.ReadLine()) != null)
         {
             gunIndex = int.Parse(reader.ReadLine());
@@ -137,7 +134,6 @@ public class SettingsImporter : MonoBehaviour
             ItemsInfo.Instance.gunsInfo[gunIndex][levelIndex].TurboRange = int.Parse(reader.ReadLine());
             ItemsInfo.Instance.gunsInfo[gunIndex][levelIndex].MagazineCapacity = int.Parse(reader.ReadLine());
             reader.ReadLine();
-            j2++;
 
         }
         reader.Close();
@@ -147,8 +143,8 @@ public class SettingsImporter : MonoBehaviour
 
     public void ImportLevel(string levelfile, ImportingDone importingDoneMethod)
     {
-        string s = string.Format(@"Levels\{0}", levelfile);
-        StartCoroutine(GetReader(s, _ImportLevel, importingDoneMethod, false));
+        string levelPath = string.Format(@"Levels\{0}", levelfile);
+        StartCoroutine(GetReader(levelPath, _ImportLevel, importingDoneMethod, false));
     }
 
     private void _ImportLevel(TextReader reader, ImportingDone importingDoneMethod)
@@ -243,7 +239,7 @@ public class SettingsImporter : MonoBehaviour
             // Each enemy entry: a leading line, type id, spawn moment, then either a behavior name
             // (followed by one extra line) or a plain line.
             int typeId = int.Parse(reader.ReadLine());
-            float momentday = float.Parse(reader.ReadLine());
+            float moment = float.Parse(reader.ReadLine());
             string behaveName = reader.ReadLine();
             DestinationTime[] destinationBehave = null;
             if (behaveName.ToLower().StartsWith("behavior-"))
@@ -261,16 +257,16 @@ public class SettingsImporter : MonoBehaviour
             if (typeId > 100)
             {
                 variation = typeId - 101;
-                typeId = 11;
+                typeId = (int)EnemyType.Carrier;
             }
 
             if (firstOne)
             {
                 // Clamps the spawn moment to at least 1 for the first entry.
-                momentday = Math.Max(1, momentday);
+                moment = Math.Max(1, moment);
                 firstOne = false;
             }
-            group.AddEnemy(momentday, (EnemyType)typeId, variation, destinationBehave);
+            group.AddEnemy(moment, (EnemyType)typeId, variation, destinationBehave);
 
 
         }
@@ -286,37 +282,37 @@ public class SettingsImporter : MonoBehaviour
 
         // Read synchronously from the cached contents; a missing file yields null and the next
         // ReadLine throws.
-        TextReader s = GetFileContentAsReader(@"Levels\Groups\Behaviors\" + Path.GetFileNameWithoutExtension(behaviorName));
+        TextReader behaviorReader = GetFileContentAsReader(@"Levels\Groups\Behaviors\" + Path.GetFileNameWithoutExtension(behaviorName));
 
         string line;
 
         // Behavior
-        if (s.ReadLine() != "Behavior") return null;
+        if (behaviorReader.ReadLine() != "Behavior") return null;
 
         //Version
-        s.ReadLine();
+        behaviorReader.ReadLine();
         //Actual Name
-        s.ReadLine();
+        behaviorReader.ReadLine();
         //Group Size
-        s.ReadLine();
+        behaviorReader.ReadLine();
         //Behavior Speed Type
-        s.ReadLine();
+        behaviorReader.ReadLine();
         //Animation Type
-        s.ReadLine();
+        behaviorReader.ReadLine();
         //Is Repetitive
-        s.ReadLine();
+        behaviorReader.ReadLine();
 
         List<DestinationTime> list = new List<DestinationTime>();
 
-        while ((line = s.ReadLine()) != null)
+        while ((line = behaviorReader.ReadLine()) != null)
         {
             // Each point takes three lines: x, y and an arrival time that is skipped.
             float x = float.Parse(line);
-            float y = float.Parse(s.ReadLine());
+            float y = float.Parse(behaviorReader.ReadLine());
 
 
             //Arrival Time
-            s.ReadLine();
+            behaviorReader.ReadLine();
 
             list.Add(new DestinationTime(x, y));
         }
@@ -336,8 +332,8 @@ public class SettingsImporter : MonoBehaviour
     {
 
         // Sized for 27 enemy types; type ids in the file must be below 27.
-        ItemsInfo.Instance.enemiesInfo = new EnemyInfo[27];
-        CoinsSettings.Instance.enemyCoins = new int[27];
+        ItemsInfo.Instance.enemiesInfo = new EnemyInfo[(int)EnemyType.LastIndex];
+        CoinsSettings.Instance.enemyCoins = new int[(int)EnemyType.LastIndex];
        
         string line = reader.ReadLine();
         // A wrong header returns without calling the done callback, so a caller waiting on it
@@ -369,10 +365,10 @@ public class SettingsImporter : MonoBehaviour
             do
             {
                 string cannonLine = reader.ReadLine();
-                int foo;
-                isParsed = int.TryParse(cannonLine, out foo);
+                int resistanceId;
+                isParsed = int.TryParse(cannonLine, out resistanceId);
                 if (isParsed)
-                    cannons.Add(foo);
+                    cannons.Add(resistanceId);
             } while (isParsed);
 
 
@@ -406,11 +402,12 @@ public class SettingsImporter : MonoBehaviour
         reader.ReadLine();
         
         string worldNo = reader.ReadLine();
-        int a = 0;
+        int worldIndex = 0;
         // A non-numeric world number leaves it at 0.
-        int.TryParse(worldNo, out a);
+        int.TryParse(worldNo, out worldIndex);
 
-        GameController.Instance.worldIndex = a;
+        GameController.Instance.worldIndex = worldIndex;
+
 
         reader.ReadLine();
 

@@ -79,9 +79,9 @@ namespace SimpleJSON
                 // An out-of-range index returns null and leaves the list unchanged.
                 return null;
             }
-            JSONNode jSONNode = this.m_List[aIndex];
+            JSONNode node = this.m_List[aIndex];
             this.m_List.RemoveAt(aIndex);
-            return jSONNode;
+            return node;
         }
 
         public override JSONNode Remove(JSONNode aNode)
@@ -95,74 +95,74 @@ namespace SimpleJSON
         {
             get
             {
-                foreach (JSONNode jSONNode in this.m_List)
+                foreach (JSONNode node in this.m_List)
                 {
-                    yield return jSONNode;
+                    yield return node;
                 }
             }
         }
 
         public IEnumerator GetEnumerator()
         {
-            foreach (JSONNode jSONNode in this.m_List)
+            foreach (JSONNode node in this.m_List)
             {
-                yield return jSONNode;
+                yield return node;
             }
         }
 
         public override string ToString()
         {
-            string text = "[ ";
-            foreach (JSONNode current in this.m_List)
+            string result = "[ ";
+            foreach (JSONNode node in this.m_List)
             {
                 // "[ " is 2 characters long, so the separator is added only after the first
                 // element.
-                if (text.Length > 2)
+                if (result.Length > 2)
                 {
-                    text += ", ";
+                    result += ", ";
                 }
-                text += current.ToString();
+                result += node.ToString();
             }
-            return text + " ]";
+            return result + " ]";
         }
 
         public override string ToString(string aPrefix)
         {
-            string text = "[ ";
-            foreach (JSONNode current in this.m_List)
+            string result = "[ ";
+            foreach (JSONNode node in this.m_List)
             {
-                if (text.Length > 3)
+                if (result.Length > 3)
                 {
-                    text += ", ";
+                    result += ", ";
                 }
-                text = text + "\n" + aPrefix + "   ";
-                text += current.ToString(aPrefix + "   ");
+                result = result + "\n" + aPrefix + "   ";
+                result += node.ToString(aPrefix + "   ");
             }
-            return text + "\n" + aPrefix + "]";
+            return result + "\n" + aPrefix + "]";
         }
 
         public override string ToJSON(int prefix)
         {
             // Indent is two spaces per level plus one level; prefix 0 gives 2 spaces, which the
             // closing bracket also uses.
-            string text = new string(' ', (prefix + 1) * 2);
-            string text2 = "[ ";
-            foreach (JSONNode current in this.m_List)
+            string indent = new string(' ', (prefix + 1) * 2);
+            string result = "[ ";
+            foreach (JSONNode node in this.m_List)
             {
-                if (text2.Length > 3)
+                if (result.Length > 3)
                 {
-                    text2 += ", ";
+                    result += ", ";
                 }
-                text2 = text2 + "\n" + text;
-                text2 += current.ToJSON(prefix + 1);
+                result = result + "\n" + indent;
+                result += node.ToJSON(prefix + 1);
             }
-            return text2 + "\n" + text + "]";
+            return result + "\n" + indent + "]";
         }
 
         public override void Serialize(BinaryWriter aWriter)
         {
             // Tag byte 1 marks an array, followed by the Int32 count and each child in order.
-            aWriter.Write((byte)1);
+            aWriter.Write((byte)JSONBinaryTag.Array);
             aWriter.Write(this.m_List.Count);
             for (int i = 0; i < this.m_List.Count; i++)
             {

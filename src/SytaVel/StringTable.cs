@@ -49,16 +49,16 @@ public class StringTable : ScriptableObject
 
 	public void RefreshTable ()
 	{	Debug.Log (name + " refreshed");
-		int count =274;
+		int count =(int)Strings.LastOne;
 
 		if (strings == null || strings.Length == 0) {
 			strings = new String[count];
 		} else if (strings.Length < count) {
-			String[] clipBoard = new String[count];
+			String[] enlarged = new String[count];
 			for (int i=0; i< strings.Length; i++) {
-				clipBoard [i] = strings [i];
+				enlarged [i] = strings [i];
 			}
-			strings = clipBoard;
+			strings = enlarged;
 		}
 	}
 }

@@ -155,31 +155,31 @@ namespace SytaVel
                     // A blank line, such as one left at the end of the file, ends the list.
                     if (string.IsNullOrEmpty(line))
                         break;
-                    GameInfo g = new GameInfo();
-                    g.gameTitle = line;
-                    g.id = reader.ReadLine();
-                    g.imageUrl = reader.ReadLine();
-                    g.url = reader.ReadLine();
-                    var line2 = reader.ReadLine();
+                    GameInfo game = new GameInfo();
+                    game.gameTitle = line;
+                    game.id = reader.ReadLine();
+                    game.imageUrl = reader.ReadLine();
+                    game.url = reader.ReadLine();
+                    var fifthLine = reader.ReadLine();
                     // When the file ends after the fourth line, the entry is kept as unavailable
                     // without the install check.
-                    if (line2 == null) {
-                        g.isAvailable = false;
-                        games.Add(g);
+                    if (fifthLine == null) {
+                        game.isAvailable = false;
+                        games.Add(game);
                         break;
                     }
-                    if (line2.StartsWith("*"))
+                    if (fifthLine.StartsWith("*"))
                     {
-                        g.isAvailable = false;
+                        game.isAvailable = false;
                     } else 
                     {
-                        g.isAvailable = true;
-                        g.buttonText = line2;
+                        game.isAvailable = true;
+                        game.buttonText = fifthLine;
                         //its a new file and might dont have other line
                         reader.ReadLine();
                     }
-                    if (!IsAppInstalled(g.id)) {
-                        games.Add(g);
+                    if (!IsAppInstalled(game.id)) {
+                        games.Add(game);
                     }
                 }
                 if (isDebugEnabled)
@@ -215,15 +215,15 @@ namespace SytaVel
                 }
                 // The cache file is named after the last segment of the poster URL. Two games
                 // whose URLs end in the same file name share one cache file.
-                string fileUrl = Application.persistentDataPath + "/SytaVel/" + Path.GetFileName(games[i].imageUrl);
-                string dir = Path.GetDirectoryName(fileUrl);
+                string cachePath = Application.persistentDataPath + "/SytaVel/" + Path.GetFileName(games[i].imageUrl);
+                string dir = Path.GetDirectoryName(cachePath);
                 if (!Directory.Exists(dir))
                 {
                     Directory.CreateDirectory(dir);
                 }
-                if (File.Exists(fileUrl))
+                if (File.Exists(cachePath))
                 {
-                    WWW www = new WWW("file:///" + fileUrl);
+                    WWW www = new WWW("file:///" + cachePath);
                     yield return www;
                     if (string.IsNullOrEmpty(www.error))
                     {
@@ -238,7 +238,7 @@ namespace SytaVel
                     else
                     {
                         if (isDebugEnabled) {
-                            DebugText("Error fetching file from local disk, game " + games[i].gameTitle + ", image url=" + fileUrl + " , error=" + www.error);
+                            DebugText("Error fetching file from local disk, game " + games[i].gameTitle + ", image url=" + cachePath + " , error=" + www.error);
                         }
                     }
                 }
@@ -250,7 +250,7 @@ namespace SytaVel
                     {
                         // The poster is cached before the sprite is built, so later runs load it
                         // from disk and skip the download.
-                        SaveTextureToFile(www.texture, fileUrl);
+                        SaveTextureToFile(www.texture, cachePath);
                         games[i].image = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
                         IsReady = true;
                         loadedGames.Add(i);
@@ -261,7 +261,7 @@ namespace SytaVel
                     else
                     {
                         if (isDebugEnabled) {
-                        DebugText("Error fetching file from local disk, game " + games[i].gameTitle + ", image url=" + fileUrl + " , error=" + www.error);
+                        DebugText("Error fetching file from local disk, game " + games[i].gameTitle + ", image url=" + cachePath + " , error=" + www.error);
                         }
                     }
                 }
@@ -287,7 +287,7 @@ namespace SytaVel
         void _ShowProduct(Action doneAction = null) {
             this.doneAction = doneAction;
             int minimumSeens = int.MaxValue;
-            List<int> games = new List<int>();
+            List<int> candidates = new List<int>();
             // Lowercased again so the comparison still holds if bundleID was assigned after Start
             // ran.
             this.bundleID = this.bundleID.ToLower();
@@ -303,17 +303,17 @@ namespace SytaVel
                 // the list, the same index is not added a second time, which would double its
                 // weight.
                 if (seenGames[loadedGames[i]] == minimumSeens) {
-                    games.Add(loadedGames[i]);
+                    candidates.Add(loadedGames[i]);
                 }
                 if (seenGames[loadedGames[i]] < minimumSeens) {
                     minimumSeens = seenGames[loadedGames[i]];
-                    games.Clear();
-                    games.Add(loadedGames[i]);
+                    candidates.Clear();
+                    candidates.Add(loadedGames[i]);
                 }
             }
             // The integer Random.Range excludes its upper bound, so every candidate has an equal
             // chance.
-            int selectedGame = games[UnityEngine.Random.Range(0, games.Count)];
+            int selectedGame = candidates[UnityEngine.Random.Range(0, candidates.Count)];
             seenGames[selectedGame]++;
             // The static fields are set before Instantiate because the controller on the prefab
             // reads them in its Start.
@@ -365,10 +365,10 @@ namespace SytaVel
             if (Application.platform == RuntimePlatform.Android)
             {
 
-                AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
+                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-                AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+                AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 
                 AndroidJavaObject appInfo = null;
                 try

@@ -26,22 +26,22 @@ public class TextLocalizer : Localizer
 	{
         Font newFont = null;
         float newFontSize = -1f;
-        Text gUIText = base.GetComponent<Text> ();
-		if (gUIText != null) {
+        Text uiText = GetComponent<Text> ();
+		if (uiText != null) {
              
-            GetFontAndFontSize(out newFont,out newFontSize,gUIText.fontSize);
+            GetFontAndFontSize(out newFont,out newFontSize,uiText.fontSize);
 
             if (tag!=Strings.UNTAGGED) {
                     
                     if (this.data == null)
                     {
-                        gUIText.text = Localization.GetText (this.tag);
+                        uiText.text = Localization.GetText (this.tag);
                     }
                     else
                     {
                         try
                         {   
-                            gUIText.text = string.Format(Localization.GetText(tag), data);
+                            uiText.text = string.Format(Localization.GetText(tag), data);
                         }
                         catch (System.Exception)
                         {
@@ -52,29 +52,29 @@ public class TextLocalizer : Localizer
              } 
             if (newFont != null)
             {
-                gUIText.font = newFont;
+                uiText.font = newFont;
             }
             if (newFontSize != -1)
             {
-                gUIText.fontSize = Mathf.RoundToInt(newFontSize);
+                uiText.fontSize = Mathf.RoundToInt(newFontSize);
             }
 		} else {
             
-            TextMesh gUIText2 = base.GetComponent<TextMesh>();
-			if (gUIText2 != null) {
+            TextMesh textMesh = GetComponent<TextMesh>();
+			if (textMesh != null) {
 
-                GetFontAndFontSize(out newFont, out newFontSize, gUIText2.characterSize);
+                GetFontAndFontSize(out newFont, out newFontSize, textMesh.characterSize);
                 if (tag != Strings.UNTAGGED)
                 {
                     if (this.data == null)
                     {
-                        gUIText2.text = Localization.GetText(this.tag);
+                        textMesh.text = Localization.GetText(this.tag);
                     }
                     else
                     {
                         try
                         {
-                            gUIText2.text = string.Format(Localization.GetText(tag), data);
+                            textMesh.text = string.Format(Localization.GetText(tag), data);
                         }
                         catch (System.Exception)
                         {
@@ -85,13 +85,13 @@ public class TextLocalizer : Localizer
                 }
                 if (newFont != null)
                 {
-                    gUIText2.font = newFont;
-                    MeshRenderer gUIRenderer=GetComponent<MeshRenderer>();
-                    gUIRenderer.material = gUIText2.font.material; ;
+                    textMesh.font = newFont;
+                    MeshRenderer meshRenderer=GetComponent<MeshRenderer>();
+                    meshRenderer.material = textMesh.font.material;
                 }
                 if (newFontSize != -1)
                 {
-                    gUIText2.characterSize = newFontSize;
+                    textMesh.characterSize = newFontSize;
                 }
             }
 		}
@@ -115,17 +115,17 @@ public class TextLocalizer : Localizer
     }
     public void SetText(string value)
     {
-        Text gUIText = base.GetComponent<Text>();
-        if (gUIText != null)
+        Text uiText = GetComponent<Text>();
+        if (uiText != null)
         {
-            gUIText.text = value;
+            uiText.text = value;
         }else
         {
             
-            TextMesh gUIText2 = base.GetComponent<TextMesh>();
-            if (gUIText2 != null)
+            TextMesh textMesh = GetComponent<TextMesh>();
+            if (textMesh != null)
             {
-                gUIText2.text = value;
+                textMesh.text = value;
             }
         }
     }
