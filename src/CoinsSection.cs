@@ -18,32 +18,32 @@ public class CoinsSection : StoreInnerScene
         slots = new CoinSlot[coinSprites.Length];
 
         // The pack title string tags are consecutive from this value, one per slot.
-        int tagIndex = 221;
+        int tagIndex = (int)Strings.CoinPack1Title;
 
         for (int i = 0; i < slots.Length; i++)
         {
-            CoinSlot go;
+            CoinSlot slot;
 
             if (i == 0)
             {
                 // The scene's existing slot is reused as slot 0; the others are cloned from the
                 // prefab.
-                go = sampleSlot;
+                slot = sampleSlot;
             }
             else
             {
-                go = Instantiate(slotPrefab).GetComponent<CoinSlot>();
+                slot = Instantiate(slotPrefab).GetComponent<CoinSlot>();
             }
 
-            go.myTransform.parent = contentTransform;
-            go.name = "Coin Slot " + i;
+            slot.myTransform.parent = contentTransform;
+            slot.name = "Coin Slot " + i;
             // Slots are 70 wide with 5 padding and start at 25, so they sit at x = 25, 100, 175,
             // and so on.
-            go.myTransform.localPosition = new Vector3(i * (70 + 5) + 25, 0, 0);
-            coinSprites[i].parent = go.coinSpritePlaceTransform;
+            slot.myTransform.localPosition = new Vector3(i * (70 + 5) + 25, 0, 0);
+            coinSprites[i].parent = slot.coinSpritePlaceTransform;
             coinSprites[i].localPosition = new Vector3(0, 0, -1);
 
-            slots[i] = go;
+            slots[i] = slot;
 
             slots[i].index = i;
             slots[i].OnClicked += new OutfitSlot.slotClicked(CoinsSection_OnClicked);
@@ -71,7 +71,8 @@ public class CoinsSection : StoreInnerScene
         Localization.Instance.OnLanguageChanged -= Instance_OnLanguageChanged;
     }
 
-    void Instance_OnLanguageChanged(string obj)
+    void Instance_OnLanguageChanged(string language)
+
     {
         for (int i = 0; i < slots.Length; i++)
         {

@@ -94,7 +94,7 @@ public class FreeCoinsMenu : MonoBehaviour
 	public float space;
 
 
-	private FreeCoinItem[] mitems;
+	private FreeCoinItem[] availableItems;
 	private int addingCoins;
 	private FreeCoinSlot[] slots;
 	private FreeCoinItemType requestedItem;
@@ -115,23 +115,23 @@ public class FreeCoinsMenu : MonoBehaviour
 	/// </summary>
 	private void Awake ()
 	{
-		int num = 0;
+		int availableCount = 0;
 		for (int i = 0;i < items.Length;i++)
 		{
 			if(items[i].isAvailable)
 			{
-				num ++;
+				availableCount ++;
 			}
 		}
 
-		mitems = new FreeCoinItem[num];
+		availableItems = new FreeCoinItem[availableCount];
 
 		int j = 0;
 		for (int i = 0;i < items.Length;i++)
 		{
 			if(items[i].isAvailable)
 			{
-				mitems[j] = items[i];
+				availableItems[j] = items[i];
 				j++;
 			}
 		}
@@ -150,18 +150,18 @@ public class FreeCoinsMenu : MonoBehaviour
 	public void Refresh ()
 	{
 		// Guards against calls before Awake has built the item list.
-		if(mitems == null)
+		if(availableItems == null)
 		{
 			return;
 		}
 
 		// Slots are built once: the scene sample is row 0 and the prefab clones are stacked below
 		// it.
-		if((slots == null || slots.Length == 0) && mitems.Length > 0)
+		if((slots == null || slots.Length == 0) && availableItems.Length > 0)
 		{
 			float y = sample.myTransform.anchoredPosition.y;
 
-			slots = new FreeCoinSlot[mitems.Length];
+			slots = new FreeCoinSlot[availableItems.Length];
 
 
 			for (int i = 0;i < slots.Length;i++)
@@ -199,9 +199,9 @@ public class FreeCoinsMenu : MonoBehaviour
 			contentTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical,(slots[0].myTransform.rect.height + space) * slots.Length + space*2);
 		}
 
-		for (int i = 0;i < mitems.Length;i++)
+		for (int i = 0;i < availableItems.Length;i++)
 		{
-			slots[i].Activate(mitems[i].rewardCoins,IsFreeCoinAvailable(mitems[i].type),mitems[i].type,mitems[i].icon,mitems[i].deactiveIcon,mitems[i].Line1Tag);
+			slots[i].Activate(availableItems[i].rewardCoins,IsFreeCoinAvailable(availableItems[i].type),availableItems[i].type,availableItems[i].icon,availableItems[i].deactiveIcon,availableItems[i].Line1Tag);
 		}
 	}
 
@@ -286,11 +286,11 @@ public class FreeCoinsMenu : MonoBehaviour
 		{
 
 			// If no available item matches, addingCoins keeps its previous value.
-			for (int i = 0;i < mitems.Length;i++)
+			for (int i = 0;i < availableItems.Length;i++)
 			{
-				if (mitems[i].type == item)
+				if (availableItems[i].type == item)
 				{
-					addingCoins = mitems[i].rewardCoins;
+					addingCoins = availableItems[i].rewardCoins;
 					break;
 				}
 			}

@@ -136,14 +136,14 @@ public class GameController : MonoBehaviour
             loading = value;
             // The total must match the number of callbacks that increment Loading: five settings
             // files, plus the level-editor file when IsEditorVersion is true.
-            int lc = GetLoadingCount();
+            int loadingCount = GetLoadingCount();
             // With 5 loads, the third completion shows round(3/5*100) = "60%"; editor builds count
             // 6, so the third shows "50%".
-            loadingPercentText.text = Mathf.RoundToInt(((float)loading / lc) * 100) + "%";
+            loadingPercentText.text = Mathf.RoundToInt(((float)loading / loadingCount) * 100) + "%";
 
             // Only the call that brings the count exactly to the total starts the next scene;
             // extra calls after that never match again, so the title menu or level loads once.
-            if (loading == lc)
+            if (loading == loadingCount)
             {
                 ItemsInfo.Instance.LoadingDone();
                 SceneManager.Instance.SceneLoaded(null);
@@ -328,10 +328,11 @@ public class GameController : MonoBehaviour
         Loading++;
     }
 
-    public void Log(string p)
+    public void Log(string message)
     {
         // Debug messages are appended with a "-" after each one; the text is cleared in Start.
-        tt.text += p + "-";
+        tt.text += message + "-";
+
     }
 
     public void SetWorldIndex(int wldIndex)

@@ -113,7 +113,7 @@ public abstract class GameplayBase : MonoBehaviour
 
 	}
 
-	public virtual void EnemyIsDead(Enemy enemyController)
+	public virtual void EnemyIsDead(Enemy enemy)
 	{
 
 	}

@@ -187,9 +187,9 @@ public class GameplayTutorial : TutorialBase
 		}
 	}
 
-	private IEnumerator TapAfter(float p)
+	private IEnumerator TapAfter(float delay)
 	{
-		yield return new WaitForSeconds(p);
+		yield return new WaitForSeconds(delay);
 		hand.Tap(Cart.Instance.heroPlaceTransforms[0].position + new Vector3(5, 10));
 	}
 
@@ -255,9 +255,9 @@ public class GameplayTutorial : TutorialBase
 	/// Wording depends on the level when the delay ends, so a level change during the second shows
 	/// the other text or none.
 	/// </summary>
-	IEnumerator SetDialogueBoxAfter(float p)
+	IEnumerator SetDialogueBoxAfter(float delay)
 	{
-		yield return new WaitForSeconds(p);
+		yield return new WaitForSeconds(delay);
 		if (Level == 4)
 		{
 			dialogBox.SetPosition(AnchorPoint.BottomCenter, HUD.Instance.coverBar.transform.position + new Vector3(0, 20), true);

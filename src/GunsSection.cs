@@ -32,24 +32,24 @@ public class GunsSection : StoreInnerScene
 
         for (int i = 0; i < slots.Length; i++)
         {
-            GunSlot go;
+            GunSlot slot;
 
             if (i == 0)
             {
-                go = sampleSlot;
+                slot = sampleSlot;
             }
             else
             {
-                go = Instantiate(slotPrefab).GetComponent<GunSlot>();
+                slot = Instantiate(slotPrefab).GetComponent<GunSlot>();
             }
 
-            go.myTransform.parent = contentTransform;
-            go.name = "Gun Slot " + i;
+            slot.myTransform.parent = contentTransform;
+            slot.name = "Gun Slot " + i;
             // Slots are 90 wide with 20 spacing and start at 45, so they sit at x = 45, 155, 265,
             // and so on.
-            go.myTransform.localPosition = new Vector3(i * (90 + 20) + 45, 0, 0);
+            slot.myTransform.localPosition = new Vector3(i * (90 + 20) + 45, 0, 0);
 
-            slots[i] = go;
+            slots[i] = slot;
 
             slots[i].index = i;
             slots[i].OnClicked += new GunSlot.slotClicked(UpdateSection_OnClicked);

@@ -211,28 +211,28 @@ public class HeroController : MonoBehaviour
     /// </summary>
     public Hero[] ChooseHerosRandomly(float chance)
     {
-        List<Hero> getChosen = new List<Hero>();
+        List<Hero> chosen = new List<Hero>();
         for (int i = 0; i < Instance.hero.Length; i++)
         {
             if (hero[i] != null && hero[i].IsActive && !hero[i].FeltOffCart && !hero[i].IsInjured && Random.value <= chance)
             {
-                getChosen.Add(hero[i]);
+                chosen.Add(hero[i]);
             }
         }
 
-        if (getChosen.Count == 0)
+        if (chosen.Count == 0)
         {
             for (int i = 0; i < Instance.hero.Length; i++)
             {
                 if (hero[i] != null && hero[i].IsActive && !hero[i].FeltOffCart && !hero[i].IsInjured)
                 {
-                    getChosen.Add(hero[i]);
+                    chosen.Add(hero[i]);
                     break;
                 }
             }
         }
 
-        return getChosen.ToArray();
+        return chosen.ToArray();
     }
 
     /// <summary>

@@ -716,13 +716,14 @@ public class Informations : MonoBehaviour
 		_Save();
 	}
 	
-	public SelectableItemState GetIndianState(Heros h)
+	public SelectableItemState GetIndianState(Heros hero)
 	{
-		if (!IsIndian(h))
+		if (!IsIndian(hero))
 		{
 			return SelectableItemState.Locked;
 		}
-		int heroIndex = (int) h;
+		int heroIndex = (int) hero;
+
 		// Must match the 4 used in SetSelectedIndian; indian hero enum values start here.
 		int indiansStartIndex = 4;
 		return GetIndianState(heroIndex - indiansStartIndex);

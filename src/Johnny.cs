@@ -44,9 +44,9 @@ public class Johnny : Hero
     public override void Initialize()
     {
         // Throws an invalid cast if the gun is not a JohnnyGun.
-        JohnnyGun jg = (JohnnyGun)gun;
-        handBack = jg.handBack;
-        handForward = jg.handForward;
+        JohnnyGun johnnyGun = (JohnnyGun)gun;
+        handBack = johnnyGun.handBack;
+        handForward = johnnyGun.handForward;
         handForward.enabled = false;
         handBack.enabled = true;
     }

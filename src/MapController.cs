@@ -77,7 +77,7 @@ public class MapController : Scene
                 if (i == levels.Length - 1)
                     levels[i].SetTitle(Localization.GetText(Strings.BOSS));
                 else
-                    levels[i].SetTitle((i).ToString());
+                    levels[i].SetTitle(i.ToString());
         }
     }
 

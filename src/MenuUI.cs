@@ -11,12 +11,12 @@ public class MenuUI : MonoBehaviour
     void Start()
     {
         // Scales the menu with the camera's orthographic size, treating 100 as the reference size.
-        float amount = SceneManager.Instance.CurrentScene.cam.orthographicSize/100;
-        myTransform.localScale *= amount;
-        float requiredWidth = SceneManager.Instance.CurrentScene.cam.orthographicSize * 0.8f;
+        float scale = SceneManager.Instance.CurrentScene.cam.orthographicSize/100;
+        myTransform.localScale *= scale;
+        float menuY = SceneManager.Instance.CurrentScene.cam.orthographicSize * 0.8f;
 
         myTransform.position = new Vector3(0,
-            requiredWidth + SceneManager.Instance.CurrentScene.cam.transform.position.y,
+            menuY + SceneManager.Instance.CurrentScene.cam.transform.position.y,
             myTransform.position.z);
          
 
@@ -25,13 +25,13 @@ public class MenuUI : MonoBehaviour
         // half-width.
         const float wantedAspect = 1280f / 960f;
 
-        float requiredHeight = wantedAspect * SceneManager.Instance.CurrentScene.cam.orthographicSize;
+        float wantedWidth = wantedAspect * SceneManager.Instance.CurrentScene.cam.orthographicSize;
 
         float width = SceneManager.Instance.CurrentScene.cam.aspect * SceneManager.Instance.CurrentScene.cam.orthographicSize;
 
         // Converted into local units by dividing by the new scale; e.g. size 5 at 16:9 gives width
         // 8.89 against 6.67, so delta is 2.22 over the scale.
-        float delta = (width - requiredHeight) * (1 / myTransform.localScale.x);
+        float delta = (width - wantedWidth) * (1 / myTransform.localScale.x);
 
         leftTransform.localPosition -= new Vector3(delta, 0);
         rightTransform.localPosition += new Vector3(delta, 0);

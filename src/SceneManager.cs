@@ -157,7 +157,7 @@ public class SceneManager : MonoBehaviour {
             else { Debug.Log("sytavel ad not loaded yet");LoadScene(loadSceneAfterAd); }
         }else LoadScene(loadSceneAfterAd);
     }
-    void _VideoAdDone(AdShowResult obj)
+    void _VideoAdDone(AdShowResult result)
     {
         _AdDone();
     }

@@ -66,12 +66,12 @@ public class StoreController : Scene
         // bottomLeft..topRight. It is centred and then shifted by myTransform's x. For example,
         // width 200 on a 400-unit screen gives ratio 0.5 and a border of 0.25.
         float width = topRight.position.x - bottomLeft.position.x;
-        float sw = cam.aspect * cam.orthographicSize * 2f;
-        float ratio = width / sw;
+        float screenWidth = cam.aspect * cam.orthographicSize * 2f;
+        float ratio = width / screenWidth;
         float border = (1f - ratio) / 2f;
 
-        float X = myTransform.position.x / sw;
-        secondCamera.rect = new Rect(border + X, 0f, ratio, 1f);
+        float offset = myTransform.position.x / screenWidth;
+        secondCamera.rect = new Rect(border + offset, 0f, ratio, 1f);
 
         for (int i = 0; i < tabsButtons.Length; i++) {
             // The tag holds the tab index, which TabSelected passes to ShowTab.
@@ -79,9 +79,10 @@ public class StoreController : Scene
             tabsButtons[i].OnPressed += TabSelected;
         }
         if (!GameController.Instance.IsPassedFromIndiansLevel()) {
-            // Tab 5 stays disabled until the indians level is passed, so at least six tab buttons
-            // are required.
-            tabsButtons[5].Deactivate();
+            // The Indians tab stays disabled until the indians level is passed, so at least six tab
+            // buttons are required.
+
+            tabsButtons[(int)StoreSections.Indians].Deactivate();
         }
 
         characterSelection.OnCharacterSwitched += characterSelection_OnCharacterSwitched;
@@ -98,7 +99,7 @@ public class StoreController : Scene
 
     void Instance_OnCoinRequest()
     {
-        ShowTab(0);
+        ShowTab((int)StoreSections.Coins);
     }
 
     /// <summary>
@@ -160,7 +161,7 @@ public class StoreController : Scene
     {
         // Shows the inner scene again, which HasCoins hid before asking.
         this.currentInnerScene.gameObject.SetActive(true);
-        ShowTab(0);
+        ShowTab((int)StoreSections.Coins);
     }
     public void DontWannaBuyCoins()
     {
@@ -224,12 +225,12 @@ public class StoreController : Scene
         storeInnerScene.contentTransform.parent = scrollableArea.contentTransform;
         storeInnerScene.contentTransform.localPosition = Vector3.zero;
 
-        Rect r = storeInnerScene.scrollArea;
+        Rect moveArea = storeInnerScene.scrollArea;
         // Shifts both edges left by 100, keeping the width.
-        r.xMin -= 100f;
-        r.xMax -= 100f;
+        moveArea.xMin -= 100f;
+        moveArea.xMax -= 100f;
 
-        scrollableArea.SetMoveArea(r);
+        scrollableArea.SetMoveArea(moveArea);
 
         // Character buttons appear only for inner scenes that need them, and the scene receives
         // the current character.

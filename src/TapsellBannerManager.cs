@@ -70,26 +70,27 @@ public class TapsellBannerManager : MonoBehaviour
     /// <summary>
     /// ad holds only the latest filled result, and each fill replaces it.
     /// </summary>
-    public void onAdRequestFilledAction(TapsellNativeBannerResult s)
+    public void onAdRequestFilledAction(TapsellNativeBannerResult result)
     {
-        ad = s;
+        ad = result;
         isAvailable = true;
     }
 
-    public void onErrorAction(TapsellError s)
+    public void onErrorAction(TapsellError error)
     {
         isAvailable = false;
         // Any failure retries after 120 seconds. isAvailable stays false until an ad is filled.
         Invoke("RequestAd", 120);
     }
 
-    public void onNoAdAvailableAction(string s)
+    public void onNoAdAvailableAction(string zoneId)
     {
         isAvailable = false;
         Invoke("RequestAd", 120);
     }
 
-    public void onNoNetworkAction(string s)
+    public void onNoNetworkAction(string zoneId)
+
     {
         isAvailable = false;
         Invoke("RequestAd", 120);

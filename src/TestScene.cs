@@ -29,7 +29,8 @@ public class TestScene : MonoBehaviour
     void Update()
     {
         // Rate from the last frame only, so it jumps each frame; 0.02 s shows "50.0".
-        float l = 1f / Time.deltaTime;
-        fpsText.text = (l).ToString("0.0");
+        float fps = 1f / Time.deltaTime;
+        fpsText.text = fps.ToString("0.0");
+
     }
 }

@@ -18,7 +18,7 @@ public class TheDark : MonoBehaviour
     private float degrees;
     private float lastDegree;
 
-    SpriteRenderer[] reft;
+    SpriteRenderer[] litTrails;
 
     [ContextMenu("Set")]
     void SetTrails()
@@ -86,9 +86,9 @@ public class TheDark : MonoBehaviour
     {
         if (e == TouchAgent.TouchEvent.Detouched)
         {
-            Vector2 v = f.CamSpacePos;
+            Vector2 touchPoint = f.CamSpacePos;
 
-            degrees = MathHelper.GetDegrees(hand.myTransform.position, v);
+            degrees = MathHelper.GetDegrees(hand.myTransform.position, touchPoint);
 
             // Faces the hand opposite the release point.
             hand.RotateTo(degrees + 180, 0.01f);
@@ -98,34 +98,36 @@ public class TheDark : MonoBehaviour
         }
     }
 
-    int y;
+    int lastTrailIndex;
 
     private void ShowTrails(float lastDegree,float degrees)
     {
         float deltaDegree = lastDegree - degrees;
 
-        // Trails still fading from the last swing go off first; Update had lit reft[0..y] left.
-        for (int i = 0; enabled && i <= y; i++)
-            reft[i].GetComponent<Renderer>().enabled = false;
+        // Trails still fading from the last swing go off first; Update had lit
+        // litTrails[0..lastTrailIndex] left.
+
+        for (int i = 0; enabled && i <= lastTrailIndex; i++)
+            litTrails[i].GetComponent<Renderer>().enabled = false;
         
         // Number of trail sprites lit, one per trailDegrees of swing, capped at one less than the
         // top trail count.
-        y = (int)Mathf.Min(Mathf.Abs(deltaDegree / trailDegrees), topTrails.Length - 1);
+        lastTrailIndex = (int)Mathf.Min(Mathf.Abs(deltaDegree / trailDegrees), topTrails.Length - 1);
 
         
 
         if (lastDegree > degrees)
         {
-            reft = bottomTrails;
+            litTrails = bottomTrails;
         }
         else
         {
-            reft = topTrails;
+            litTrails = topTrails;
         }
 
-        for (int i = 0; i < y; i++)
+        for (int i = 0; i < lastTrailIndex; i++)
         {
-            reft[i].GetComponent<Renderer>().enabled = true;
+            litTrails[i].GetComponent<Renderer>().enabled = true;
         }
 
         time = 0;
@@ -142,10 +144,10 @@ public class TheDark : MonoBehaviour
             int n = (int)(time / duration);
             for (int i = 0; i < n; i++)
             {
-                // Hides one sprite per elapsed duration step, from y down to index 0.
-                reft[y].GetComponent<Renderer>().enabled = false;
-                y--;
-                if (y == -1)
+                // Hides one sprite per elapsed duration step, from lastTrailIndex down to index 0.
+                litTrails[lastTrailIndex].GetComponent<Renderer>().enabled = false;
+                lastTrailIndex--;
+                if (lastTrailIndex == -1)
                 {
                     enabled = false;
                     break;

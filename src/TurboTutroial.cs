@@ -442,7 +442,7 @@ public class TurboTutroial : TutorialBase
 
 
 
-    public override void EnemyIsDead(Enemy enemyController)
+    public override void EnemyIsDead(Enemy enemy)
     {
         // Levels 0 to 2 wait 1.5 s after the last enemy dies; level 3 advances immediately.
         if (Level < 3 && InnerLevel == 3 && EnemyController.Instance.GetAliveEnemiesCount() == 0)

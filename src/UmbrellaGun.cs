@@ -10,11 +10,11 @@ public class UmbrellaGun : Gun
     /// <summary>
     /// Levels start at 1: level n shows renderer n-1 only, and level 0 hides them all.
     /// </summary>
-    public void SetLevel(int index)
+    public void SetLevel(int level)
     {
         for (int i = 0; i < extraWeaponsRenderers.Length; i++)
         {
-            extraWeaponsRenderers[i].enabled = (i == index - 1 );
+            extraWeaponsRenderers[i].enabled = (i == level - 1 );
         }
     }
 }

@@ -126,7 +126,7 @@ public class WorldSelectController : Scene
         SelectedItemIndex = cameFromWorldIndex;
 
         // The world title string tags are consecutive from this value, one per world index.
-        int locStartIndex = 102;
+        int locStartIndex = (int)Strings.World_1_Title;
 
         for (int i = 0; i < worlds.Length; i++)
         {
@@ -244,10 +244,10 @@ public class WorldSelectController : Scene
                 {
                     // The strip x is negative when a positive icon x is centred. The absolute
                     // value compares them as distances.
-                    float testDif = Mathf.Abs(Mathf.Abs(allWorldsTransform.anchoredPosition.x) - worlds[i].myTransform.anchoredPosition.x);
-                    if (testDif < min)
+                    float distance = Mathf.Abs(Mathf.Abs(allWorldsTransform.anchoredPosition.x) - worlds[i].myTransform.anchoredPosition.x);
+                    if (distance < min)
                     {
-                        min = testDif;
+                        min = distance;
                         minIndex = i;
                     }
                 }
@@ -273,12 +273,12 @@ public class WorldSelectController : Scene
         }
     }
 
-    void GoTo(int minIndex)
+    void GoTo(int targetIndex)
     {
         moveTime = 0;
         moveDuration = 0.2f;
         xStart = allWorldsTransform.anchoredPosition.x;
-        xEnd = -worlds[minIndex].myTransform.anchoredPosition.x;
+        xEnd = -worlds[targetIndex].myTransform.anchoredPosition.x;
 
         isMoving = true;
     }
