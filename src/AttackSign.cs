@@ -67,7 +67,6 @@ public class AttackSign : MonoBehaviour
         // Converts the map camera's scale to the touch camera's, e.g. sizes 5 and 10 give 0.5.
         float cameraScale = UIManager.Instance.touchAgent.TouchingCamera.orthographicSize / CameraMover.Instance.cam.orthographicSize;
         pos *= cameraScale;
-
         myTransform.localPosition = new Vector3(pos.x, pos.y, myTransform.localPosition.z);
     }
 }

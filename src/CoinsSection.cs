@@ -72,7 +72,6 @@ public class CoinsSection : StoreInnerScene
     }
 
     void Instance_OnLanguageChanged(string language)
-
     {
         for (int i = 0; i < slots.Length; i++)
         {

@@ -981,7 +981,6 @@ ReachedToDestitnation();
 		else
 		{
 		float dist=Mathf.Abs(targetPos-PosInScene)*CameraMover.Instance.EnemyAreaLength;
-
 		// Converts the distance into a progress multiplier relative to the cart: 1 means keeping
 		// pace, above 1 moves right, below 1 moves left. With speed 2, duration 1 and a distance
 		// of 0.5 over a length of 400 (dist 200), progressRelative is 100 before the offset.

@@ -781,7 +781,6 @@ public class EnemyController : MonoBehaviour {
 			int coins = CoinsSettings.Instance.GetCoinsForEnemy(enemy.type);
 			int  bubbleCount = Random.Range(3, 6);
             for(int i = 0; i < bubbleCount; i++) {
-
                 GameplayController.Instance.SendCoinBubble(enemy.myTransform.position, coins);
             }
 		} else if(enemy.type == EnemyType.Carrier) {

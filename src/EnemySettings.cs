@@ -166,7 +166,6 @@ public class EnemySettings : MonoBehaviour
                 zLayer = i;
                 pos.z = zdepth - i * 2;
                 airOccupiedLayers[lineIndex][i] = true;
-
                 break;
             }
         }

@@ -332,7 +332,6 @@ public class GameController : MonoBehaviour
     {
         // Debug messages are appended with a "-" after each one; the text is cleared in Start.
         tt.text += message + "-";
-
     }
 
     public void SetWorldIndex(int wldIndex)

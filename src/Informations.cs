@@ -723,7 +723,6 @@ public class Informations : MonoBehaviour
 			return SelectableItemState.Locked;
 		}
 		int heroIndex = (int) hero;
-
 		// Must match the 4 used in SetSelectedIndian; indian hero enum values start here.
 		int indiansStartIndex = 4;
 		return GetIndianState(heroIndex - indiansStartIndex);

@@ -242,7 +242,7 @@ public class RunningEnemy : Enemy {
 			}
 
 			if(alerted && PosInScene > 0.9f) {
-				// Attacks once alerted past 0.9, gated by the value in alertTime and the alert time.
+				// Attacks once alerted past 0.9, gated by alertTime and enemyAttackAlertTime.
 				if(alertTime == 0 || Time.time - alertTime > GeneralSettings.Instance.enemyAttackAlertTime) {
 					Hit();
 				}

@@ -408,7 +408,6 @@ public class SettingsImporter : MonoBehaviour
 
         GameController.Instance.worldIndex = worldIndex;
 
-
         reader.ReadLine();
 
         ItemsInfo.Instance.horseLevelFromLevelEditor = int.Parse(reader.ReadLine());

@@ -81,7 +81,6 @@ public class StoreController : Scene
         if (!GameController.Instance.IsPassedFromIndiansLevel()) {
             // The Indians tab stays disabled until the indians level is passed, so at least six tab
             // buttons are required.
-
             tabsButtons[(int)StoreSections.Indians].Deactivate();
         }
 

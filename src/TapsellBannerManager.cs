@@ -90,7 +90,6 @@ public class TapsellBannerManager : MonoBehaviour
     }
 
     public void onNoNetworkAction(string zoneId)
-
     {
         isAvailable = false;
         Invoke("RequestAd", 120);

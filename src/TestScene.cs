@@ -31,6 +31,5 @@ public class TestScene : MonoBehaviour
         // Rate from the last frame only, so it jumps each frame; 0.02 s shows "50.0".
         float fps = 1f / Time.deltaTime;
         fpsText.text = fps.ToString("0.0");
-
     }
 }

@@ -106,7 +106,6 @@ public class TheDark : MonoBehaviour
 
         // Trails still fading from the last swing go off first; Update had lit
         // litTrails[0..lastTrailIndex] left.
-
         for (int i = 0; enabled && i <= lastTrailIndex; i++)
             litTrails[i].GetComponent<Renderer>().enabled = false;
         

@@ -8,7 +8,6 @@ using Xunit;
 namespace Game.Tests
 {
     public class ToolsAndServicesTests
-
     {
         [Fact]
         public void LevelEditorBuildLoadsSixFilesShowsTheLevelAndStartsIt()

@@ -110,8 +110,7 @@ namespace Player.Scenes
 
         public static UnityEngine.Sprite Blank(string name)
         {
-            UnityEngine.Sprite sprite = UnityEngine.Sprite.Create(new Texture2D(4, 4), new Rect
-(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+            UnityEngine.Sprite sprite = UnityEngine.Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
             sprite.name = name;
             return sprite;
         }

@@ -102,7 +102,6 @@ namespace Player.Scenes
 
             Build.Object("AndroidBridge", root).AddComponent<AndroidBridge>();
             game.AddComponent<TapsellHelper>().zoneID = "video-zone";
-
             game.AddComponent<AdadPlugin>();
             game.AddComponent<OneSignalHelper>();
             SytaVelProduct product = game.AddComponent<SytaVelProduct>();
