@@ -99,6 +99,7 @@ public class WizardEnemy : Enemy {
 			if(magic != null && !magic.OnTheGo) {
 				magic.Deactivate();
 			}
+			IsAlive = false;
 			break;
 
 		case WizardEnemyAnimations.RunF:

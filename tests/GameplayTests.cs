@@ -275,6 +275,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AShotDownWizardIsDeadAsHeFallsAndTheLevelEndsWithItsLastEnemy()
+        {
+            // Map2_001: three runners, then a wizard and two runners; the heroes shoot by themselves.
+            Play.ToTitleMenu();
+            Informations.Instance.SetHeroLevel(Heros.John, 4);
+            Informations.Instance.SetSelectedGunLevel(Heros.John, 4);
+            StartLevel(1, 0);
+            Enemy wizard = null;
+            Play.Until(() => (wizard = EnemyController.Instance.activeEnemies.FirstOrDefault(e => e.type == EnemyType.Wizard && e.animations[0].IsPlaying("gotkilled"))) != null, 120);
+            Assert.False(wizard.IsAlive);
+            // Once the runners are down too, the scene is clear and the level is won.
+            Play.Until(() => EnemyController.Instance.activeEnemies.All(e => e == wizard || !e.IsAlive), 30);
+            Play.Until(() => Active("Score Panel"), 1);
+        }
+
+        [Fact]
         public void ARandomLevelKeepsSendingEnemies()
         {
             Play.ToTitleMenu();
