@@ -17,6 +17,15 @@ namespace Game.Tests
             WaitForLevel(() => SceneManager.Instance.LoadScene(SceneType.Gameplay));
         }
 
+        /// <summary>From the title menu into a world 2 level, John's hero and gun raised to level 4 as a world 2 player would have.</summary>
+        static void StartWorld2Level(int level)
+        {
+            Play.ToTitleMenu();
+            Informations.Instance.SetHeroLevel(Heros.John, 4);
+            Informations.Instance.SetSelectedGunLevel(Heros.John, 4);
+            StartLevel(1, level);
+        }
+
         /// <summary>Runs what loads a level and waits for its first enemy.</summary>
         static void WaitForLevel(System.Action load)
         {
@@ -230,10 +239,7 @@ namespace Game.Tests
         public void ACowAHedgehogAndADrummerAttackAndFallToTheShotsOfTheHeroAndTheDrumsShieldTheOthers()
         {
             // Map2_003: a drummer riding a cow, a cow and a hedgehog, and heroes who hold fire until told.
-            Play.ToTitleMenu();
-            Informations.Instance.SetHeroLevel(Heros.John, 4);
-            Informations.Instance.SetSelectedGunLevel(Heros.John, 4);
-            StartLevel(1, 2);
+            StartWorld2Level(2);
             HashSet<EnemyType> attacked = new HashSet<EnemyType>();
             Play.Until(() =>
             {
@@ -278,10 +284,7 @@ namespace Game.Tests
         public void AShotDownWizardIsDeadAsHeFallsAndTheLevelEndsWithItsLastEnemy()
         {
             // Map2_001: three runners, then a wizard and two runners; the heroes shoot by themselves.
-            Play.ToTitleMenu();
-            Informations.Instance.SetHeroLevel(Heros.John, 4);
-            Informations.Instance.SetSelectedGunLevel(Heros.John, 4);
-            StartLevel(1, 0);
+            StartWorld2Level(0);
             Enemy wizard = null;
             Play.Until(() => (wizard = EnemyController.Instance.activeEnemies.FirstOrDefault(e => e.type == EnemyType.Wizard && e.animations[0].IsPlaying("gotkilled"))) != null, 120);
             Assert.False(wizard.IsAlive);
